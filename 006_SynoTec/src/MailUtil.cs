@@ -18,7 +18,7 @@ using System.Text.RegularExpressions;
 
 namespace SynoTec {
 	public static class MailUtil {
-		public static bool IsValid(MailSettings cfg) {
+		public static bool IsValid(this MailSettings cfg) {
 			if (cfg == null) {
 				return false;
 			}

@@ -54,7 +54,7 @@ namespace SynoTec
 					}
 				case DatabaseType.MySQL:
 					{
-					dynamic cmd = db.m_MySqlCon.CreateCommand();
+					dynamic cmd = ((dynamic)db.m_MySqlCon).CreateCommand();
 					cmd.CommandText = sql;
 					m_MySqlReader = cmd.ExecuteReader();
 					FieldCount = m_MySqlReader.FieldCount;
@@ -62,7 +62,7 @@ namespace SynoTec
 					}
 				case DatabaseType.SQLite:
 					{
-					dynamic cmd = db.m_SQLiteCon.CreateCommand();
+					dynamic cmd = ((dynamic)db.m_SQLiteCon).CreateCommand();
 					cmd.CommandText = sql;
 					m_SQLiteReader = cmd.ExecuteReader();
 					FieldCount = m_SQLiteReader.FieldCount;

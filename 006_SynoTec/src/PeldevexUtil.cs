@@ -99,7 +99,7 @@ namespace SynoTec
                 {
                     var db = new PeldevexDbCore(peldevex_config);
                     if (!string.IsNullOrEmpty(peldevex_config.DbParam3))
-                        db.m_SQLiteCon.ChangePassword(peldevex_config.DbParam3);
+                        ((dynamic)db.m_SQLiteCon).ChangePassword(peldevex_config.DbParam3);
                     db.ExecSqlQuery(Encoding.UTF8.GetString(Convert.FromBase64String(Properties.Resources.peldevex_sqlite)));
                     db.Close();
                 }
@@ -107,7 +107,7 @@ namespace SynoTec
                 {
                     var db = new PeldevexDbCore(peldevex_realtime);
                     if (!string.IsNullOrEmpty(peldevex_realtime.DbParam3))
-                        db.m_SQLiteCon.ChangePassword(peldevex_realtime.DbParam3);
+                        ((dynamic)db.m_SQLiteCon).ChangePassword(peldevex_realtime.DbParam3);
 
                     db.ExecSqlQuery(Encoding.UTF8.GetString(Convert.FromBase64String(Properties.Resources.peldevex_sqlite_rt)));
                     db.Close();

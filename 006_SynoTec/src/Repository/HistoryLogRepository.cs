@@ -1,5 +1,5 @@
 using System;
-using Raltelio;
+using SynoTec;
 using SynoTec.Model;
 using SynoTec.Util;
 
@@ -89,7 +89,7 @@ namespace SynoTec.Repository
             {
                 sbColumn.Append(',');
                 sbColumn.Append(TableColumns[4]);
-                sbValue.AppendFormat(",'{0}'", Raltelio.PeldevexDb.SafeSqlLiteral(entity.memo));
+                sbValue.AppendFormat(",'{0}'", SynoTec.PeldevexDb.SafeSqlLiteral(entity.memo));
             }
             if (entity.scd != orig.scd)
             {
@@ -136,7 +136,7 @@ namespace SynoTec.Repository
             string order;
             // SQL Server pages with OFFSET/FETCH, other databases with "LIMIT offset, count". For
             // example, 0 and 100 give "LIMIT 0, 100".
-            if (dbType == Raltelio.DatabaseType.SQLServer)
+            if (dbType == SynoTec.DatabaseType.SQLServer)
                 order = string.Format("t.created DESC OFFSET {0} ROWS FETCH NEXT {1} ROWS ONLY", offset, limit);
             else
                 order = string.Format("t.created DESC LIMIT {0}, {1}", offset, limit);

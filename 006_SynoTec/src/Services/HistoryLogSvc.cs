@@ -1,4 +1,4 @@
-using Raltelio;
+using SynoTec;
 using SynoTec.Model;
 using SynoTec.Model.Schedule;
 using SynoTec.Model.User;

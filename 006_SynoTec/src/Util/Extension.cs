@@ -32,7 +32,7 @@ namespace SynoTec.Util
         /// <summary>
         /// Strict Xml serializer using DataContractSerializer. 
         /// </summary>
-        public static string SerializeToXml<T>(T obj)
+        public static string SerializeToXml<T>(this T obj)
         {
             // The reader is disposed last, after the stream it reads from.
             using (var ms = new MemoryStream())
@@ -48,7 +48,7 @@ namespace SynoTec.Util
         /// <summary>
         /// Deserialize XML data to object using DataContractSerializer
         /// </summary>
-        public static T DeserializeFromXml<T>(string xml)
+        public static T DeserializeFromXml<T>(this string xml)
         {
             using (var ms = new MemoryStream(Encoding.UTF8.GetBytes(xml)))
             {
@@ -113,7 +113,7 @@ namespace SynoTec.Util
         /// <summary>
         /// 指定したアイコンの、指定した幅を持つ画像イメージを取得する
         /// </summary>
-        public static Bitmap GetBitmap(Icon icon, int width)
+        public static Bitmap GetBitmap(this Icon icon, int width)
         {
             byte[] data = null;
             using (var ms = new MemoryStream())      // Copy binary data (for split icon function)

@@ -28,7 +28,7 @@ namespace SynoTec.Util
             return string.Format("{0}年{1}月{2}日", y, m, d);
         }
 
-        public static string BytesToFormat(double size)
+        public static string BytesToFormat(this double size)
         {
             string[] sizes = { "B", "KB", "MB", "GB", "TB", "PB" };
             int i = 0;

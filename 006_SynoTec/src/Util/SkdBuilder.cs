@@ -6,8 +6,6 @@ using System.Text.RegularExpressions;
 using System.ComponentModel;
 using SynoTec.Model;
 using SynoTec.Model.User;
-using SynoTec.Dao;
-using SynoTec.Exceptions;
 
 namespace SynoTec.Util
 {

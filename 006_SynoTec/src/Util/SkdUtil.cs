@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using System.Data;
 using SynoTec.Model.Care;
 using SynoTec.Model.User;
-using SynoTec.Mcs;
 using System.Data.SqlClient;
 using System.Text;
-using SynoTec.Logic;
 using SynoTec.Util;
 
 namespace SynoTec.Util
@@ -579,7 +577,7 @@ namespace SynoTec.Util
 			sbSql.Append(" GROUP BY t2.scd HAVING COUNT(t2.scd) < 2");
 			sbSql.Append(" ORDER BY ymd, sthm, edhm");
 
-			using (var dbCore = new Util.PeldevexDbCore(PeldevexUtil.peldevex_config))
+			using (var dbCore = new SynoTec.PeldevexDbCore(PeldevexUtil.peldevex_config))
 			using (var reader = dbCore.GetSqlReader(sbSql.ToString()))
 			{
 				Dictionary<string, string> di;
