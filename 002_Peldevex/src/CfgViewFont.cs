@@ -7,7 +7,7 @@ using System.Linq;
 using System.Windows.Forms;
 
 using SynoTec;
-using SynoTec.Util.SkdBuilder;
+using static SynoTec.Util.SkdBuilder;
 
 namespace Peldevex {
 	/// <summary>

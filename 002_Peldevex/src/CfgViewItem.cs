@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-using SynoTec.Util.SkdBuilder;
+using static SynoTec.Util.SkdBuilder;
 
 namespace Peldevex {
 	/// <summary>

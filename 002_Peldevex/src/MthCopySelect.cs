@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using SynoTec;
 using SynoTec.View;
 using SynoTec.Util;
-using k = SynoTec.LIB;
 
 namespace Peldevex
 {

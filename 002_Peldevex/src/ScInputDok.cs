@@ -9,7 +9,6 @@ using SynoTec.Model.User;
 using SynoTec.View;
 using SynoTec.Util;
 using SynoTec;
-using SynoTec.Model.Report;
 
 namespace Peldevex
 {

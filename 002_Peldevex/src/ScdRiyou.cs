@@ -12,7 +12,6 @@ using SynoTec.Util;
 using SynoTec.Domain;
 using SynoTec.Model.User;
 using SynoTec.Model.Care;
-using SynoTec.Model.Record;
 using SynoTec.Model.Schedule;
 
 namespace Peldevex

@@ -1,7 +1,7 @@
 using SynoTec;
 using SynoTec.Model.Syoumu;
 using SynoTec.Model.User;
-using SynoTec.Util.SkdBuilder;
+using static SynoTec.Util.SkdBuilder;
 using Microsoft.Office.Interop.Excel;
 using System;
 using System.Collections.Generic;
