@@ -130,7 +130,7 @@ namespace kmaild
                 sb.AppendFormat("{1}人中{0}人に送信しました。\n\n", cnt, shs.Length);
                 sb.Append("ヘルパー名 - 送信済(o/x)\n");
                 foreach (SendHelper sh in shs.OrderBy(n => !n.sent))
-                    sb.AppendFormat("{0} - {1}\n", sh.h.GetName(HlpViewType.Kanji), sh.sent ? "o" : "x");
+                    sb.AppendFormat("{0} - {1}\n", sh.h.GetName(HlpViewType.Fullname), sh.sent ? "o" : "x");
                 MailUtil.FwdMail(_mailSettings, date.ToString("yyyy/M/d") + " 内容通知", sb.ToString());
             }
         }
