@@ -19,7 +19,8 @@ namespace Tests
         /// <summary>Drops and recreates the test database, loads the schema and builds the caches.</summary>
         public static void Reset()
         {
-            var dir = Path.GetDirectoryName(typeof(PeldevexUtil).Assembly.Location);
+            // CodeBase, not Location: the test runner runs shadow copies of the assemblies.
+            var dir = Path.GetDirectoryName(new Uri(typeof(PeldevexUtil).Assembly.CodeBase).LocalPath);
             PeldevexConfig cfg;
             using (var fs = File.OpenRead(Path.Combine(dir, PeldevexUtil.CFG_FILE)))
                 cfg = (PeldevexConfig)new XmlSerializer(typeof(PeldevexConfig)).Deserialize(fs);
