@@ -51,7 +51,7 @@ namespace SynoTec
         /// <summary>
         /// 受信・IMAPポート
         /// </summary>
-        public int RecvSvrPort;
+        public int RecvSvrPort { get; set; }
 
         /// <summary>
         /// 送信・SMTPサーバー
@@ -61,7 +61,7 @@ namespace SynoTec
         /// <summary>
         /// 送信・SMTPポート
         /// </summary>
-        public int SendSvrPort;
+        public int SendSvrPort { get; set; }
 
         //-----------------------------メール送信
 
