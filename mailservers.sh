@@ -40,7 +40,7 @@ for u in kaisuke helper; do
   echo "$u:$u" | chpasswd
 done
 
-# Postfix
+# Postfix. The suite's connection test greets with a bare "HELO"; the command filter gives it a name.
 echo '/^HELO$/ HELO localhost' > /etc/postfix/command_filter
 postconf -e "myhostname = localhost" "mydomain = localdomain" "myorigin = localhost" \
   "mydestination = localhost, localhost.localdomain" "inet_interfaces = loopback-only" \
@@ -48,7 +48,6 @@ postconf -e "myhostname = localhost" "mydomain = localdomain" "myorigin = localh
   "recipient_delimiter = +" "smtpd_tls_cert_file = $D/mail.crt" "smtpd_tls_key_file = $D/mail.key" \
   "smtpd_tls_security_level = may" "smtpd_sasl_type = dovecot" "smtpd_sasl_path = private/auth" \
   "smtpd_tls_auth_only = yes" "smtpd_command_filter = pcre:/etc/postfix/command_filter"
-# The suite's connection test greets with a bare "HELO"; the filter gives it a name.
 postconf -M "submission/inet=submission inet n - y - - smtpd"
 postconf -P "submission/inet/smtpd_tls_security_level=encrypt" \
   "submission/inet/smtpd_sasl_auth_enable=yes" \
