@@ -4,7 +4,6 @@ using SynoTec.Model.User;
 using SynoTec.Util;
 using SoldaLix.ViewModel;
 using SoldaLix.Util;
-using SynoTec.Model.Kaigo;
 using System.Windows;
 using System.Windows.Controls;
 using SoldaLix.Common;

@@ -45,7 +45,7 @@ namespace SoldaLix.Util {
                 // template. The last copy inserted ends up at index 2, so the final sheets follow
                 // the order of users.
                 foreach (var user in users.Reverse()) {
-                    var items = SkdUtil.GetMonthlyList(SkdUtil.GetHelperSchedule(year, month, user.id), SkdUtil.ModeFlag.NONE);
+                    var items = SkdUtil.GetMonthlyList(SkdUtil.GetHelperSchedule(year, month, user.id), SkdUtil.ModeFlag.Helper);
                     // A user with no schedule for the month gets no sheet.
                     if (items.Count == 0) continue;
 

@@ -55,7 +55,7 @@ namespace SoldaLix.Util
                 {
                     if (bw.CancellationPending) return;
                     bw.ReportProgress(0, "");
-                    var monthlyItems = SkdUtil.GetMonthlyList(SkdUtil.GetHelperSchedule(year, month, user.id));
+                    var monthlyItems = SkdUtil.GetMonthlyList(SkdUtil.GetHelperSchedule(year, month, user.id), SkdUtil.ModeFlag.Helper);
                     // Helpers with no visits in the month get no sheet at all.
                     if (monthlyItems.Count == 0) continue;
                     // Copy with After = templateSheet puts the new sheet straight after the

@@ -1,7 +1,6 @@
 using SynoTec;
-using SynoTec.Model.Syoumu;
 using SynoTec.Model.User;
-using static SynoTec.Util.SkdBuilder;
+using SynoTec.Util;
 using Microsoft.Office.Interop.Excel;
 using System;
 using System.Collections.Generic;
@@ -248,7 +247,7 @@ namespace SoldaLix.Util
                                             foreach (KeyValuePair<UserBase, int> item in weeklyItem.items[i].items[j].schedules[k].users)
                                             {
                                                 Helper helper = PeldevexCache.GetHelperByID(item.Key.id);
-                                                saArray[k * 2 + 2, j * 4 + hNum + 5] = helper.GetName(PrintSettings.HelperViewType);
+                                                saArray[k * 2 + 2, j * 4 + hNum + 5] = helper.GetName(SkdBuilder.PrintSettings.HelperViewType);
                                                 if (++hNum == 2) { break; }
                                             }
                                         }
@@ -300,7 +299,7 @@ namespace SoldaLix.Util
                                                 foreach (KeyValuePair<UserBase, int> helperItem in item.values[k].users)
                                                 {
                                                     Helper helper = PeldevexCache.GetHelperByID(helperItem.Key.id);
-                                                    saArray[k * 2 + num + 2, j * 4 + hNum + 5] = helper.GetName(PrintSettings.HelperViewType);
+                                                    saArray[k * 2 + num + 2, j * 4 + hNum + 5] = helper.GetName(SkdBuilder.PrintSettings.HelperViewType);
                                                     if (++hNum == 2)
                                                     {
                                                         break;

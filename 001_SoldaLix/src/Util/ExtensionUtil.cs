@@ -48,7 +48,7 @@ namespace SoldaLix.Util
             return result;
         }
 
-        public static string GetExcelSheetName(Dictionary<string, int> sheetNames, string name)
+        public static string GetExcelSheetName(this Dictionary<string, int> sheetNames, string name)
         {
             var result = name;
             var count = 2;

@@ -102,7 +102,7 @@ namespace SoldaLix.Util
 		{
 			List<MonthlyItem> monthlyItems;
 			if (vt == ViewType.Riyou) {
-				monthlyItems = SkdUtil.GetMonthlyList(SkdUtil.GetRiyouSchedule(year, month, ids), SkdUtil.ModeFlag.Doko);
+				monthlyItems = SkdUtil.GetMonthlyList(SkdUtil.GetRiyouSchedule(year, month, ids), SkdUtil.ModeFlag.Riyou);
 			}
 			else {
 				monthlyItems = SkdUtil.GetMonthlyList(SkdUtil.GetHelperSchedule(year, month, ids), SkdUtil.ModeFlag.Helper);

@@ -7,6 +7,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Input;
+using SynoTec;
 using SynoTec.Util;
 using SoldaLix.Common;
 
@@ -524,39 +525,39 @@ namespace SoldaLix.ViewModel
 
             // In the daily list mode the ids are passed on as the ymds of the list; otherwise one
             // id gives a single monthly page and several ids give one page per person.
-            if (_viewMode == ViewMode.DAILY_LIST)
+            if (_viewMode == ViewMode.Daily)
             {
-                if (_viewType == ViewType.RIYOUSHA)
+                if (_viewType == ViewType.Riyou)
                 {
-                    DoProcessDailyList(_ids, SkdUtil.GetRiyouDailyList(_year, _month, false), SkdUtil.ModeFlag.RIYOU);
+                    DoProcessDailyList(_ids, SkdUtil.GetRiyouDailyList(_year, _month, false), SkdUtil.ModeFlag.Riyou);
                 }
                 else
                 {
-                    DoProcessDailyList(_ids, SkdUtil.GetHelperDailyList(_year, _month, false), SkdUtil.ModeFlag.HELPER);
+                    DoProcessDailyList(_ids, SkdUtil.GetHelperDailyList(_year, _month, false), SkdUtil.ModeFlag.Helper);
                 }
             }
             else if (_ids.Length == 1)
             {
                 //個人
-                if (_viewType == ViewType.RIYOUSHA)
+                if (_viewType == ViewType.Riyou)
                 {
-                    DoProcessMonthly(_year, _month, _ids[0], SkdUtil.ModeFlag.RIYOU);
+                    DoProcessMonthly(_year, _month, _ids[0], SkdUtil.ModeFlag.Riyou);
                 }
                 else
                 {
-                    DoProcessMonthly(_year, _month, _ids[0], SkdUtil.ModeFlag.HELPER);
+                    DoProcessMonthly(_year, _month, _ids[0], SkdUtil.ModeFlag.Helper);
                 }
             }
             else
             {
                 //複数人
-                if (_viewType == ViewType.RIYOUSHA)
+                if (_viewType == ViewType.Riyou)
                 {
-                    DoProcessMonthlyMulti(_year, _month, _ids, SkdUtil.ModeFlag.RIYOU);
+                    DoProcessMonthlyMulti(_year, _month, _ids, SkdUtil.ModeFlag.Riyou);
                 }
                 else
                 {
-                    DoProcessMonthlyMulti(_year, _month, _ids, SkdUtil.ModeFlag.HELPER);
+                    DoProcessMonthlyMulti(_year, _month, _ids, SkdUtil.ModeFlag.Helper);
                 }
             }
         }

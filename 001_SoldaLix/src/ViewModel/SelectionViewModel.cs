@@ -207,14 +207,14 @@ namespace SoldaLix.ViewModel
             switch (SelectedViewMode)
             {
                 case 0:
-                    if (SelectedViewType == ViewType.Member)
+                    if (SelectedViewType == ViewType.Riyou)
                         _list = SkdUtil.GetRiyouEnScheduled(year, month);
                     else
                         _list = SkdUtil.GetHelperEnScheduled(year, month);
                     RefreshViewMonthly();
                     break;
                 case 1:
-                    if (SelectedViewType == ViewType.Member)
+                    if (SelectedViewType == ViewType.Riyou)
                         _list = SkdUtil.GetRiyouDailyList(year, month, false);
                     else
                         _list = SkdUtil.GetHelperDailyList(year, month, false);
