@@ -26,6 +26,24 @@ namespace SoldaLix
             PeldevexCache.BuildHelperCache();
             PeldevexCache.BuildRiyouCache();
 
+            // Login is skipped only when both configs hide it, and helper 1 is then used. While
+            // the login window is open, closing it must not end the application.
+            ShutdownMode = ShutdownMode.OnExplicitShutdown;
+            if (PeldevexUtil.peldevex_config.HideLogin && PeldevexUtil.peldevex_config2.HideLogin)
+            {
+                LoginHelper.Set(PeldevexCache.GetHelperByID(1));
+            }
+            else
+            {
+                LoginWindow login = new LoginWindow();
+                if (login.ShowDialog() != true)
+                {
+                    Shutdown();
+                    return;
+                }
+                LoginHelper.Set(PeldevexCache.GetHelperByID(login.LoginUID));
+            }
+
             ShutdownMode = ShutdownMode.OnMainWindowClose;
         }
     }

@@ -11,9 +11,8 @@ namespace SoldaLix.Common
         public object Convert(object value, Type targetType, object parameter,
                               System.Globalization.CultureInfo culture)
         {
-            // HasFlag means a value with combined flags also checks every radio button whose flag
-            // it contains. For a zero-valued member, HasFlag is always true.
-            return ((Enum)value).HasFlag((Enum)parameter);
+            // Only the radio button of the current value is checked.
+            return value.Equals(parameter);
         }
 
         public object ConvertBack(object value, Type targetType, object parameter,
