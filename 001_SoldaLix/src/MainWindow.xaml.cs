@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Windows;
+using SoldaLix.ViewModel;
 
 namespace SoldaLix
 {
@@ -9,6 +10,7 @@ namespace SoldaLix
         public MainWindow()
         {
             InitializeComponent();
+            this.DataContext = new MainViewModel();
             Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "selrodor\\peldevex\\"));
         }
 
