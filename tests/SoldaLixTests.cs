@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using SoldaLix.Util;
+using SoldaLix.ViewModel;
 using SynoTec.Util;
 using Xunit;
 
@@ -93,7 +94,7 @@ namespace Tests
         }
     }
 
-    public class SoldaLixNamingTests
+    public class SoldaLixFileTests
     {
         [Fact]
         public void OutputFileNameGetsTheNextFreeNumber()
@@ -125,6 +126,18 @@ namespace Tests
             Assert.Equal("火曜日", names.GetExcelSheetName("火曜日"));
             Assert.Equal("火曜日 (2)", names.GetExcelSheetName("火曜日"));
             Assert.Equal(6, names.Count);
+        }
+
+        [Fact]
+        public void WeeklyWindowListsComeBackFromTheirSavedXml()
+        {
+            // The weekly window saves its three client lists on OK and restores them when opened.
+            var xml = new ExcelWeeklySetting { preusers = new[] { 11, 10 }, excludeusers = new[] { 12 }, timespusers = new int[0] }.SerializeToXml();
+            var back = xml.DeserializeFromXml<ExcelWeeklySetting>();
+
+            Assert.Equal(new[] { 11, 10 }, back.preusers);
+            Assert.Equal(new[] { 12 }, back.excludeusers);
+            Assert.Empty(back.timespusers);
         }
     }
 }
