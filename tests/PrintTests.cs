@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using System.IO;
 using System.Net;
-using System.Text;
 using SynoTec;
 using SynoTec.Model.User;
 using SynoTec.Util;
@@ -11,25 +10,20 @@ namespace Tests
 {
     // Print jobs: SkdBuilder fills the template\*.tpl.html files and writes the page under the
     // personal folder's selrodor\peldevex\, which is what the print screens show and print.
+    [Collection("db")]
     public class PrintTests
     {
         const int Riy = 7, Hlp = 5;
 
-        static PrintTests()
+        public PrintTests()
         {
-            PeldevexUtil.peldevex_config = new PeldevexConfig { DbType = DatabaseType.MySQL, DbParam1 = "peldevex_print", DbParam2 = "peldevex", DbParam3 = "peldevex", DbParam4 = "127.0.0.1" };
-            using (var db = new PeldevexDbCore(PeldevexUtil.peldevex_config))
-            {
-                foreach (var t in new[] { "scd", "scdsub", "helper", "riyou", "service" }) db.ExecSqlQuery("DELETE FROM " + t);
-                db.ExecSqlQuery("INSERT INTO service (code, txtS, txtL, red, green, blue) VALUES ('HK', '身体介護', '身体介護', 255, 128, 0)");
-                db.ExecSqlQuery("INSERT INTO riyou (id, name1, name2, kana, psbcd) VALUES (7, '山田', '花子', 'やまだ', 0)");
-                db.ExecSqlQuery("INSERT INTO helper (id, name1, name2, kana, nickname) VALUES (5, '佐藤', '一郎', 'さとう', 'さっちゃん')");
-                db.ExecSqlQuery("INSERT INTO scd (id, ymd, riy, srv, sthm, edhm) VALUES (11, 20260310, 7, 'HK', 930, 1100)");
-                db.ExecSqlQuery("INSERT INTO scdsub (scd, hlp, seiq) VALUES (11, 5, 1)");
-            }
-            PeldevexCache.BuildServiceCache();
-            PeldevexCache.BuildHelperCache();
-            PeldevexCache.BuildRiyouCache();
+            TestDb.Reset();
+            TestDb.Exec("INSERT INTO service (code, txtS, txtL, red, green, blue) VALUES ('HK', '身体介護', '身体介護', 255, 128, 0)");
+            TestDb.Exec("INSERT INTO riyou (id, name1, name2, kana, psbcd) VALUES (7, '山田', '花子', 'やまだ', 0)");
+            TestDb.Exec("INSERT INTO helper (id, name1, name2, kana, nickname) VALUES (5, '佐藤', '一郎', 'さとう', 'さっちゃん')");
+            TestDb.Exec("INSERT INTO scd (id, ymd, riy, srv, sthm, edhm) VALUES (11, 20260310, 7, 'HK', 930, 1100)");
+            TestDb.Exec("INSERT INTO scdsub (scd, hlp, seiq) VALUES (11, 5, 1)");
+            TestDb.BuildCaches();
         }
 
         static string Create(SkdBuilder b)
