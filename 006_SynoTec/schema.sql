@@ -84,7 +84,8 @@ CREATE TABLE scd (
   haiben INT NOT NULL DEFAULT -1,
   ksthm INT NOT NULL DEFAULT 0,
   kedhm INT NOT NULL DEFAULT 0,
-  ksvcd INT NOT NULL DEFAULT -1,
+  -- 0 for visits entered in the program: the previous-month copy selects them by ksvcd=0
+  ksvcd INT NOT NULL DEFAULT 0,
   ninzu TINYINT UNSIGNED NOT NULL DEFAULT 1,
   syokai TINYINT UNSIGNED NOT NULL DEFAULT 0,
   kinkyu TINYINT UNSIGNED NOT NULL DEFAULT 0,

@@ -127,7 +127,7 @@ namespace Tests
             edit.RiyouEvent.sthm = 930;
             edit.Save();
 
-            var log = HistoryLogSvc.GetLogBySkd(ev.RiyouEvent.id).Single();
+            var log = HistoryLogSvc.GetLogBySkd(ev.RiyouEvent.id).Single(l => l.evntype != (int)HistoryLogType.SkdAdd);
             Assert.Equal((int)HistoryLogType.SkdChange, log.evntype);
             Assert.Equal("始:930", log.memo);
             Assert.Equal(20260105, log.ymd);

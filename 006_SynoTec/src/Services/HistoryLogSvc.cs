@@ -180,8 +180,6 @@ namespace SynoTec.Services
         public static void HistoryLog(HistoryLogType type, RiyouEvent re, AttendHelper[] ahs)
         {
             if (!PeldevexUtil.peldevex_config2.EnableLog) { return; }
-            // SkdAdd is never recorded through this overload.
-            if (type == HistoryLogType.SkdAdd) { return; }
             HistoryLog log = new HistoryLog();
             log.evntype = (int)type;
             log.scd     = re.id;

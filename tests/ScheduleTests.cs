@@ -1,0 +1,396 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using SynoTec;
+using SynoTec.Domain;
+using SynoTec.Model;
+using SynoTec.Model.Schedule;
+using SynoTec.Services;
+using SynoTec.Util;
+using SynoTec.View;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// The schedule jobs of the client and helper screens, through the library code they call.
+    /// Client 5 has service 11 from 2027-01-01 to 2027-03-15; 900 is a staff "other" entry (time off);
+    /// helpers 2 and 3 are ordinary staff. Dates lie in 2027 so that they are in the future.
+    /// </summary>
+    [Collection("db")]
+    public class ScheduleTests
+    {
+        const int Ym = 202703, Day = 20270303;
+
+        public ScheduleTests()
+        {
+            TestDb.Reset();
+            TestDb.Exec("INSERT INTO riyou (id,name1,kana,psbcd) VALUES (5,'山田','ﾔﾏﾀﾞ',1001),(6,'川口','ｶﾜｸﾞﾁ',1002);" +
+                "INSERT INTO riyou (id,name1,seqcd,psbcd,nouse) VALUES (900,'休み','1',-1,0),(901,'会議','2',-1,0),(902,'旧','3',-1,1);" +
+                "INSERT INTO service (code,txtS,txtL) VALUES ('11','身体','身体介護'),('OT','他','その他');" +
+                "INSERT INTO riyousub (riy,srv,stymd,edymd,onemax) VALUES (5,'11',20270101,20270315,90),(6,'11',20270101,20271231,0);" +
+                "INSERT INTO helper (id,name1,kana,level) VALUES (2,'佐藤','ｻﾄｳ',32),(3,'鈴木','ｽｽﾞｷ',32);");
+            TestDb.BuildCaches();
+            LoginHelper.Set(PeldevexCache.GetHelperByID(1));
+            PeldevexUtil.peldevex_config2.EnableLog = true;
+        }
+
+        static RiyouEventEx Visit(int ymd, int riy, int st, int ed, params int[] hlps)
+        {
+            var ev = RiyouEventEx.CreateRiyouEvent(ymd, riy);
+            ev.RiyouEvent.srv = "11";
+            ev.RiyouEvent.sthm = st;
+            ev.RiyouEvent.edhm = ed;
+            foreach (var h in hlps) ev.AttendHelpers.Add(new AttendHelper { hlp = h, seiq = 1 });
+            ev.Save();
+            return ev;
+        }
+
+        static int Count(string sql) { return Convert.ToInt32(TestDb.Scalar(sql)); }
+
+        [Fact]
+        public void VisitIsAddedGivenHelpersTimedAndDeletedWithItsScdsubRows()
+        {
+            var id = Visit(Day, 5, 900, 1000, 2).RiyouEvent.id;
+
+            // ScInputRiyA: edit the visit
+            var edit = new RiyouEventEx(id);
+            edit.RiyouEvent.edhm = 1030;
+            Assert.False(edit.ValidateAttendHelpers());
+            edit.Save();
+
+            // ScInputDok: keep helper 2 as main, add helper 3
+            var dok = new RiyouEventEx(id);
+            var dkhlps = dok.GetAttendHelpersWithout(2).ToList();
+            dkhlps.Add(new AttendHelper { hlp = 3 });
+            dok.SaveNewAttendHelpers(dkhlps.ToArray(), 2);
+
+            // ScInputHlp: in/out times of helper 3
+            var ahx = new RiyouEventEx(id).GetAttendHelperEx(3);
+            var vm = new ScInputHlpData(ahx.AttendHelper) { InHm = "0905", OutHm = "1025" };
+            vm.BindResult();
+            ahx.Save();
+
+            var read = RiyouEventProvider.GetMthRiyouEventsByR(Ym, 5).Single();
+            Assert.Equal(1030, read.edhm);
+            Assert.Equal(new[] { 2, 3 }, read.attend.Select(a => a.hlp).OrderBy(h => h));
+            Assert.Equal(905, Count("SELECT inhm FROM scdsub WHERE hlp=3 AND scd=" + id));
+            Assert.Equal(1025, Count("SELECT outhm FROM scdsub WHERE hlp=3 AND scd=" + id));
+
+            new RiyouEventEx(id).Delete();
+            Assert.Empty(RiyouEventProvider.GetMthRiyouEventsByR(Ym, 5));
+            Assert.Equal(0, Count("SELECT COUNT(*) FROM scdsub WHERE scd=" + id));
+        }
+
+        [Fact]
+        public void EachScheduleChangeIsLoggedAndShownInTheHistory()
+        {
+            var ev = Visit(Day, 5, 900, 1000);
+            var id = ev.RiyouEvent.id;
+            var edit = new RiyouEventEx(id);
+            edit.AttendHelpers.Add(new AttendHelper { hlp = 2 });
+            edit.Save();
+            edit.RiyouEvent.sthm = 930;
+            edit.Save();
+            edit.Delete();
+
+            var logs = HistoryLogSvc.GetLogBySkd(id).OrderBy(l => l.id).ToArray();
+            Assert.Equal(new[] { (int)HistoryLogType.SkdAdd, (int)HistoryLogType.SkdHlpChg, (int)HistoryLogType.SkdChange, (int)HistoryLogType.SkdRemove },
+                logs.Select(l => l.evntype));
+            Assert.Equal("IN:佐藤", logs[1].memo);
+            Assert.Equal("始:930", logs[2].memo);
+            Assert.Equal(4, HistoryLogSvc.GetLogByDay(Day, true).Length);
+            Assert.Equal(new[] { "追加", "ﾍﾙﾊﾟ変更", "変更", "削除" }, logs.Select(l => HistoryLogSvc.GetString(l)[1]));
+            Assert.Equal(4, HistoryLogSvc.GetLog().Length);
+
+            // Staff time off is left out of the client-side day history
+            var off = RiyouEventEx.CreateHelperEvent(Day);
+            off.RiyouEvent.riy = 900;
+            off.RiyouEvent.sthm = 1300;
+            off.RiyouEvent.edhm = 1400;
+            off.AttendHelpers.Add(new AttendHelper { hlp = 3 });
+            off.Save();
+            off.Delete();
+            Assert.Equal(4, HistoryLogSvc.GetLogByDay(Day, true).Length);
+            Assert.Equal(6, HistoryLogSvc.GetLogByDay(Day, false).Length);
+        }
+
+        [Fact]
+        public void DeletingAMonthRemovesOnlyThatClientsMonthAndItsScdsubRows()
+        {
+            var a = Visit(Day, 5, 900, 1000, 2).RiyouEvent.id;
+            Visit(20270331, 5, 900, 1000, 3);
+            var next = Visit(20270401, 5, 900, 1000, 2).RiyouEvent.id;
+            var other = Visit(Day, 6, 1100, 1200, 2).RiyouEvent.id;
+
+            VariousService.DeleteAllSkd(2027, 3, 5);
+
+            Assert.Empty(RiyouEventProvider.GetMthRiyouEventsByR(Ym, 5));
+            Assert.Equal(0, Count("SELECT COUNT(*) FROM scdsub WHERE scd NOT IN (" + next + "," + other + ")"));
+            Assert.Single(RiyouEventProvider.GetMthRiyouEventsByR(202704, 5));
+            Assert.Single(RiyouEventProvider.GetMthRiyouEventsByR(Ym, 6));
+            Assert.Equal(0, Count("SELECT COUNT(*) FROM scd WHERE id=" + a));
+        }
+
+        [Fact]
+        public void FreeMemoIsStoredChangedAndClearedPerCell()
+        {
+            // ScdRiyou2 keys a memo by yyyymm * 100 + calendar cell
+            int ymc = Ym * 100 + 10;
+            var memo = new FreeMemoEx('r', 5, ymc, 3);
+            Assert.Equal("", memo.FreeMemo.memo);
+            memo.FreeMemo.memo = "家族'来訪'";
+            memo.Save();
+
+            var again = new FreeMemoEx('r', 5, ymc, 3);
+            Assert.Equal("家族'来訪'", again.FreeMemo.memo);
+            again.FreeMemo.memo = "通院";
+            again.Save();
+            Assert.Equal("通院", RiyouEventProvider.GetFreeMemos('r', 5, Ym).Single().memo);
+            Assert.Empty(RiyouEventProvider.GetFreeMemos('h', 5, Ym));
+
+            again = new FreeMemoEx('r', 5, ymc, 3);
+            again.FreeMemo.memo = "";
+            again.Save();
+            Assert.Empty(RiyouEventProvider.GetFreeMemos('r', 5, Ym));
+        }
+
+        [Fact]
+        public void VisitPastedIntoTheNextMonthKeepsItsHelpersUnlessBooked()
+        {
+            // ScdRiyou2: copy on one day, paste on another (ScdRiyClip.hlp is the first helper)
+            var src = new RiyouEventEx(Visit(20270226, 5, 900, 1000, 2, 3).RiyouEvent.id);
+            Visit(Day, 6, 930, 1030, 3);
+
+            Assert.Equal(CopyState.RemovedHelper, src.CopyToR(Day, 2));
+            Assert.Equal("鈴木", src.HlpResetNames);
+            var copy = RiyouEventProvider.GetMthRiyouEventsByR(Ym, 5).Single();
+            Assert.Equal(900, copy.sthm);
+            Assert.Equal(2, copy.attend.Single().hlp);
+
+            Assert.Equal(CopyState.OK, src.CopyToR(20270304, 2));
+            Assert.Equal(2, RiyouEventProvider.GetDayRiyouEventsByH(20270304, 3).Length + RiyouEventProvider.GetDayRiyouEventsByH(20270304, 2).Length);
+        }
+
+        [Fact]
+        public void CopyIsRefusedForAnExpiredServiceOrAClientAlreadyBooked()
+        {
+            var src = new RiyouEventEx(Visit(20270226, 5, 900, 1000, 2).RiyouEvent.id);
+
+            Assert.Equal(CopyState.ExpiredService, src.CopyToR(20270316, 2));
+            Assert.Equal(CopyState.ExpiredService, src.CopyToH(20270316, 3));
+
+            Visit(Day, 5, 930, 1100);
+            PeldevexUtil.peldevex_config2.EnableRiyBk = true;
+            Assert.Equal(CopyState.DoubleBooking, src.CopyToR(Day, 2));
+            PeldevexUtil.peldevex_config2.EnableRiyBk = false;
+            Assert.Equal(CopyState.OK, src.CopyToR(Day, 2));
+            Assert.Equal(2, RiyouEventProvider.GetDayRiyouEventsByR(Day, 5).Length);
+        }
+
+        [Fact]
+        public void MonthIsCopiedFromTheTemplateSheetSkippingExpiredAndOverlongDays()
+        {
+            // MthTemplate: a sheet is a month grid of weeks (cell = week * 7 + weekday). Wednesday
+            // 9:00-10:00 with helper 2 in weeks 1 to 3, Friday of week 1 9:00-11:00 (over the 90 minute limit)
+            foreach (byte cell in new byte[] { 3, 10, 17, 5 })
+            {
+                var t = new TemplateScdEx(0, cell, 5);
+                t.TemplateScd.srv = "11";
+                t.TemplateScd.sthm = 900;
+                t.TemplateScd.edhm = cell == 5 ? 1100 : 1000;
+                if (cell != 5) t.TemplateScdSubs.Add(new TemplateScdSub { hlp = 2, seiq = 1 });
+                t.Save();
+            }
+            Assert.Equal(4, TemplateScdProvider.GetMthTplScdByR(0, 5).Length);
+            Assert.Equal(3, TemplateScdProvider.GetMthTplScdByH(0, 2).Length);
+
+            // MthCopySelect: copy sheet 1 into March 2027 (the 1st is a Monday); the service ends on the 15th
+            var report = TemplateScdUtil.MonthCopyR(0, 2027, 3, 5);
+
+            var evs = RiyouEventProvider.GetMthRiyouEventsByR(Ym, 5);
+            Assert.Equal(new[] { 20270303, 20270310 }, evs.Select(e => e.ymd));
+            Assert.All(evs, e => Assert.Equal(2, e.attend.Single().hlp));
+            Assert.Equal(new[] { "E", "E" }, report.Select(r => r.Text));
+            Assert.Contains("20270305 身体 最大時間超え", report[0].SubItems[2].Text);
+            Assert.Contains("20270317 身体 期限切れ", report[1].SubItems[2].Text);
+            Assert.Equal(2, HistoryLogSvc.GetLog().Count(l => l.evntype == (int)HistoryLogType.SkdAdd));
+
+            // onlychk reports the same without writing
+            TemplateScdUtil.MonthCopyR(0, 2027, 3, 5, true);
+            Assert.Equal(2, RiyouEventProvider.GetMthRiyouEventsByR(Ym, 5).Length);
+        }
+
+        [Fact]
+        public void TemplateCopyDropsABookedHelperAndRefusesADoubleBookedClient()
+        {
+            var a = new TemplateScdEx(1, 3, 5);
+            a.TemplateScd.srv = "11";
+            a.TemplateScd.sthm = 900;
+            a.TemplateScd.edhm = 1000;
+            a.TemplateScdSubs.Add(new TemplateScdSub { hlp = 2, seiq = 1 });
+            a.Save();
+            var b = new TemplateScdEx(1, 4, 6);
+            b.TemplateScd.srv = "11";
+            b.TemplateScd.sthm = 930;
+            b.TemplateScd.edhm = 1030;
+            b.TemplateScdSubs.Add(new TemplateScdSub { hlp = 2, seiq = 1 });
+            b.Save();
+
+            var src = new TemplateScdEx(a.TemplateScd.id);
+            Assert.Equal(CopyState.RemovedHelper, src.CopyToR(1, 4));
+            Assert.Equal("佐藤", src.HlpResetNames);
+            Assert.Equal(CopyState.DoubleBooking, src.CopyToH(1, 4, 2));
+
+            PeldevexUtil.peldevex_config2.EnableRiyBk = true;
+            Assert.Equal(CopyState.DoubleBooking, src.CopyToR(1, 3));
+            Assert.Equal(3, TemplateScdProvider.GetMthTplScdByR(1, 5).Length + TemplateScdProvider.GetMthTplScdByR(1, 6).Length);
+        }
+
+        [Fact]
+        public void PreviousMonthCopyFindsTheVisitsAndCopiesHelpersWhoAreFree()
+        {
+            var id = Visit(20270224, 5, 900, 1000, 2, 3).RiyouEvent.id;
+            Visit(Day, 6, 900, 930, 3);
+
+            // PrevMonthCpyDlg picks the visits of a day by this query, then copies each with CopyToM
+            Assert.Equal(id, Count("SELECT id FROM scd WHERE ymd=20270224 AND riy=5 AND ksvcd=0 ORDER BY ymd,sthm"));
+            new RiyouEventEx(id).CopyToM(Day, true);
+            new RiyouEventEx(id).CopyToM(20270310, false);
+
+            var evs = RiyouEventProvider.GetMthRiyouEventsByR(Ym, 5);
+            Assert.Equal(new[] { Day, 20270310 }, evs.Select(e => e.ymd));
+            Assert.Equal(new[] { 2 }, evs[0].attend.Select(a => a.hlp));
+            Assert.Empty(evs[1].attend);
+        }
+
+        [Fact]
+        public void HelperMonthShowsAssignedVisitsAndTheUnassignedListTheRest()
+        {
+            Visit(Day, 5, 900, 1000, 2);
+            Visit(20270305, 6, 900, 1000, 3);
+            var none = Visit(20270305, 5, 1300, 1400).RiyouEvent.id;
+            var pair = Visit(20270306, 6, 1300, 1400, 3);
+            pair.RiyouEvent.ninzu = 2;
+            pair.Save();
+            Visit(20270401, 5, 900, 1000);
+
+            Assert.Equal(new[] { Day }, RiyouEventProvider.GetMthRiyouEventsByH(Ym, 2).Select(e => e.ymd));
+            Assert.Equal(new[] { 20270305, 20270306 }, RiyouEventProvider.GetMthRiyouEventsByH(Ym, 3).Select(e => e.ymd));
+
+            var notSet = RiyouEventProvider.GetMthNotSetRiyouEvents(Ym);
+            Assert.Equal(new[] { none, pair.RiyouEvent.id }, notSet.Select(e => e.id));
+            Assert.Empty(notSet[0].attend);
+            Assert.Equal(3, notSet[1].attend.Single().hlp);
+        }
+
+        [Fact]
+        public void TimeOffSavedThroughTheSpecialScheduleShowsInTheHelpersMonth()
+        {
+            var others = RiyouEx.GetHelperOthers();
+            Assert.Equal(new[] { 900, 901 }, others.Select(o => o.id));
+
+            // SpScdRegs for a new entry: the first other type is preselected
+            var ex = RiyouEventEx.CreateHelperEvent(Day);
+            var vm = new SpScdRegData(others);
+            vm.UpdateModelTo(ex.RiyouEvent);
+            Assert.False(vm.CanSubmit);
+            vm.StHm = "1300";
+            vm.EdHm = "1700";
+            vm.Memo1 = "通院";
+            Assert.True(vm.CanSubmit);
+            Assert.True(vm.BindResult());
+            ex.AttendHelpers.Add(new AttendHelper { hlp = 2 });
+            Assert.False(ex.ValidateAttendHelpers());
+            ex.Save();
+
+            var ev = RiyouEventProvider.GetMthRiyouEventsByH(Ym, 2).Single();
+            Assert.Equal("OT", ev.srv);
+            Assert.Equal(900, ev.riy);
+            Assert.Equal(1300, ev.sthm);
+            Assert.Equal("通院", ev.memo1);
+            Assert.Single(RiyouEventProvider.GetMthRiyouEventsByR(Ym, 900));
+
+            // Reopened: the stored values come back; changing the type moves it to the meeting list
+            var edit = new RiyouEventEx(ev.id);
+            var vm2 = new SpScdRegData(others);
+            vm2.UpdateModelTo(edit.RiyouEvent, edit.Exists);
+            Assert.Equal("1300", vm2.StHm);
+            Assert.Equal("1700", vm2.EdHm);
+            vm2.SpScdTypValue = 901;
+            Assert.True(vm2.BindResult());
+            edit.Save();
+            Assert.Empty(RiyouEventProvider.GetMthRiyouEventsByR(Ym, 900));
+            Assert.Single(RiyouEventProvider.GetMthRiyouEventsByR(Ym, 901));
+        }
+
+        [Fact]
+        public void DayListGroupsEachHelpersVisitsByDay()
+        {
+            Visit(Day, 5, 1300, 1400, 3);
+            Visit(Day, 6, 900, 1000, 2, 3);
+            Visit(20270305, 5, 900, 1000, 2);
+
+            var list = SkdUtil.GetHelperDailyList(2027, 3);
+
+            Assert.Equal(new[] { Day, Day, 20270305 }, list.Select(d => d.ymd));
+            Assert.Equal(new[] { 2, 3, 2 }, list.Select(d => d.user.id));
+            Assert.Equal(new[] { 900, 1300 }, list[1].items.Select(i => i.sthm));
+            Assert.Equal("身体", list[1].items[0].service.txtS);
+            Assert.Equal(1, list[1].items[0].users[PeldevexCache.GetRiyouByID(6)]);
+
+            // ScdHelperDay shows the day by helper through GetDayRiyouEvents
+            var day = RiyouEventProvider.GetDayRiyouEvents(Day);
+            Assert.Equal(new[] { 2, 3, 3 }, day.SelectMany(e => e.attend).Select(a => a.hlp));
+        }
+
+        [Fact]
+        public void HelperBookedTwiceAtOneTimeIsDropped()
+        {
+            Visit(Day, 6, 900, 1000, 2);
+
+            var ev = RiyouEventEx.CreateRiyouEvent(Day, 5);
+            ev.RiyouEvent.srv = "11";
+            ev.RiyouEvent.sthm = 930;
+            ev.RiyouEvent.edhm = 1030;
+            ev.AttendHelpers.Add(new AttendHelper { hlp = 2 });
+            ev.AttendHelpers.Add(new AttendHelper { hlp = 3 });
+            Assert.True(ev.ValidateAttendHelpers());
+            Assert.Equal("佐藤", ev.HlpResetNames);
+            Assert.Equal(new[] { 3 }, ev.AttendHelpers.Select(a => a.hlp));
+
+            // Back to back is not a clash, unless a gap between visits is set
+            Assert.False(UserService.IsBookingH(2, Day, 1000, 1100));
+            PeldevexUtil.peldevex_config2.InterScdMin = 15;
+            Assert.True(UserService.IsBookingH(2, Day, 1000, 1100));
+            Assert.Equal(BookingState.InterBooking, UserService.GetBookingStateH(2, Day, 1000, 1100));
+            Assert.Equal(BookingState.Booking, UserService.GetBookingStateH(2, Day, 945, 1100));
+        }
+
+        [Fact]
+        public void OwnerClientsAreThoseOfTheLoginHelpersGroups()
+        {
+            // GrpMenu: a group is added, then its members are saved
+            PeldevexRoleManager.groups.Clear();
+            PeldevexRoleManager.SaveGroups();
+            var g = new Groups { leader = 2, name = "北", hlps = new HelperGroup[0], riys = new RiyouGroup[0] };
+            PeldevexRoleManager.groups.Add(g);
+            PeldevexRoleManager.SaveGroups();
+            g.hlps = new[] { new HelperGroup { grp = g.id, hlp = 3 } };
+            g.riys = new[] { new RiyouGroup { grp = g.id, riy = 5 } };
+            PeldevexRoleManager.SaveGroups();
+            Assert.Equal(5, Count("SELECT riy FROM riyougroup WHERE grp=" + g.id));
+
+            LoginHelper.Set(PeldevexCache.GetHelperByID(3));
+            Assert.Equal(new[] { g.id }, LoginHelper.grp);
+            Assert.Equal(new[] { 5 }, PeldevexRoleManager.GetOwnerRiyous());
+            Assert.Equal(new[] { 2, 3 }, PeldevexRoleManager.GetOwnerHelpers().Distinct().OrderBy(h => h));
+
+            LoginHelper.Set(PeldevexCache.GetHelperByID(1));
+            Assert.Null(LoginHelper.grp);
+
+            PeldevexRoleManager.groups.Clear();
+            PeldevexRoleManager.SaveGroups();
+        }
+    }
+}
