@@ -325,6 +325,65 @@ namespace Tests
         }
 
         [Fact]
+        public void SharedTimeOffIsSplitOrLeftPerHelper()
+        {
+            // SpScdReg for helper 3 on a meeting shared by helpers 2 and 3
+            var meet = RiyouEventEx.CreateHelperEvent(Day);
+            meet.RiyouEvent.riy = 901;
+            meet.RiyouEvent.sthm = 1300;
+            meet.RiyouEvent.edhm = 1400;
+            meet.AttendHelpers.Add(new AttendHelper { hlp = 2 });
+            meet.AttendHelpers.Add(new AttendHelper { hlp = 3 });
+            meet.Save();
+            var id = meet.RiyouEvent.id;
+
+            // A new time for helper 3 only moves helper 3 to an entry of its own
+            var reg = new RiyouEventEx(id);
+            var vm = new SpScdRegData(RiyouEx.GetHelperOthers());
+            vm.UpdateModelTo(reg.RiyouEvent, reg.Exists);
+            vm.EdHm = "1500";
+            Assert.True(vm.BindResult());
+            reg.SaveHelperOther(3);
+            Assert.Equal(1400, RiyouEventProvider.GetDayRiyouEventsByH(Day, 2).Single().edhm);
+            var own = RiyouEventProvider.GetDayRiyouEventsByH(Day, 3).Single();
+            Assert.NotEqual(id, own.id);
+            Assert.Equal(1500, own.edhm);
+            Assert.Equal(new[] { "13:00-14:00 佐藤", "13:00-15:00 鈴木" }, RiyouEventProvider.GetDayRiyouEventsByO(Day, 901).Select(RiyouEventFormatter.ToScdHelperOtherString));
+
+            // Leaving: the entry stays for the others and goes with its last helper
+            new RiyouEventEx(own.id).DeleteHelperOther(3);
+            new RiyouEventEx(id).DeleteHelperOther(2);
+            Assert.Equal(0, Count("SELECT COUNT(*) FROM scd") + Count("SELECT COUNT(*) FROM scdsub"));
+        }
+
+        [Fact]
+        public void HelperScreenPasteCopiesToTheChosenHelperOrTheUnassignedList()
+        {
+            var src = new RiyouEventEx(Visit(20270226, 5, 900, 1000, 2).RiyouEvent.id);
+
+            // ScdHelper2, a helper's month: a client visit is pasted back onto the helper it came from
+            Assert.Equal(CopyState.OK, src.CopyToH(Day, 2));
+            Assert.Equal(new[] { 2 }, RiyouEventProvider.GetMthRiyouEventsByR(Ym, 5).Single().attend.Select(a => a.hlp));
+            Assert.Equal(CopyState.DoubleBooking, src.CopyToH(Day, 2));
+
+            // the unassigned list (CopyToR with 1): a copy without helpers unless the user may copy them
+            LoginHelper.Set(PeldevexCache.GetHelperByID(2));
+            Assert.Equal(CopyState.OK, src.CopyToR(20270305, 1));
+            Assert.Equal(new[] { "09:00～10:00 身体 山田" }, RiyouEventProvider.GetDayNotSetRiyouEvents(20270305).Select(RiyouEventFormatter.ToScSelectNoHlpString));
+
+            // the others view: a staff entry is copied with all its helpers
+            var off = RiyouEventEx.CreateHelperEvent(20270226);
+            off.RiyouEvent.riy = 900;
+            off.RiyouEvent.sthm = 1300;
+            off.RiyouEvent.edhm = 1700;
+            off.AttendHelpers.Add(new AttendHelper { hlp = 2 });
+            off.Save();
+            Assert.Equal(CopyState.OK, new RiyouEventEx(off.RiyouEvent.id).CopyToH(Day));
+            Assert.Equal(2, RiyouEventProvider.GetDayRiyouEventsByO(Day, 900).Single().attend.Single().hlp);
+            Assert.Equal(CopyState.DoubleBooking, new RiyouEventEx(off.RiyouEvent.id).CopyToH(Day));
+        }
+
+        [Fact]
         public void DayListGroupsEachHelpersVisitsByDay()
         {
             Visit(Day, 5, 1300, 1400, 3);
