@@ -83,6 +83,36 @@ namespace Tests
         }
 
         [Fact]
+        public void VisitEnteredInTheInputFormIsStoredAndReopened()
+        {
+            // ScInputRiy: a new visit for client 5; the service list ends with the "other" entry
+            var ex = RiyouEventEx.CreateRiyouEvent(Day, 5);
+            var vm = new ScInputRiyData(ex);
+            vm.RefreshRiyouServices(ex.GetRiyouServices());
+            Assert.Equal(new[] { "11", "OT" }, vm.SrvList.Select(i => i.Code));
+            vm.StHm = "0900";
+            vm.EdHm = "1100";
+            Assert.Equal("最大時間を超えています。", vm["TimeRange"]);
+            vm.EdHm = "1030";
+            vm.Memo1 = "鍵";
+            vm.Taion = "36.5";
+            Assert.True(vm.CanSubmit);
+            vm.BindResult();
+            ex.Save();
+
+            // ScInputRiyA reopens it from the calendar item
+            var a = new RiyouEventEx(RiyouEventProvider.GetMthRiyouEventsByR(Ym, 5).Single().id);
+            var vm2 = new ScInputRiyData(a);
+            vm2.RefreshRiyouServices(a.GetRiyouServices(), false);
+            Assert.Equal("0900", vm2.StHm);
+            Assert.Equal("36.5", vm2.Taion);
+            Assert.Equal("身体介護", a.Service.txtL);
+            Assert.Equal("山田", a.Riyou.name1);
+            Assert.Equal("2027/3/3", RiyouEventFormatter.ToScInputRiyString(a.RiyouEvent));
+            Assert.Equal("09:00～10:30 身体", RiyouEventFormatter.ToScSelectRiyString(a.RiyouEvent));
+        }
+
+        [Fact]
         public void EachScheduleChangeIsLoggedAndShownInTheHistory()
         {
             var ev = Visit(Day, 5, 900, 1000);
@@ -381,6 +411,29 @@ namespace Tests
             Assert.Equal(CopyState.OK, new RiyouEventEx(off.RiyouEvent.id).CopyToH(Day));
             Assert.Equal(2, RiyouEventProvider.GetDayRiyouEventsByO(Day, 900).Single().attend.Single().hlp);
             Assert.Equal(CopyState.DoubleBooking, new RiyouEventEx(off.RiyouEvent.id).CopyToH(Day));
+        }
+
+        [Fact]
+        public void VisitAndMemoShowInTheClientAndHelperCalendars()
+        {
+            Visit(Day, 5, 900, 1000, 2);
+            var memo = new FreeMemoEx('h', 2, Ym * 100 + 40, 0);
+            memo.FreeMemo.memo = "研修";
+            memo.Save();
+            // March 2027 starts on a Monday, so the 3rd is cell 3
+            using (var riy = new PeldevexCalendarRiy())
+            using (var hlp = new PeldevexCalendarHlp())
+            {
+                riy.SetYearMonth(2027, 3);
+                riy.ResetAllCellDataByRiy(5, RiyouEventProvider.GetMthRiyouEventsByR(Ym, 5), RiyouEventProvider.GetFreeMemos('r', 5, Ym));
+                Assert.Equal(1, riy.GetCellDataNum(3));
+                hlp.SetYearMonth(2027, 3);
+                hlp.ResetAllCellDataByHlp(RiyouEventProvider.GetMthRiyouEventsByH(Ym, 2), RiyouEventProvider.GetFreeMemos('h', 2, Ym));
+                Assert.Equal(1, hlp.GetCellDataNum(3));
+                Assert.Equal(1, hlp.GetCellDataNum(40));
+                hlp.ResetAllCellDataByHlp(RiyouEventProvider.GetMthNotSetRiyouEvents(Ym));
+                Assert.Equal(0, hlp.GetCellDataNum(3));
+            }
         }
 
         [Fact]
