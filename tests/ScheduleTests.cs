@@ -254,18 +254,27 @@ namespace Tests
         [Fact]
         public void TemplateCopyDropsABookedHelperAndRefusesADoubleBookedClient()
         {
+            // ScInputTpl: a template entry on sheet 2, cell 3, with helper 2 (ScInputDokTpl)
             var a = new TemplateScdEx(1, 3, 5);
-            a.TemplateScd.srv = "11";
-            a.TemplateScd.sthm = 900;
-            a.TemplateScd.edhm = 1000;
+            var vm = new ScInputTplData(a);
+            vm.RefreshRiyouServices(a.GetRiyouServices());
+            vm.StHm = "0900";
+            vm.EdHm = "1000";
+            vm.Memo = "訪問";
+            Assert.True(vm.CanSubmit);
+            vm.BindResult();
             a.TemplateScdSubs.Add(new TemplateScdSub { hlp = 2, seiq = 1 });
+            Assert.False(a.ValidateAttendHelpers());
             a.Save();
+            Assert.Equal("訪問", TemplateScdProvider.GetCelTplScdByR(1, 3, 5).Single().memo);
             var b = new TemplateScdEx(1, 4, 6);
             b.TemplateScd.srv = "11";
             b.TemplateScd.sthm = 930;
             b.TemplateScd.edhm = 1030;
             b.TemplateScdSubs.Add(new TemplateScdSub { hlp = 2, seiq = 1 });
             b.Save();
+
+            Assert.Equal(new[] { b.TemplateScd.id }, TemplateScdUtil.GetBookingTemplateScds(1, 2, 4, 900, 1000, 0).Select(t => t.id));
 
             var src = new TemplateScdEx(a.TemplateScd.id);
             Assert.Equal(CopyState.RemovedHelper, src.CopyToR(1, 4));
