@@ -252,6 +252,27 @@ namespace Tests
         }
 
         [Fact]
+        public void BulkCopyByHelperCopiesASharedTemplateOnce()
+        {
+            var t = new TemplateScdEx(0, 3, 6);
+            t.TemplateScd.srv = "11";
+            t.TemplateScd.sthm = 900;
+            t.TemplateScd.edhm = 1000;
+            t.TemplateScdSubs.Add(new TemplateScdSub { hlp = 2, seiq = 1 });
+            t.TemplateScdSubs.Add(new TemplateScdSub { hlp = 3, seiq = 0 });
+            t.Save();
+
+            var first = TemplateScdUtil.MonthCopyH(0, 2027, 3, 2, false, new int[0]);
+            Assert.Empty(first.Item1);
+            Assert.Equal(new[] { t.TemplateScd.id }, first.Item2);
+            TemplateScdUtil.MonthCopyH(0, 2027, 3, 3, false, first.Item2);
+
+            var ev = RiyouEventProvider.GetMthRiyouEventsByR(Ym, 6).Single();
+            Assert.Equal(Day, ev.ymd);
+            Assert.Equal(new[] { 2, 3 }, ev.attend.Select(a => a.hlp).OrderBy(h => h));
+        }
+
+        [Fact]
         public void TemplateCopyDropsABookedHelperAndRefusesADoubleBookedClient()
         {
             // ScInputTpl: a template entry on sheet 2, cell 3, with helper 2 (ScInputDokTpl)
