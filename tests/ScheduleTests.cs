@@ -481,9 +481,19 @@ namespace Tests
             Assert.Equal("身体", list[1].items[0].service.txtS);
             Assert.Equal(1, list[1].items[0].users[PeldevexCache.GetRiyouByID(6)]);
 
-            // ScdHelperDay shows the day by helper through GetDayRiyouEvents
+            // ScdHelperDay shows the day by helper through GetDayRiyouEvents; a click finds the scdsub row
             var day = RiyouEventProvider.GetDayRiyouEvents(Day);
             Assert.Equal(new[] { 2, 3, 3 }, day.SelectMany(e => e.attend).Select(a => a.hlp));
+            using (var sc = new PeldevexHlpDaySc())
+            {
+                sc.InitData();
+                sc.AddHelper(2, "佐藤");
+                sc.AddHelper(3, "鈴木");
+                sc.AddScd(1, day[1].attend[0].id, RiyouEventFormatter.ToScdHelperString(day[1]), 0, 0, 0);
+                Assert.Equal(day[1].attend[0].id, sc.GetSelectedScdsub(new System.Windows.Forms.MouseEventArgs(System.Windows.Forms.MouseButtons.Left, 1, 90, 45, 0)));
+                Assert.Equal(0, sc.GetSelectedScdsub(new System.Windows.Forms.MouseEventArgs(System.Windows.Forms.MouseButtons.Left, 1, 90, 5, 0)));
+            }
+            Assert.Equal("13:00-14:00 山田", RiyouEventFormatter.ToScdHelperString(day[1]));
         }
 
         [Fact]
