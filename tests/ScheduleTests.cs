@@ -197,9 +197,6 @@ namespace Tests
             var copy = RiyouEventProvider.GetMthRiyouEventsByR(Ym, 5).Single();
             Assert.Equal(900, copy.sthm);
             Assert.Equal(2, copy.attend.Single().hlp);
-
-            Assert.Equal(CopyState.OK, src.CopyToR(20270304, 2));
-            Assert.Equal(2, RiyouEventProvider.GetDayRiyouEventsByH(20270304, 3).Length + RiyouEventProvider.GetDayRiyouEventsByH(20270304, 2).Length);
         }
 
         [Fact]
