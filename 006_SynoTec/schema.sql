@@ -254,3 +254,6 @@ INSERT INTO operation_permission (level,name) VALUES
 -- (pass is Base64 of SHA-1 over the ASCII password, as HelperEx and the login screens compare it)
 INSERT INTO helper (id, name1, name2, kana, user, pass, level) VALUES
 (1, '管理者', '', 'カンリシャ', 'admin', '0DPiKuNIrrVmD8IUCuw1hQxNqZc=', 112);
+
+-- The other service (PeldevexUtil.SRV_OTHER) that staff time off and meetings are booked under
+INSERT INTO service (code, txtS, txtL) VALUES ('OT', '他', 'その他');

@@ -65,7 +65,7 @@ namespace Tests
             Assert.Equal(5, PeldevexCache.GetRiyouByCode(1001).id);
             Assert.True(PeldevexCache.GetRiyouByID(5).syukflag);
             Assert.Equal(200, PeldevexCache.GetService("11").red);
-            Assert.Equal(2, PeldevexCache.GetSrvNum());
+            Assert.Equal(3, PeldevexCache.GetSrvNum());
             Assert.Equal(2, PeldevexCache.GetServiceK(1111).ninzu);
             Assert.Equal(new[] { "12" }, PeldevexCache.GetRiyouServicesByYmd(5, 20260301).Select(n => n.srv));
         }

@@ -27,7 +27,7 @@ namespace Tests
             TestDb.Reset();
             TestDb.Exec("INSERT INTO riyou (id,name1,kana,psbcd) VALUES (5,'山田','ﾔﾏﾀﾞ',1001),(6,'川口','ｶﾜｸﾞﾁ',1002);" +
                 "INSERT INTO riyou (id,name1,seqcd,psbcd,nouse) VALUES (900,'休み','1',-1,0),(901,'会議','2',-1,0),(902,'旧','3',-1,1);" +
-                "INSERT INTO service (code,txtS,txtL) VALUES ('11','身体','身体介護'),('OT','他','その他');" +
+                "INSERT INTO service (code,txtS,txtL) VALUES ('11','身体','身体介護');" +
                 "INSERT INTO riyousub (riy,srv,stymd,edymd,onemax) VALUES (5,'11',20270101,20270315,90),(6,'11',20270101,20271231,0);" +
                 "INSERT INTO helper (id,name1,kana,level) VALUES (2,'佐藤','ｻﾄｳ',32),(3,'鈴木','ｽｽﾞｷ',32);");
             TestDb.BuildCaches();

@@ -22,7 +22,7 @@ namespace Tests
             TestDb.Exec(
                 "INSERT INTO helper (id,name1,kana,level) VALUES (2,'佐藤','サトウ',1),(3,'田中','タナカ',1);" +
                 "INSERT INTO riyou (id,name1,kana,psbcd) VALUES (10,'山田','ヤマダ',1001),(11,'鈴木','スズキ',1002),(12,'×','',-1);" +
-                "INSERT INTO service (code,txtS,txtL) VALUES ('11','身体','身体介護'),('12','家事','家事援助'),('OT','他','その他');" +
+                "INSERT INTO service (code,txtS,txtL) VALUES ('11','身体','身体介護'),('12','家事','家事援助');" +
                 "INSERT INTO scd (id,ymd,riy,srv,sthm,edhm,memo1) VALUES " +
                 "(1,20260803,10,'11',900,1000,'入浴'),(2,20260803,10,'12',1400,1500,''),(3,20260803,11,'11',1000,1100,''),"+
                 "(4,20260805,11,'11',900,930,''),(5,20260803,12,'OT',0,2400,''),(6,20260830,10,'11',900,1000,''),(7,20260901,10,'11',900,1000,'');" +
