@@ -34,7 +34,7 @@ namespace Peldevex
 
             labelVer.Text = "かいすけ Ver." + verStr;
 
-            if (LoginHelper.license > License.Trial)
+            if (LoginHelper.license > LicenseType.Free)
             {
                 RefreshInfoLabel();
             }

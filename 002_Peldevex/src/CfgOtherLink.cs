@@ -85,7 +85,7 @@ namespace Peldevex
                 frmPsb.ShowDialog();
             }
 
-            HistoryLogSvc.HistoryLog(SynoTec.Services.HistoryLogType.OtherOps,
+            HistoryLogSvc.HistoryLog(SynoTec.Services.HistoryLogType.PsbImport,
                             string.Format("{0}/{1}", monthPicker1.SelectedYear,
                                 monthPicker1.SelectedMonth));
 

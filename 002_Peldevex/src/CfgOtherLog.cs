@@ -27,7 +27,7 @@ namespace Peldevex
             checkBoxLog.Checked = PeldevexUtil.peldevex_config2.EnableLog;
             checkBoxLogin.Checked = PeldevexUtil.peldevex_config2.EnableLogLogin;
 
-            if (!PeldevexRoleManager.CurrentUserCan(KOps.ModifySetting))
+            if (!PeldevexRoleManager.CurrentUserCan(KOps.manage_settings_core))
             {
                 checkBoxLog.Enabled = false;
             }

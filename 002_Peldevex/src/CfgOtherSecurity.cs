@@ -38,9 +38,9 @@ namespace Peldevex
 			this.isLoaded = true;
 			this.checkBoxHideLogin.Checked = (SynoTec.PeldevexUtil.peldevex_config.HideLogin && SynoTec.PeldevexUtil.peldevex_config2.HideLogin);
 			this.textBoxAutoLock.Text = SynoTec.PeldevexUtil.peldevex_config2.MinForAutoLock.ToString();
-			// Users without CfgGlobalSecurity see the flag but cannot change it; Save still writes
+			// Users without manage_settings_core see the flag but cannot change it; Save still writes
 			// its current value.
-			if (!SynoTec.PeldevexRoleManager.CurrentUserCan(SynoTec.KOps.CfgGlobalSecurity))
+			if (!SynoTec.PeldevexRoleManager.CurrentUserCan(SynoTec.KOps.manage_settings_core))
 			{
 				this.checkBoxHideLogin.Enabled = false;
 			}

@@ -7,9 +7,9 @@ using System.Linq;
 using System.Windows.Forms;
 
 using SynoTec;
-using static SynoTec.Util.SkdBuilder;
 
 namespace Peldevex {
+	using static SynoTec.Util.SkdBuilder;
 	/// <summary>
 	/// 印刷フォント選択
 	/// </summary>

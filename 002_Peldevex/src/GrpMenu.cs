@@ -195,7 +195,7 @@ namespace Peldevex {
       // Assigning users is allowed only when exactly one member is selected and the current user
       // may set assignments for that worker's level; the button keeps its last state when the
       // selection becomes empty, because the method returns before this line.
-      btnTantoIn.Enabled = listBoxHlpG.SelectedItems.Count == 1 && PeldevexRoleManager.UserCan(item.Item2.level, KOps.SET_GROUP_TANTO);
+      btnTantoIn.Enabled = listBoxHlpG.SelectedItems.Count == 1 && PeldevexRoleManager.UserCan(item.Item2.level, KOps.manage_schedule_owner_only);
       foreach (var gi in from n in tmpTantoList where n.hlp == item.Item2.id select new { n, riy = PeldevexCache.GetRiyouByID(n.riy) } into n select Tuple.Create<string, Riyou>(n.riy.GetName(), n.riy)) {
         tantoList.Add(gi);
       }

@@ -59,14 +59,14 @@ namespace Peldevex
                         }
 
                         // 歴史に残す。
-                        HistoryLogSvc.HistoryLog(HistoryLogType.PSB_IMPORT, String.Format("{0}/{1} {2}", monthPicker.SelectedYear, monthPicker.SelectedMonth, psb_date.ToString("yyyy/MM/dd HH:mm:ss")));
+                        HistoryLogSvc.HistoryLog(HistoryLogType.PsbImport, String.Format("{0}/{1} {2}", monthPicker.SelectedYear, monthPicker.SelectedMonth, psb_date.ToString("yyyy/MM/dd HH:mm:ss")));
 
                         PeldevexUtil.UpdateEditFlagMst();
                     }
                 }
             }
 
-            if (false == PeldevexUtil.IsPsbMode() || false == PeldevexRoleManager.CurrentUserCan(KOps.UserPsbManipulation))
+            if (false == PeldevexUtil.IsPsbMode() || false == PeldevexRoleManager.CurrentUserCan(KOps.manage_psb))
             {
                 btnPsbExport.Visible = false;
                 btnPsbKaigoImport.Visible = false;
@@ -75,11 +75,11 @@ namespace Peldevex
                 this.Size = new Size(this.Width, this.Height - btnPsbExport.Height);
             }
 
-            if (LoginHelper.license == LicenseType.Free)
+            if (LoginHelper.license == LicenseType.LimitedFree)
             {
                 if (
-                   PeldevexRoleManager.CurrentUserCan(KOps.Config) == false ||
-                   PeldevexRoleManager.CurrentUserCan(KOps.Master) == false
+                   PeldevexRoleManager.CurrentUserCan(KOps.manage_settings) == false ||
+                   PeldevexRoleManager.CurrentUserCan(KOps.manage_master) == false
                    )
                 {
                     MessageBox.Show("フリー版の利用制限に達しました。\r\n制限の解除には設定権限が必要になる場合があります。", "かいすけ");
@@ -99,17 +99,17 @@ namespace Peldevex
 
         private void MainMenu_Activated(object sender, EventArgs e)
         {
-            btnScdRiy.Enabled = PeldevexRoleManager.CurrentUserCan(KOps.UserPrtScdRiy);
-            btnScdHlp.Enabled = PeldevexRoleManager.CurrentUserCan(KOps.UserPrtScdHlp);
-            btnScdDay.Enabled = PeldevexRoleManager.CurrentUserCan(KOps.UserPrtScdHlpDay);
-            btnLimitChk.Enabled = PeldevexRoleManager.CurrentUserCan(KOps.UserCheckLimitSrv);
-            btnPrtMenu.Enabled = PeldevexRoleManager.CurrentUserCan(KOps.UserPrint);
-            btnPrtMisc.Enabled = PeldevexRoleManager.CurrentUserCan(KOps.UserPrint);
-            btnScdMail.Enabled = PeldevexRoleManager.CurrentUserCan(KOps.UserSendEMail);
-            btnScdCopy.Enabled = PeldevexRoleManager.CurrentUserCan(KOps.UserCopyScd);
-            btnPsbExport.Enabled = PeldevexRoleManager.CurrentUserCan(KOps.UserPsbManipulation);
-            btnConfig.Enabled = PeldevexRoleManager.CurrentUserCan(KOps.Config);
-            btnMasterEdit.Enabled = PeldevexRoleManager.CurrentUserCan(KOps.Master);
+            btnScdRiy.Enabled = PeldevexRoleManager.CurrentUserCan(KOps.manage_riyou_schedule);
+            btnScdHlp.Enabled = PeldevexRoleManager.CurrentUserCan(KOps.manage_helper_schedule);
+            btnScdDay.Enabled = PeldevexRoleManager.CurrentUserCan(KOps.manage_day_schedule);
+            btnLimitChk.Enabled = PeldevexRoleManager.CurrentUserCan(KOps.manage_print_riyou);
+            btnPrtMenu.Enabled = PeldevexRoleManager.CurrentUserCan(KOps.manage_print_all);
+            btnPrtMisc.Enabled = PeldevexRoleManager.CurrentUserCan(KOps.manage_print_all);
+            btnScdMail.Enabled = PeldevexRoleManager.CurrentUserCan(KOps.manage_mail);
+            btnScdCopy.Enabled = PeldevexRoleManager.CurrentUserCan(KOps.manage_copy);
+            btnPsbExport.Enabled = PeldevexRoleManager.CurrentUserCan(KOps.manage_psb);
+            btnConfig.Enabled = PeldevexRoleManager.CurrentUserCan(KOps.manage_settings);
+            btnMasterEdit.Enabled = PeldevexRoleManager.CurrentUserCan(KOps.manage_master);
 
             if (LoginHelper.IsLimitedFree() == true)
             {
@@ -220,7 +220,7 @@ namespace Peldevex
             }
 
             // 歴史に残す。
-            HistoryLogSvc.HistoryLog(HistoryLogType.PSB_EXPORT, String.Format("{0}/{1}", monthPicker.SelectedYear, monthPicker.SelectedMonth));
+            HistoryLogSvc.HistoryLog(HistoryLogType.PsbExport, String.Format("{0}/{1}", monthPicker.SelectedYear, monthPicker.SelectedMonth));
         }
 
         private void EditFlagChecker_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
@@ -429,7 +429,7 @@ namespace Peldevex
             }
 
             // 歴史に残す。
-            HistoryLogSvc.HistoryLog(HistoryLogType.PSB_IMPORT, String.Format("{0}/{1}", monthPicker.SelectedYear, monthPicker.SelectedMonth));
+            HistoryLogSvc.HistoryLog(HistoryLogType.PsbImport, String.Format("{0}/{1}", monthPicker.SelectedYear, monthPicker.SelectedMonth));
 
             PeldevexUtil.UpdateEditFlagMst();
         }

@@ -20,8 +20,8 @@ namespace Peldevex
             _month = month;
             _riy = riy;
 
-            btnTplEdit.Enabled = PeldevexRoleManager.CurrentUserCan(KOps.MonthTemplate);
-            checkBox1.Enabled = PeldevexRoleManager.CurrentUserCan(KOps.MonthPreCpyHelper);
+            btnTplEdit.Enabled = PeldevexRoleManager.CurrentUserCan(KOps.manage_template);
+            checkBox1.Enabled = PeldevexRoleManager.CurrentUserCan(KOps.manage_copy_with);
 
             // Sheets are shown as 1 to 5 but carry zero-based ids 0 to 4, so the selected value
             // passed on is always one less than the number the user sees.

@@ -94,7 +94,7 @@ namespace Peldevex {
                 //スケジュール作成
                 using (var smt = new ScSelectTpl(_selectedSheet, (byte)calTpl.SelectedCellIndex, _isHlp ? _hlp : _riy, _isHlp)) {
                     smt.ShowDialog();
-                    if (smt.EndCode != FormResult.None) {
+                    if (smt.EndCode != FormResult.Invalid) {
                         RefreshCalendarView();
                     }
                 }
@@ -112,7 +112,7 @@ namespace Peldevex {
             } else if ((MouseButtons & MouseButtons.Middle) == MouseButtons.Middle) {
                 using (var smt = new ScInputDokTpl(skd)) {
                     smt.ShowDialog();
-                    if (smt.EndCode != FormResult.None) {
+                    if (smt.EndCode != FormResult.Invalid) {
                         RefreshCalendarView();
                     }
                 }
@@ -120,7 +120,7 @@ namespace Peldevex {
                 //スケジュール編集
                 using (var smt = new ScInputTpl(skd)) {
                     smt.ShowDialog();
-                    if (smt.EndCode != FormResult.None) {
+                    if (smt.EndCode != FormResult.Invalid) {
                         RefreshCalendarView();
                     }
                 }
@@ -232,7 +232,7 @@ namespace Peldevex {
 
             using (var smt = new ScInputDokTpl(skd)) {
                 smt.ShowDialog();
-                if (smt.EndCode != FormResult.None) {
+                if (smt.EndCode != FormResult.Invalid) {
                     RefreshCalendarView();
                 }
             }
@@ -289,12 +289,12 @@ namespace Peldevex {
             } else {
                 rst = model.CopyToR(_selectedSheet, (byte)calTpl.SelectedCellIndex);
             }
-            // Only ERR01 and WRN01 show a message. All results still lead to a reload.
+            // Only DoubleBooking and RemovedHelper show a message. All results still lead to a reload.
             switch (rst) {
-                case CopyState.ERR01:
+                case CopyState.DoubleBooking:
                     MessageDlg.ShowBox("前後のスケジュールとのブッキングがあります。", "かいすけ");
                     break;
-                case CopyState.WRN01:
+                case CopyState.RemovedHelper:
                     MessageBox.Show(string.Format("他スケジュールとブッキングのあったヘルパー\r\n{0}の{1}名をリセットしました。", model.HlpResetNames, model.HlpResetNum), "かいすけ");
                     break;
             }

@@ -13,7 +13,7 @@ using SynoTec.Model.User;
 namespace Peldevex {
 	/// <summary>
 	/// Lists the template schedules for one sheet, weekday and id, and opens the chosen one or a
-	/// new one in ScInputTpl. EndCode stays Unknown unless that child dialog reports a result.
+	/// new one in ScInputTpl. EndCode stays Invalid unless that child dialog reports a result.
 	/// </summary>
 	public class ScSelectTpl : Form {
 		private byte _sheet;
@@ -26,7 +26,7 @@ namespace Peldevex {
 		public ScSelectTpl(byte sheet, byte dayOfWk, int id, bool isHlp) {
 			InitializeComponent();
 			SynoTec.View.PeldevexForm.InitPeldevexForm(this);
-			EndCode = SynoTec.View.FormResult.Unknown;
+			EndCode = SynoTec.View.FormResult.Invalid;
 			_sheet = sheet;
 			_dayOfWk = dayOfWk;
 			_id = id;
@@ -65,8 +65,8 @@ namespace Peldevex {
 				f = new ScInputTpl(_sheet, _dayOfWk, _id);
 			}
 			f.ShowDialog();
-			if ( f.EndCode != SynoTec.View.FormResult.Unknown ) {
-				EndCode = SynoTec.View.FormResult.Change;
+			if ( f.EndCode != SynoTec.View.FormResult.Invalid ) {
+				EndCode = SynoTec.View.FormResult.DataMod;
 			}
 			f.Dispose();
 			this.DialogResult = DialogResult.OK;
@@ -79,8 +79,8 @@ namespace Peldevex {
 			Hide();
 			ScInputTpl f = new ScInputTpl(_templateScd[listSc.SelectedIndex].id);
 			f.ShowDialog();
-			if ( f.EndCode != SynoTec.View.FormResult.Unknown ) {
-				EndCode = SynoTec.View.FormResult.Change;
+			if ( f.EndCode != SynoTec.View.FormResult.Invalid ) {
+				EndCode = SynoTec.View.FormResult.DataMod;
 			}
 			f.Dispose();
 			this.DialogResult = DialogResult.OK;
@@ -178,7 +178,7 @@ namespace Peldevex {
 		private SpScdReg() {
 			InitializeComponent();
 			SynoTec.View.PeldevexForm.InitPeldevexForm(this);
-			EndCode = SynoTec.View.FormResult.Unknown;
+			EndCode = SynoTec.View.FormResult.Invalid;
 			_others = RiyouEx.GetHelperOthers();
 			viewModel = new SynoTec.View.SpScdRegData(_others);
 		}
@@ -221,7 +221,7 @@ namespace Peldevex {
 				MessageDlg.ShowBox("他のスケジュール等とブッキングしています。", "かいすけ");
 				EdHm.Focus();
 				return;
-			case BookingState.Moving:
+			case BookingState.InterBooking:
 				if ( MessageDlg.ShowBox("移動時間考慮未満ですがよろしいですか？", "情報", MessageBoxButtons.OKCancel, MessageBoxIcon.Asterisk) == DialogResult.Cancel ) {
 					EdHm.Focus();
 					return;
@@ -229,18 +229,18 @@ namespace Peldevex {
 				break;
 			}
 			riyouEventEx.SaveHelperOther(_hlp);
-			EndCode = SynoTec.View.FormResult.Change;
+			EndCode = SynoTec.View.FormResult.DataMod;
 			this.DialogResult = DialogResult.OK;
 		}
 		private void button2_Click(object sender, EventArgs e) {
 			Close();
 			// For a new entry this button only cancels. For an existing one it deletes and reports
-			// AllCancel.
+			// DataDel.
 			if ( !riyouEventEx.Exists ) {
 				return;
 			}
 			riyouEventEx.DeleteHelperOther(_hlp);
-			EndCode = SynoTec.View.FormResult.AllCancel;
+			EndCode = SynoTec.View.FormResult.DataDel;
 		}
 		private void Hm_Leave(object sender, EventArgs e) {
 			TextBox t = (TextBox)sender;

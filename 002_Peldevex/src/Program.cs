@@ -122,7 +122,7 @@ namespace Peldevex
                 Application.AddMessageFilter(new MsgFilter());
             }
 
-            HistoryLogSvc.HistoryLog(HistoryLogType.StartApp);
+            HistoryLogSvc.HistoryLog(HistoryLogType.Login);
             Application.Run(mainMenu);
         }
     }

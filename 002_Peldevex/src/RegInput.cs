@@ -97,7 +97,7 @@ namespace Peldevex
 			PeldevexUtil.SavePeldevexConfig();
 
 			//ライセンス種別を設定
-			LoginHelper.license = LicenseType.PAID;
+			LoginHelper.license = LicenseType.SmallBusiness;
 			
 			return true;
 		}
@@ -155,7 +155,7 @@ namespace Peldevex
 			}
 
 			//ライセンス種別を設定
-			LoginHelper.license = LicenseType.PAID;
+			LoginHelper.license = LicenseType.SmallBusiness;
 
 			return true;
 		}

@@ -57,7 +57,7 @@ namespace Peldevex
             InitializeComponent();
             PeldevexForm.InitPeldevexForm(this);
 
-            EndCode = FormResult.Cancel;
+            EndCode = FormResult.Invalid;
             riyouEventEx = new RiyouEventEx(scd);
             main_hlp = h;
             dkhlps = new List<AttendHelper>();
@@ -290,7 +290,7 @@ namespace Peldevex
             riyouEventEx.SaveNewAttendHelpers(dkhlps.ToArray(), main_hlp);
 
             // 有効化して閉じる
-            EndCode = FormResult.OK;
+            EndCode = FormResult.DataMod;
             DialogResult = DialogResult.OK;
         }
 
@@ -374,7 +374,7 @@ namespace Peldevex
                     result = form.EndCode;
                 }
             }
-            if (result != FormResult.Cancel)
+            if (result != FormResult.Invalid)
             {
                 // After another booking is edited, the bookings are fetched again and the lists
                 // are rebuilt. EndCode is OK even if this dialog is then closed with Escape, so
@@ -382,7 +382,7 @@ namespace Peldevex
                 UserService.GetBookingH(riyouEventEx.RiyouEvent, out bkhlps, out interbkhlps);
                 bkhlps = bkhlps.Except(dkhlps.Select(s => s.hlp)).ToArray();
                 ListUpdate();
-                EndCode = FormResult.OK;
+                EndCode = FormResult.DataMod;
             }
         }
 

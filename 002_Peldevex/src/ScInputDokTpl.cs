@@ -52,7 +52,7 @@ namespace Peldevex
         {
             InitializeComponent();
             this.InitPeldevexForm();
-            this.EndCode = FormResult.None;
+            this.EndCode = FormResult.Invalid;
             this.templateScdEx = new TemplateScdEx(skd);
 
             this.dkhlps = new List<TemplateScdSub>();
@@ -115,14 +115,14 @@ namespace Peldevex
 
         private void Jump_SelectedIndexChanged(object sender, EventArgs e)
         {
-            this.JumpHelper(Jump, HlpList, helpers);
+            PeldevexForm.JumpHelper(Jump, HlpList, helpers);
 
             btnAdd.Enabled = (HlpList.Items.Count > 0);
         }
 
         private void Jump_Leave(object sender, EventArgs e)
         {
-            if (!this.SearchSetTanto(Jump, HlpList, helpers, true))
+            if (!PeldevexForm.SearchSetTanto(Jump, HlpList, helpers, true))
             {
                 btnAdd.Enabled = false;
                 HlpList.Text = "ヘルパー無し";
@@ -131,7 +131,7 @@ namespace Peldevex
 
         private void HlpList_Leave(object sender, EventArgs e)
         {
-            if (!this.SearchSetTanto(Jump, HlpList, helpers, false))
+            if (!PeldevexForm.SearchSetTanto(Jump, HlpList, helpers, false))
             {
                 btnAdd.Enabled = false;
                 HlpList.Text = "ヘルパー無し";
@@ -178,7 +178,7 @@ namespace Peldevex
             TemplateScd tscd = ((KeyValuePair<string, TemplateScd>)listBk.SelectedItem).Value;
             if (PeldevexCache.GetRiyouByID(tscd.riy).IsSpScd())
             {
-                sts = FormResult.None;
+                sts = FormResult.Invalid;
             }
             else
             {
@@ -190,13 +190,13 @@ namespace Peldevex
             }
 
             //テンプレートが変更されていたら、再度勤時ヘルパーのリストを更新する
-            if (sts != FormResult.None)
+            if (sts != FormResult.Invalid)
             {
                 //一応再取得
                 TemplateScdUtil.GetBookingH(templateScdEx.TemplateScd, out bkhlps, out interbkhlps);
                 bkhlps = bkhlps.Except(dkhlps.Select(s => s.hlp)).ToArray();
                 this.ListUpdate();
-                this.EndCode = FormResult.Updated;
+                this.EndCode = FormResult.DataMod;
             }
         }
 
@@ -210,7 +210,7 @@ namespace Peldevex
                     if (this.ActiveControl.Name == HlpList.Name)
                     {
                         //名前検索＆一致しなければヘルパー無しセット
-                        if (!this.SearchSetTanto(Jump, HlpList, helpers, false))
+                        if (!PeldevexForm.SearchSetTanto(Jump, HlpList, helpers, false))
                         {
                             HlpList.Text = "ヘルパー無し";
 
@@ -230,11 +230,11 @@ namespace Peldevex
                 case Keys.Down:
                     if (this.ActiveControl.Name == Jump.Name)
                     {
-                        e.Handled = this.CycleJump(Jump, (e.KeyCode == Keys.Up));
+                        e.Handled = PeldevexForm.CycleJump(Jump, (e.KeyCode == Keys.Up));
                     }
                     else if (this.ActiveControl.Name == HlpList.Name)
                     {
-                        e.Handled = this.CycleList(Jump, HlpList, (e.KeyCode == Keys.Up));
+                        e.Handled = PeldevexForm.CycleList(Jump, HlpList, (e.KeyCode == Keys.Up));
                     }
                     break;
 
@@ -370,7 +370,7 @@ namespace Peldevex
             this.templateScdEx.TemplateScdSubs.AddRange(this.dkhlps);
             this.templateScdEx.Save();
 
-            this.EndCode = FormResult.Updated;
+            this.EndCode = FormResult.DataMod;
             this.DialogResult = DialogResult.OK;
         }
         #endregion

@@ -25,7 +25,7 @@ namespace Peldevex
 
             PeldevexForm.InitPeldevexForm(this);
 
-            this.EndCode = FormResult.NONE;
+            this.EndCode = FormResult.Invalid;
             this.riyouEventEx = new RiyouEventEx(scd);
             this.attendHelperEx = this.riyouEventEx.GetAttendHelperEx(h);
             this.helper = PeldevexCache.GetHelperByID(h);
@@ -63,10 +63,10 @@ namespace Peldevex
             // ヘルパー
             if (VariousService.IsTanto(this.riyouEventEx.RiyouEvent.riy, this.helper.id))
             {
-                this.LabelHlp.Text = "[専] " + this.helper.GetName(HlpViewType.NAME);
+                this.LabelHlp.Text = "[専] " + this.helper.GetName(HlpViewType.Fullname);
             } else
             {
-                this.LabelHlp.Text = this.helper.GetName(HlpViewType.NAME);
+                this.LabelHlp.Text = this.helper.GetName(HlpViewType.Fullname);
             }
 
             // 同行リスト
@@ -84,7 +84,7 @@ namespace Peldevex
                 }
             }
             
-            if (PeldevexRoleManager.CurrentUserCan(KOps.CAN_EDIT_SCHEDULE) == false)
+            if (PeldevexRoleManager.CurrentUserCan(KOps.delete_schedule_one) == false)
             {
                 this.Del.Enabled = false;
                 this.Seiq.Enabled = false;
@@ -99,14 +99,14 @@ namespace Peldevex
 
             this.attendHelperEx.Save();
 
-            this.EndCode = FormResult.OK;
+            this.EndCode = FormResult.DataMod;
             this.DialogResult = DialogResult.OK;
         }
 
         private void Del_Click(Object sender, EventArgs e)
         {
             this.attendHelperEx.Delete();
-            this.EndCode = FormResult.DELETE;
+            this.EndCode = FormResult.DataDel;
             this.Close();
         }
 
@@ -115,12 +115,12 @@ namespace Peldevex
             ScInputDok sid = new ScInputDok(this.riyouEventEx.RiyouEvent.id, this.helper.id);
             sid.ShowDialog();
  
-            if (sid.EndCode == FormResult.OK)
+            if (sid.EndCode == FormResult.DataMod)
             {
                 this.riyouEventEx = new RiyouEventEx(this.riyouEventEx.RiyouEvent.id);
                 this.UpdateDkLabel();
 
-                this.EndCode = FormResult.OK;
+                this.EndCode = FormResult.DataMod;
             }
 
             sid.Dispose();

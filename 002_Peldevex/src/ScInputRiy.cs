@@ -72,7 +72,7 @@ namespace Peldevex
             PeldevexForm.InitPeldevexForm(this);
 
             // プロパティに読込およびキャンセル
-            EndCode = FormResult.Cancel;
+            EndCode = FormResult.Invalid;
 
             // 利用者リスト 50音区分1ページ目読込
             riyous = PeldevexForm.InitRiyCombo(RiyList);
@@ -127,7 +127,7 @@ namespace Peldevex
             oScd = riyouEventEx.RiyouEvent.id;    // 親フォームに返す
 
             // プロパティを設定
-            EndCode = FormResult.Yes;
+            EndCode = FormResult.DataMod;
             DialogResult = DialogResult.OK;    // 確定
         }
 

@@ -80,7 +80,7 @@ namespace Peldevex
             PeldevexForm.InitPeldevexForm(this);
             // Stays Cancel unless some action below records a change, so the caller can tell that
             // nothing happened.
-            this.EndCode = FormResult.Cancel;
+            this.EndCode = FormResult.Invalid;
 
             this.riyouEventEx = new RiyouEventEx(scd);
             this.viewModel = new ScInputRiyData(this.riyouEventEx);
@@ -167,9 +167,9 @@ namespace Peldevex
                 this.Apply.Enabled = false;
             }
 
-            // Delete stays enabled only when the form is editable and either the user holds 部署連携,
-            // or the user holds 未配置スケジュール削除 and no helpers are assigned.
-            if (this.IsReadOnly || !PeldevexRoleManager.CurrentUserCan(KOps.部署連携) && (!PeldevexRoleManager.CurrentUserCan(KOps.未配置スケジュール削除) || this.riyouEventEx.AttendHelpers.Count != 0))
+            // Delete stays enabled only when the form is editable and either the user holds delete_schedule,
+            // or the user holds delete_schedule_one and no helpers are assigned.
+            if (this.IsReadOnly || !PeldevexRoleManager.CurrentUserCan(KOps.delete_schedule) && (!PeldevexRoleManager.CurrentUserCan(KOps.delete_schedule_one) || this.riyouEventEx.AttendHelpers.Count != 0))
             {
                 this.Del.Enabled = false;
             }
@@ -187,7 +187,7 @@ namespace Peldevex
                 this.LockCheck.Visible = false;
             }
 
-            if (!PeldevexUtil.peldevex_config2.EnableLog || !PeldevexRoleManager.CurrentUserCan(KOps.スケジュール履歴参照))
+            if (!PeldevexUtil.peldevex_config2.EnableLog || !PeldevexRoleManager.CurrentUserCan(KOps.view_past_schedule))
             {
                 this.Log.Visible = false;
             }
@@ -201,7 +201,7 @@ namespace Peldevex
                 {
                     // A change from the history dialog closes this form at once and reports
                     // Modified.
-                    this.EndCode = FormResult.Modified;
+                    this.EndCode = FormResult.DataMod;
                     this.Close();
                 }
             }
@@ -211,7 +211,7 @@ namespace Peldevex
         {
             this.riyouEventEx.Delete();
 
-            this.EndCode = FormResult.Deleted;
+            this.EndCode = FormResult.DataDel;
             this.Close();
         }
 
@@ -231,7 +231,7 @@ namespace Peldevex
 
             // Read-only mode still closes with Modified and OK. An overlap returns earlier and
             // keeps the dialog open.
-            this.EndCode = FormResult.Modified;
+            this.EndCode = FormResult.DataMod;
             this.DialogResult = DialogResult.OK;
         }
 
@@ -248,7 +248,7 @@ namespace Peldevex
 
             this.UpdateHlpLabel();
 
-            this.EndCode = FormResult.Modified;
+            this.EndCode = FormResult.DataMod;
         }
 
         /// <summary>
@@ -291,11 +291,11 @@ namespace Peldevex
 
         private void contextMenuStrip1_Opening(object sender, System.ComponentModel.CancelEventArgs e)
         {
-            // Edit needs a selected helper. Both items also need edit rights and the 訪問看護
+            // Edit needs a selected helper. Both items also need edit rights and the edit_schedule_helper
             // permission.
             this.toolStripHlpView.Enabled = !(this.HlpBox.SelectedIndex == -1);
 
-            if (this.IsReadOnly || !PeldevexRoleManager.CurrentUserCan(KOps.訪問看護))
+            if (this.IsReadOnly || !PeldevexRoleManager.CurrentUserCan(KOps.edit_schedule_helper))
             {
                 this.toolStripHlpView.Enabled = false;
                 this.toolStripHlp.Enabled = false;
@@ -314,7 +314,7 @@ namespace Peldevex
 
         private void HlpBox_DoubleClick(object sender, EventArgs e)
         {
-            if (this.IsReadOnly || !PeldevexRoleManager.CurrentUserCan(KOps.訪問看護))
+            if (this.IsReadOnly || !PeldevexRoleManager.CurrentUserCan(KOps.edit_schedule_helper))
             {
                 return;
             }
@@ -337,14 +337,14 @@ namespace Peldevex
             using (ScInputHlp scInputHlp = new ScInputHlp(this.riyouEventEx.RiyouEvent.id, ah[this.HlpBox.SelectedIndex].hlp))
             {
                 scInputHlp.ShowDialog();
-                if (scInputHlp.EndCode != FormResult.Cancel)
+                if (scInputHlp.EndCode != FormResult.Invalid)
                 {
                     // After the child dialog changes data, the event is reloaded from its id and
                     // pushed into the view model, so this form shows the saved state.
                     this.riyouEventEx = new RiyouEventEx(this.riyouEventEx.RiyouEvent.id);
                     this.viewModel.UpdateModelTo(this.riyouEventEx.RiyouEvent);
                     this.UpdateHlpLabel();
-                    this.EndCode = FormResult.Modified;
+                    this.EndCode = FormResult.DataMod;
                 }
             }
         }
@@ -354,12 +354,12 @@ namespace Peldevex
             using (ScInputDok scInputDok = new ScInputDok(this.riyouEventEx.RiyouEvent.id))
             {
                 scInputDok.ShowDialog();
-                if (scInputDok.EndCode == FormResult.Modified)
+                if (scInputDok.EndCode == FormResult.DataMod)
                 {
                     this.riyouEventEx = new RiyouEventEx(this.riyouEventEx.RiyouEvent.id);
                     this.viewModel.UpdateModelTo(this.riyouEventEx.RiyouEvent);
                     this.UpdateHlpLabel();
-                    this.EndCode = FormResult.Modified;
+                    this.EndCode = FormResult.DataMod;
                 }
             }
         }

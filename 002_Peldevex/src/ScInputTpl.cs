@@ -29,7 +29,7 @@ namespace Peldevex
             InitializeComponent();
             PeldevexForm.InitPeldevexForm(this);
             // Closing the dialog without saving leaves the result as Cancel.
-            EndCode = FormResult.Cancel;
+            EndCode = FormResult.Invalid;
             _riyous = PeldevexForm.InitRiyCombo(RiyList);
         }
 
@@ -388,20 +388,20 @@ namespace Peldevex
             this.btnDel.Text = "削除";
             SaveChanges();
             UpdateHlpLabel();
-            EndCode = FormResult.Changed;
+            EndCode = FormResult.DataMod;
         }
 
         private void btnOk_Click(object sender, EventArgs e)
         {
             SaveChanges();
-            EndCode = FormResult.Changed;
+            EndCode = FormResult.DataMod;
             this.DialogResult = DialogResult.OK;
         }
 
         private void btnDel_Click(object sender, EventArgs e)
         {
             _templateScdEx.Delete();
-            EndCode = FormResult.Deleted;
+            EndCode = FormResult.DataDel;
             this.Close();
         }
 
@@ -411,14 +411,14 @@ namespace Peldevex
             // saved.
             ScInputDokTpl form = new ScInputDokTpl(_templateScdEx.TemplateScd.id);
             form.ShowDialog();
-            if (form.EndCode == FormResult.Changed)
+            if (form.EndCode == FormResult.DataMod)
             {
                 // Reloads the entry after the helper dialog changes it, so the helper list and
                 // view model match what was stored.
                 _templateScdEx = new TemplateScdEx(_templateScdEx.TemplateScd.id);
                 _viewModel.UpdateModelTo(_templateScdEx.TemplateScd);
                 UpdateHlpLabel();
-                EndCode = FormResult.Changed;
+                EndCode = FormResult.DataMod;
             }
             form.Dispose();
         }

@@ -40,7 +40,7 @@ namespace Peldevex
         {
             InitializeComponent();
             PeldevexForm.InitPeldevexForm(this);
-            EndCode = FormResult.Cancel;
+            EndCode = FormResult.Invalid;
             this._ymd = ymd;
             this._cel = cel;
             this._hlp = hlp;
@@ -113,9 +113,9 @@ namespace Peldevex
             // Called without a schedule id, unlike the list handlers, which pass the selected one.
             SpScdReg ScRegInst = new SpScdReg(_ymd, _hlp);
             ScRegInst.ShowDialog();
-            if (ScRegInst.EndCode != FormResult.Cancel)
+            if (ScRegInst.EndCode != FormResult.Invalid)
             {
-                EndCode = FormResult.OK;
+                EndCode = FormResult.DataMod;
             }
             ScRegInst.Dispose();
             //DialogResult.OKを返す
@@ -129,7 +129,7 @@ namespace Peldevex
             // the third argument is those last two digits. For example, _ymd 12345678 with _cel 5
             // gives 12345605 and 78.
             FreeMemo _memo = new FreeMemo('h', _hlp, (_ymd / 100 * 100 + _cel), (_ymd % 100));
-            if (_memo.ShowDialog() == DialogResult.OK) EndCode = FormResult.OK;
+            if (_memo.ShowDialog() == DialogResult.OK) EndCode = FormResult.DataMod;
             _memo.Dispose();
             //DialogResult.OKを返す
             this.DialogResult = DialogResult.OK;
@@ -149,9 +149,9 @@ namespace Peldevex
                 //休み・会議等の場合はこっち SpScdReg
                 SpScdReg ScRegInst = new SpScdReg(_ymd, _hlp, scd[ScList.SelectedIndex]);
                 ScRegInst.ShowDialog();
-                if (ScRegInst.EndCode != FormResult.Cancel)
+                if (ScRegInst.EndCode != FormResult.Invalid)
                 {
-                    EndCode = FormResult.OK;
+                    EndCode = FormResult.DataMod;
                 }
                 ScRegInst.Dispose();
             }
@@ -159,7 +159,7 @@ namespace Peldevex
             {
                 ScInputHlp ScRegInst = new ScInputHlp(scd[ScList.SelectedIndex], _hlp);
                 ScRegInst.ShowDialog();
-                if (ScRegInst.EndCode != FormResult.Cancel) EndCode = FormResult.OK;
+                if (ScRegInst.EndCode != FormResult.Invalid) EndCode = FormResult.DataMod;
                 ScRegInst.Dispose();
             }
             //DialogResult.OKを返す
@@ -177,9 +177,9 @@ namespace Peldevex
                 //休み・会議等の場合はこっち SpScdReg
                 SpScdReg ScRegInst = new SpScdReg(_ymd, _hlp, scd2[EmptyScList.SelectedIndex]);
                 ScRegInst.ShowDialog();
-                if (ScRegInst.EndCode != FormResult.Cancel)
+                if (ScRegInst.EndCode != FormResult.Invalid)
                 {
-                    EndCode = FormResult.OK;
+                    EndCode = FormResult.DataMod;
                 }
                 ScRegInst.Dispose();
             }
@@ -188,7 +188,7 @@ namespace Peldevex
                 //未設定のスケジュールをヘルパーで登録　ScInputHlp
                 ScInputHlp ScRegInst = new ScInputHlp(scd2[EmptyScList.SelectedIndex], _hlp);
                 ScRegInst.ShowDialog();
-                if (ScRegInst.EndCode != FormResult.Cancel) EndCode = FormResult.OK;
+                if (ScRegInst.EndCode != FormResult.Invalid) EndCode = FormResult.DataMod;
                 ScRegInst.Dispose();
             }
             //DialogResult.OKを返す

@@ -20,7 +20,7 @@ namespace Peldevex
             InitializeComponent();
             PeldevexForm.InitPeldevexForm(this);
             //変数の宣言と初期化
-            EndCode = FormResult.Cancel;                        //戻り値の設定
+            EndCode = FormResult.Invalid;                        //戻り値の設定
             this.ymd = ymd;
 
             // The list is filled in the same order as riyouEvents, so a list index picks the event
@@ -44,9 +44,9 @@ namespace Peldevex
             //休み・会議等入力　SpScdRegs
             SpScdRegs ScRegInst = new SpScdRegs(ymd);
             ScRegInst.ShowDialog();
-            if (ScRegInst.EndCode != FormResult.Cancel)
+            if (ScRegInst.EndCode != FormResult.Invalid)
             {
-                EndCode = FormResult.OK;
+                EndCode = FormResult.DataMod;
             }
             ScRegInst.Dispose();
             //フォーム消滅
@@ -64,9 +64,9 @@ namespace Peldevex
             //休み・会議等入力　SpScdRegs
             SpScdRegs ScRegInst = new SpScdRegs(ymd, riyouEvents[ScList.SelectedIndex].id);
             ScRegInst.ShowDialog();
-            if (ScRegInst.EndCode != FormResult.Cancel)
+            if (ScRegInst.EndCode != FormResult.Invalid)
             {
-                EndCode = FormResult.OK;
+                EndCode = FormResult.DataMod;
             }
             ScRegInst.Dispose();
 

@@ -35,7 +35,7 @@ namespace Peldevex
         {
             InitializeComponent();
             PeldevexForm.InitPeldevexForm(this);
-            EndCode = FormResult.Cancel;                    //戻り値の設定
+            EndCode = FormResult.Invalid;                    //戻り値の設定
 
             riyouEvents = RiyouEventProvider.GetDayRiyouEventsByR(ymd, riy);
             this._ymd = ymd;
@@ -64,18 +64,18 @@ namespace Peldevex
             ScInputRiy ScRegInst = new ScInputRiy(_ymd, _riy);
             ScRegInst.ShowDialog();
             // Only an explicit OK counts here, not any non-Cancel result. Users with the
-            // 保険請求書自前で作成 right then get ScInputDok on the new schedule, and EndCode becomes OK
+            // edit_schedule_helper right then get ScInputDok on the new schedule, and EndCode becomes OK
             // whatever that editor returns.
-            if (ScRegInst.EndCode == FormResult.OK)
+            if (ScRegInst.EndCode == FormResult.DataMod)
             {
-                if (PeldevexRoleManager.CurrentUserCan(KOps.保険請求書自前で作成))
+                if (PeldevexRoleManager.CurrentUserCan(KOps.edit_schedule_helper))
                 {
                     //請求書作成
                     ScInputDok ScRegInst2 = new ScInputDok(ScRegInst.oScd);
                     ScRegInst2.ShowDialog();
                     ScRegInst2.Dispose();
                 }
-                this.EndCode = FormResult.OK;
+                this.EndCode = FormResult.DataMod;
             }
             ScRegInst.Dispose();
 
@@ -100,9 +100,9 @@ namespace Peldevex
         private void ScSelectRiy_Load(object sender, EventArgs e)
         {
             PeldevexForm.MoveFormToMouse(this);
-            // The second item stays disabled for users without the 保険請求書自前で作成 right, the same
+            // The second item stays disabled for users without the edit_schedule_helper right, the same
             // check newSc_Click uses.
-            ToolStripMenu2.Enabled = PeldevexRoleManager.CurrentUserCan(KOps.保険請求書自前で作成);
+            ToolStripMenu2.Enabled = PeldevexRoleManager.CurrentUserCan(KOps.edit_schedule_helper);
         }
 
         /// <summary>
@@ -113,9 +113,9 @@ namespace Peldevex
             this.Hide();
             ScInputRiyA ScRegInst = new ScInputRiyA(scds[ScList.SelectedIndex]);
             ScRegInst.ShowDialog();
-            if (ScRegInst.EndCode != FormResult.Cancel)
+            if (ScRegInst.EndCode != FormResult.Invalid)
             {
-                EndCode = FormResult.OK;
+                EndCode = FormResult.DataMod;
             }
             ScRegInst.Dispose();
             //DialogResult.OKを返す
@@ -136,9 +136,9 @@ namespace Peldevex
             {
                 ScInputDok ScRegInst = new ScInputDok(scds[ScList.SelectedIndex]);
                 ScRegInst.ShowDialog();
-                if (ScRegInst.EndCode != FormResult.Cancel)
+                if (ScRegInst.EndCode != FormResult.Invalid)
                 {
-                    EndCode = FormResult.OK;
+                    EndCode = FormResult.DataMod;
                 }
                 ScRegInst.Dispose();
             }
@@ -146,9 +146,9 @@ namespace Peldevex
             {
                 ScInputHlp ScRegInst = new ScInputHlp(scds[ScList.SelectedIndex], hid);
                 ScRegInst.ShowDialog();
-                if (ScRegInst.EndCode != FormResult.Cancel)
+                if (ScRegInst.EndCode != FormResult.Invalid)
                 {
-                    EndCode = FormResult.OK;
+                    EndCode = FormResult.DataMod;
                 }
                 ScRegInst.Dispose();
             }
@@ -163,7 +163,7 @@ namespace Peldevex
             // Same date packing as the memo in ScSelectHlp, but with 'r' and _riy in place of 'h'
             // and the helper number.
             FreeMemo _memo = new FreeMemo('r', _riy, (_ymd / 100 * 100 + _cel), (_ymd % 100));
-            if (_memo.ShowDialog() == DialogResult.OK) EndCode = FormResult.OK;
+            if (_memo.ShowDialog() == DialogResult.OK) EndCode = FormResult.DataMod;
             _memo.Dispose();
             //DialogResult.OKを返す
             this.DialogResult = DialogResult.OK;

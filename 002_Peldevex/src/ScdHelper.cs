@@ -93,7 +93,7 @@ namespace Peldevex
 			toolStripSeparator1.Enabled = false;
 			toolStripSeparator2.Enabled = false;
 			toolStripSeparator3.Enabled = false;
-			if (!PeldevexUtil.peldevex_config2.EnableLog || !PeldevexRoleManager.CurrentUserCan(KOps.TRIHIK123) || !PeldevexRoleManager.CurrentUserCan(KOps.TRIHIK124))
+			if (!PeldevexUtil.peldevex_config2.EnableLog || !PeldevexRoleManager.CurrentUserCan(KOps.manage_helper_schedule) || !PeldevexRoleManager.CurrentUserCan(KOps.view_past_schedule))
 			{
 				toolStripSeparator2.Visible = false;
 				toolStripSeparator3.Visible = false;
@@ -141,9 +141,9 @@ namespace Peldevex
 			others = RiyouEx.GetHelperOthers();
 			ScdHelper_Resize(this, EventArgs.Empty);
 			Jump.SelectedIndex = 0;
-			if (PeldevexRoleManager.CurrentUserCan(KOps.TRIHIK125))
+			if (PeldevexRoleManager.CurrentUserCan(KOps.manage_schedule_owner_only))
 			{
-				PeldevexForm.SetJumpAndList(Jump, HlpList, helper, LoginHelper.id, 2, byname: false);
+				PeldevexForm.SetJumpAndList(Jump, HlpList, helper, LoginHelper.id, 2, focus: false);
 				Jump.Enabled = false;
 				HlpList.Enabled = false;
 			}
@@ -374,7 +374,7 @@ namespace Peldevex
 
 		private void SelectedInNoHelper(CalendarSelectedItem itm)
 		{
-			if (!PeldevexRoleManager.CurrentUserCan(KOps.TRIHIK121))
+			if (!PeldevexRoleManager.CurrentUserCan(KOps.edit_schedule_helper))
 			{
 				return;
 			}
@@ -398,7 +398,7 @@ namespace Peldevex
 					using (ScInputRiyA scInputRiyA = new ScInputRiyA(scd))
 					{
 						scInputRiyA.ShowDialog();
-						if (scInputRiyA.EndCode == FormResult.CANCEL)
+						if (scInputRiyA.EndCode == FormResult.Invalid)
 						{
 							return;
 						}
@@ -408,7 +408,7 @@ namespace Peldevex
 				}
 				ScInputDok scInputDok = new ScInputDok(scd);
 				scInputDok.ShowDialog();
-				if (scInputDok.EndCode == FormResult.OK)
+				if (scInputDok.EndCode == FormResult.DataMod)
 				{
 					peldevexCalendar.RemoveData(itm.cel, itm.idx);
 				}
@@ -434,7 +434,7 @@ namespace Peldevex
 					string srv = riyouEventEx.RiyouEvent.srv;
 					ScInputDok scInputDok = new ScInputDok(scSelectNoHlp.SelectedScdID);
 					scInputDok.ShowDialog();
-					if (scInputDok.EndCode == FormResult.OK)
+					if (scInputDok.EndCode == FormResult.DataMod)
 					{
 						// The key is rebuilt in the same format used by InitViewNoHelper so
 						// GetCelIdx can find the item to remove.
@@ -453,7 +453,7 @@ namespace Peldevex
 
 		private void SelectedInOther(CalendarSelectedItem itm)
 		{
-			if (!PeldevexRoleManager.CurrentUserCan(KOps.TRIHIK122))
+			if (!PeldevexRoleManager.CurrentUserCan(KOps.edit_schedule_other))
 			{
 				return;
 			}
@@ -498,7 +498,7 @@ namespace Peldevex
 			{
 				ScSelectOth scSelectOth = new ScSelectOth(m_year * 10000 + m_month * 100 + itm.day, others[HlpList.SelectedIndex].id);
 				scSelectOth.ShowDialog();
-				if (scSelectOth.EndCode == FormResult.OK)
+				if (scSelectOth.EndCode == FormResult.DataMod)
 				{
 					RefreshCalendarView();
 				}
@@ -507,7 +507,7 @@ namespace Peldevex
 		}
 
 		/// <summary>
-		/// Users with TRIHIK125 may act only on their own schedule. Users with TRIHIK126 may not
+		/// Users with manage_schedule_owner_only may act only on their own schedule. Users with manage_schedule_read_only may not
 		/// act on any helper's schedule.
 		/// </summary>
 		private void SelectedInHelper(CalendarSelectedItem itm)
@@ -517,7 +517,7 @@ namespace Peldevex
 			// ymc is built from the cell index, not the day, because memos are stored per calendar
 			// cell.
 			int ymc = m_year * 10000 + m_month * 100 + itm.cel;
-			if ((PeldevexRoleManager.CurrentUserCan(KOps.TRIHIK125) && LoginHelper.id != hlp) || PeldevexRoleManager.CurrentUserCan(KOps.TRIHIK126))
+			if ((PeldevexRoleManager.CurrentUserCan(KOps.manage_schedule_owner_only) && LoginHelper.id != hlp) || PeldevexRoleManager.CurrentUserCan(KOps.manage_schedule_read_only))
 			{
 				return;
 			}
@@ -556,9 +556,9 @@ namespace Peldevex
 				int keyHlp = int.Parse(fields[5]);
 				if ((Control.MouseButtons & MouseButtons.Right) == MouseButtons.Right)
 				{
-					// Without TRIHIK111, Copy is allowed only for clients where IsSpScd() is true,
+					// Without manage_copy_schedule, Copy is allowed only for clients where IsSpScd() is true,
 					// and unassign is disabled.
-					if (!PeldevexRoleManager.CurrentUserCan(KOps.TRIHIK111))
+					if (!PeldevexRoleManager.CurrentUserCan(KOps.manage_copy_schedule))
 					{
 						toolStripCopy.Enabled = PeldevexCache.GetRiyouByID(riy).IsSpScd();
 						toolStripHlpDel.Enabled = false;
@@ -608,7 +608,7 @@ namespace Peldevex
 			{
 				ScSelectHlp scSelectHlp = new ScSelectHlp(ymd, itm.cel, hlp);
 				scSelectHlp.ShowDialog();
-				if (scSelectHlp.EndCode == FormResult.OK)
+				if (scSelectHlp.EndCode == FormResult.DataMod)
 				{
 					RefreshCalendarView();
 				}
@@ -706,13 +706,13 @@ namespace Peldevex
 			}
 			switch (copyState)
 			{
-			case CopyState.LIMIT_BEFORE_AFTER:
+			case CopyState.DoubleBooking:
 				MessageDlg.ShowBox("前後のスケジュールとのブッキングがあります。", "かいすけ");
 				break;
-			case CopyState.LIMIT_INSURANCE:
+			case CopyState.ExpiredService:
 				MessageDlg.ShowBox("期限切れのサービスのため貼り付けできません。", "かいすけ");
 				break;
-			case CopyState.HLP_RESET:
+			case CopyState.RemovedHelper:
 				MessageBox.Show($"他スケジュールとブッキングのあったヘルパー\r\n{model.HlpResetNames}の{model.HlpResetNum}名をリセットしました。", "かいすけ");
 				break;
 			}
@@ -824,19 +824,19 @@ namespace Peldevex
 				m_prtForm.Activate();
 				if (Jump.SelectedIndex == 0)
 				{
-					m_prtForm.DoProcessMonthly(m_year, m_month, 0, SkdUtil.ModeFlag.HELPER_NONSET);
+					m_prtForm.DoProcessMonthly(m_year, m_month, 0, SkdUtil.ModeFlag.NotSet);
 				}
 				else if (!(HlpList.SelectedIndex == -1))
 				{
 					if (Jump.SelectedIndex == 1)
 					{
 						int id = others[HlpList.SelectedIndex].id;
-						m_prtForm.DoProcessMonthly(m_year, m_month, id, SkdUtil.ModeFlag.OTHERS);
+						m_prtForm.DoProcessMonthly(m_year, m_month, id, SkdUtil.ModeFlag.HelperOther);
 					}
 					else
 					{
 						int id = helper[Jump.SelectedIndex - 2][HlpList.SelectedIndex].id;
-						m_prtForm.DoProcessMonthly(m_year, m_month, id, SkdUtil.ModeFlag.HELPER);
+						m_prtForm.DoProcessMonthly(m_year, m_month, id, SkdUtil.ModeFlag.Helper);
 					}
 				}
 			}
@@ -855,14 +855,14 @@ namespace Peldevex
 		/// </summary>
 		public void SetHlpListIndex(int id)
 		{
-			PeldevexForm.SetJumpAndList(Jump, HlpList, helper, id, 2, byname: false);
+			PeldevexForm.SetJumpAndList(Jump, HlpList, helper, id, 2, focus: false);
 		}
 
 		private void Jump_KeyDown(object sender, KeyEventArgs e)
 		{
 			if (e.KeyCode == Keys.Return)
 			{
-				if (!PeldevexForm.SearchSetHelperScd(Jump, HlpList, helper, byname: true))
+				if (!PeldevexForm.SearchSetHelperScd(Jump, HlpList, helper, isJump: true))
 				{
 					Jump.SelectAll();
 					HlpList.Text = "ヘルパー無し";
@@ -885,7 +885,7 @@ namespace Peldevex
 		/// </summary>
 		private void Jump_Leave(object sender, EventArgs e)
 		{
-			if (!PeldevexForm.SearchSetHelperScd(Jump, HlpList, helper, byname: true))
+			if (!PeldevexForm.SearchSetHelperScd(Jump, HlpList, helper, isJump: true))
 			{
 				Jump.SelectedIndex = 0;
 			}
@@ -895,7 +895,7 @@ namespace Peldevex
 		{
 			if (e.KeyCode == Keys.Return)
 			{
-				if (!PeldevexForm.SearchSetHelperScd(Jump, HlpList, helper, byname: false))
+				if (!PeldevexForm.SearchSetHelperScd(Jump, HlpList, helper, isJump: false))
 				{
 					HlpList.Text = "ヘルパー無し";
 				}
@@ -912,7 +912,7 @@ namespace Peldevex
 		/// </summary>
 		private void HlpList_Leave(object sender, EventArgs e)
 		{
-			bool found = PeldevexForm.SearchSetHelperScd(Jump, HlpList, helper, byname: false);
+			bool found = PeldevexForm.SearchSetHelperScd(Jump, HlpList, helper, isJump: false);
 			if (!found)
 			{
 				switch (Jump.SelectedIndex)

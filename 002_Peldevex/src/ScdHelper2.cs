@@ -346,9 +346,9 @@ namespace Peldevex
             toolStripSeparator2.Enabled = false;
             toolStripSeparator3.Enabled = false;
 
-            // History items are shown only when logging is on and the user holds both SCDHELPER
-            // and SCDDOK2.
-            if (!PeldevexUtil.peldevex_config2.EnableLog || !PeldevexRoleManager.CurrentUserCan(KOps.SCDHELPER) || !PeldevexRoleManager.CurrentUserCan(KOps.SCDDOK2))
+            // History items are shown only when logging is on and the user holds both manage_helper_schedule
+            // and view_past_schedule.
+            if (!PeldevexUtil.peldevex_config2.EnableLog || !PeldevexRoleManager.CurrentUserCan(KOps.manage_helper_schedule) || !PeldevexRoleManager.CurrentUserCan(KOps.view_past_schedule))
             {
                 toolStripSeparator2.Visible = false;
                 toolStripSeparator3.Visible = false;
@@ -410,7 +410,7 @@ namespace Peldevex
             // user limited to their own schedule is then moved to their own carer entry and locked
             // there.
             jump.SelectedIndex = 1;
-            if (PeldevexRoleManager.CurrentUserCan(KOps.SCDMYSCD))
+            if (PeldevexRoleManager.CurrentUserCan(KOps.manage_schedule_owner_only))
             {
                 PeldevexForm.SetJumpAndList(jump, hlpList, helpers, LoginHelper.id, 2, false);
                 jump.Enabled = false;
@@ -640,7 +640,7 @@ namespace Peldevex
 
         private void SelectedInNoHelperN(KCalendarItemMouseDownEventArgs itm)
         {
-            if (!PeldevexRoleManager.CurrentUserCan(KOps.SCDNOHLP)) return;
+            if (!PeldevexRoleManager.CurrentUserCan(KOps.edit_schedule_helper)) return;
             if (itm.DayIndex == -1) return;
             
             if ((Control.MouseButtons & MouseButtons.Right) == MouseButtons.Right)
@@ -674,7 +674,7 @@ namespace Peldevex
 
         private void SelectedInNoHelper(KCalendarItemMouseDownEventArgs itm)
         {
-            if (!PeldevexRoleManager.CurrentUserCan(KOps.SCDNOHLP)) return;
+            if (!PeldevexRoleManager.CurrentUserCan(KOps.edit_schedule_helper)) return;
             
             int seq = itm.KCalendarItem.RiyouEvent.id;
 
@@ -705,7 +705,7 @@ namespace Peldevex
 
         private void SelectedInOtherN(KCalendarItemMouseDownEventArgs itm)
         {
-            if (!PeldevexRoleManager.CurrentUserCan(KOps.SCDOTH)) return;
+            if (!PeldevexRoleManager.CurrentUserCan(KOps.edit_schedule_other)) return;
             if (itm.DayIndex == -1) return;
 
             // Dates are packed as YYYYMMDD from the day of the clicked cell, for example day 7 of
@@ -724,7 +724,7 @@ namespace Peldevex
             using (ScSelectOth sl = new ScSelectOth(ymd, this.others[hlpList.SelectedIndex].id))
             {
                 sl.ShowDialog();
-                if (sl.EndCode == FormResult.UPDATED)
+                if (sl.EndCode == FormResult.DataMod)
                 {
                     this.RefreshCalendarView();
                 }
@@ -735,7 +735,7 @@ namespace Peldevex
 
         private void SelectedInOther(KCalendarItemMouseDownEventArgs itm)
         {
-            if (!PeldevexRoleManager.CurrentUserCan(KOps.SCDOTH)) return;
+            if (!PeldevexRoleManager.CurrentUserCan(KOps.edit_schedule_other)) return;
             
             int seq = itm.KCalendarItem.RiyouEvent.id;
             int ymd = target.Year * 10000 + target.Month * 100 + itm.DayIndex;
@@ -752,7 +752,7 @@ namespace Peldevex
             using (SpScdRegs reg = new SpScdRegs(ymd, seq))
             {
                 reg.ShowDialog();
-                if (reg.EndCode != FormResult.CANCELLED)
+                if (reg.EndCode != FormResult.Invalid)
                 {
                     this.RefreshCalendarView();
                 }
@@ -768,8 +768,8 @@ namespace Peldevex
             int hlp = helpers[jump.SelectedIndex - 2][hlpList.SelectedIndex].id;
             // A user limited to their own schedule may only act on their own carer. Read-only
             // users are always turned away. The same test guards SelectedInHelper.
-            if ((PeldevexRoleManager.CurrentUserCan(KOps.SCDMYSCD) && LoginHelper.id != hlp) ||
-                (PeldevexRoleManager.CurrentUserCan(KOps.SCDRDONLY))) return;
+            if ((PeldevexRoleManager.CurrentUserCan(KOps.manage_schedule_owner_only) && LoginHelper.id != hlp) ||
+                (PeldevexRoleManager.CurrentUserCan(KOps.manage_schedule_read_only))) return;
             
             int ymd = target.Year * 10000 + target.Month * 100 + itm.DayIndex;
             // This key uses the cell position, not the day, so a memo cell without a day still
@@ -803,7 +803,7 @@ namespace Peldevex
             using (ScSelectHlp sl = new ScSelectHlp(ymd, itm.CellIndex, hlp))
             {
                 sl.ShowDialog();
-                if (sl.EndCode == FormResult.UPDATED)
+                if (sl.EndCode == FormResult.DataMod)
                 {
                     this.RefreshCalendarView();
                 }
@@ -814,8 +814,8 @@ namespace Peldevex
         {
             /* 読み取り専用なら抜ける */
             int hlp = helpers[jump.SelectedIndex - 2][hlpList.SelectedIndex].id;
-            if ((PeldevexRoleManager.CurrentUserCan(KOps.SCDMYSCD) && LoginHelper.id != hlp) ||
-                (PeldevexRoleManager.CurrentUserCan(KOps.SCDRDONLY))) return;
+            if ((PeldevexRoleManager.CurrentUserCan(KOps.manage_schedule_owner_only) && LoginHelper.id != hlp) ||
+                (PeldevexRoleManager.CurrentUserCan(KOps.manage_schedule_read_only))) return;
 
             /* 日付関連はﾕﾆｰｸな値なので算出しておく */
             int ymd = target.Year * 10000 + target.Month * 100 + itm.DayIndex;
@@ -838,9 +838,9 @@ namespace Peldevex
 
             if ((Control.MouseButtons & MouseButtons.Right) == MouseButtons.Right)
             {
-                if (!PeldevexRoleManager.CurrentUserCan(KOps.CHANGEBUNRUI))
+                if (!PeldevexRoleManager.CurrentUserCan(KOps.manage_copy_schedule))
                 {
-                    // Without CHANGEBUNRUI, only other-service entries can be copied. Editing is
+                    // Without manage_copy_schedule, only other-service entries can be copied. Editing is
                     // also allowed when the user has no group or owns the visit's service.
                     // Removing a carer is never allowed in that case.
                     toolStripCopy.Enabled = PeldevexCache.GetRiyouByID(riy).IsSpScd();
@@ -867,7 +867,7 @@ namespace Peldevex
                 using (SpScdReg reg = new SpScdReg(ymd, hlp, seq))
                 {
                     reg.ShowDialog();
-                    if (reg.EndCode != FormResult.CANCELLED)
+                    if (reg.EndCode != FormResult.Invalid)
                     {
                         this.RefreshCalendarView();
                     }
@@ -883,7 +883,7 @@ namespace Peldevex
 	                using (ScInputHlp inp = new ScInputHlp(seq, hlp))
 	                {
 	                    inp.ShowDialog();
-	                    if (inp.EndCode != FormResult.CANCELLED)
+	                    if (inp.EndCode != FormResult.Invalid)
 	                    {
 	                        this.RefreshCalendarView();
 	                    }
@@ -899,7 +899,7 @@ namespace Peldevex
             using (ScInputDok inps = new ScInputDok(scd))
             {
                 inps.ShowDialog();
-                if (inps.EndCode == FormResult.UPDATED)
+                if (inps.EndCode == FormResult.DataMod)
                 {
                     this.RefreshCalendarView();
                 }
@@ -921,7 +921,7 @@ namespace Peldevex
                 using (SpScdReg reg = new SpScdReg(target.Year * 10000 + target.Month * 100 + selectedItem.DayIndex, hlp, scdid))
                 {
                     reg.ShowDialog();
-                    if (reg.EndCode != FormResult.CANCELLED)
+                    if (reg.EndCode != FormResult.Invalid)
                     {
                         this.RefreshCalendarView();
                     }
@@ -932,7 +932,7 @@ namespace Peldevex
                 using (ScInputRiyA inp = new ScInputRiyA(scdid))
                 {
                     inp.ShowDialog();
-                    if (inp.EndCode != FormResult.CANCELLED)
+                    if (inp.EndCode != FormResult.Invalid)
                     {
                         this.RefreshCalendarView();
                     }
@@ -1021,11 +1021,11 @@ namespace Peldevex
 
             switch (cs)
             {
-                case CopyState.BOOKING_MAE_USHIRO:
+                case CopyState.DoubleBooking:
                     MessageDlg.ShowBox("前後のスケジュールとのブッキングがあります。", "かいすけ"); break;
-                case CopyState.EXPIRED:
+                case CopyState.ExpiredService:
                     MessageDlg.ShowBox("期限切れのサービスのため貼り付けできません。", "かいすけ"); break;
-                case CopyState.BOOKING_HELPER:
+                case CopyState.RemovedHelper:
                     // HlpResetNames and HlpResetNum are read from the same clipboard model after
                     // the copy, so they describe this paste.
                     MessageBox.Show(string.Format("他スケジュールとブッキングのあったヘルパー\r\n{0}の{1}名をリセットしました。", rEvent.HlpResetNames, rEvent.HlpResetNum), "かいすけ"); break;
@@ -1157,7 +1157,7 @@ namespace Peldevex
             if (jump.SelectedIndex == 1)
             {
                 // The unassigned view prints with id 0, because it has no carer or service.
-                prtForm.DoProcessMonthly(target.Year, target.Month, 0, SkdUtil.ModeFlag.NOSET);
+                prtForm.DoProcessMonthly(target.Year, target.Month, 0, SkdUtil.ModeFlag.NotSet);
                 return;
             }
 
@@ -1166,12 +1166,12 @@ namespace Peldevex
             if (jump.SelectedIndex == 0)
             {
                 int riy = others[hlpList.SelectedIndex].id;
-                prtForm.DoProcessMonthly(target.Year, target.Month, riy, SkdUtil.ModeFlag.OTHER);
+                prtForm.DoProcessMonthly(target.Year, target.Month, riy, SkdUtil.ModeFlag.HelperOther);
             }
             else
             {
                 int hlp = helpers[jump.SelectedIndex - 2][hlpList.SelectedIndex].id;               
-                prtForm.DoProcessMonthly(target.Year, target.Month, hlp, SkdUtil.ModeFlag.HELPER);
+                prtForm.DoProcessMonthly(target.Year, target.Month, hlp, SkdUtil.ModeFlag.Helper);
             }
         }
 

@@ -64,7 +64,7 @@ namespace Peldevex
             
             // ヘルパーであれば自分の情報だけ
             IEnumerable<int> owner = PeldevexRoleManager.GetOwnerHelpers();
-            Boolean IsUser = PeldevexRoleManager.CurrentUserCan(KOps.SCD_LIST_U_OTA);
+            Boolean IsUser = PeldevexRoleManager.CurrentUserCan(KOps.manage_schedule_owner_only);
             // Starts at -1 so the first added helper becomes row 0. AddScd relies on addX matching
             // the row order of AddHelper.
             int addX = -1;
@@ -74,7 +74,7 @@ namespace Peldevex
                 foreach (AttendHelper at in re.attend)
                 {
                     int hid = at.hlp;
-                    // When the current user has SCD_LIST_U_OTA, only the logged-in helper's own
+                    // When the current user has manage_schedule_owner_only, only the logged-in helper's own
                     // visits are listed.
                     if (! (IsUser && hid != LoginHelper.id))
                     {
@@ -123,8 +123,8 @@ namespace Peldevex
                 .Where(a => a.b.id == selected_scdsub)
                 .Select(a => new { Scd = a.a.id, Srv = a.a.srv, Riy = a.a.riy, Hlp = a.b.hlp }).First();
 
-            // Users with SCD_LIST_S_CMR get no context menu, so they cannot edit from this screen.
-            if (PeldevexRoleManager.CurrentUserCan(KOps.SCD_LIST_S_CMR))
+            // Users with manage_schedule_read_only get no context menu, so they cannot edit from this screen.
+            if (PeldevexRoleManager.CurrentUserCan(KOps.manage_schedule_read_only))
             {
                 // 読取のみ
                 return;
@@ -151,7 +151,7 @@ namespace Peldevex
                 SpScdReg f = new SpScdReg(dayPicker.m_year * 10000 + dayPicker.m_month * 100 + selected_day, c.Hlp, c.Scd);
                 f.ShowDialog();
                 // The list is reloaded only when the dialog was not cancelled.
-                if (f.EndCode != FormResult.Cancel)
+                if (f.EndCode != FormResult.Invalid)
                 {
                     DispData(selected_day);
                 }
@@ -162,7 +162,7 @@ namespace Peldevex
             {
                 ScInputRiyA f = new ScInputRiyA(c.Scd);
                 f.ShowDialog();
-                if (f.EndCode != FormResult.Cancel)
+                if (f.EndCode != FormResult.Invalid)
                 {
                     DispData(selected_day);
                 }
@@ -179,7 +179,7 @@ namespace Peldevex
 
             ScInputHlp f = new ScInputHlp(c.Scd, c.Hlp);
             f.ShowDialog();
-            if (f.EndCode != FormResult.Cancel)
+            if (f.EndCode != FormResult.Invalid)
             {
                 DispData(selected_day);
             }
@@ -224,7 +224,7 @@ namespace Peldevex
             // Only the selected day is passed, packed as yyyymmdd.
             int[] day1 = { year * 10000 + month * 100 + selected_day };
             var helper = SkdUtil.GetHelperDailyList(year, month, false);
-            m_prtForm.DoProcessDailyList(day1, helper, SkdUtil.ModeFlag.G);
+            m_prtForm.DoProcessDailyList(day1, helper, SkdUtil.ModeFlag.Helper);
         }
 
         private void ScdHelperDay_FormClosed(object sender, FormClosedEventArgs e)

@@ -38,7 +38,7 @@ namespace Peldevex
 			toolStripSeparator2.Enabled = false;
 			toolStripSeparator3.Enabled = false;
 
-			if (!PeldevexUtil.peldevex_config2.EnableLog || !PeldevexRoleManager.CurrentUserCan(KOps.ScessionReg) || !PeldevexRoleManager.CurrentUserCan(KOps.ScessionLog))
+			if (!PeldevexUtil.peldevex_config2.EnableLog || !PeldevexRoleManager.CurrentUserCan(KOps.manage_helper_schedule) || !PeldevexRoleManager.CurrentUserCan(KOps.view_past_schedule))
 			{
 				toolStripSeparator2.Visible = false;
 				toolStripSeparator3.Visible = false;
@@ -47,7 +47,7 @@ namespace Peldevex
 				toolStripDayHistory2.Visible = false;
 			}
 
-            btnDelAll.Enabled = PeldevexRoleManager.CurrentUserCan(KOps.ModScdR);
+            btnDelAll.Enabled = PeldevexRoleManager.CurrentUserCan(KOps.delete_schedule);
 			UpdateDeleteButton();
 
 			MainMenu.ScdChangedEvent += this.HandleScdChangedEvent;
@@ -206,7 +206,7 @@ namespace Peldevex
 
 			// Whole-month copy is offered only while the viewed month has no visits for this
 			// client.
-			btnPrevMonthCopy.Enabled = !exist_skd && PeldevexRoleManager.CurrentUserCan(KOps.BackScdR);
+			btnPrevMonthCopy.Enabled = !exist_skd && PeldevexRoleManager.CurrentUserCan(KOps.manage_copy_month);
 
 			//提供票にあるサービスにまとめる
 			var amounts_table = new Hashtable();
@@ -270,10 +270,10 @@ namespace Peldevex
 			int year_month_day = m_year * 10000 + m_month * 100 + itm.day;
 			int year_month_cel = m_year * 10000 + m_month * 100 + itm.cel;
 
-			// A user with ViewScdR only gets a read-only view of visits, and clicking an empty
+			// A user with manage_schedule_read_only only gets a read-only view of visits, and clicking an empty
 			// cell or a memo does nothing. Every branch below is reached only without that
 			// permission.
-			if (PeldevexRoleManager.CurrentUserCan(KOps.ViewScdR)) {
+			if (PeldevexRoleManager.CurrentUserCan(KOps.manage_schedule_read_only)) {
 				if (itm.day != -1 && itm.key != "" && itm.key != "9999") {
 					var id = int.Parse((itm.key.Split(','))[3]);
 					var form = new ScInputRiyA(id) { IsReadOnly = true };
@@ -306,13 +306,13 @@ namespace Peldevex
 						// anything else opens the visit.
 						if ((Control.MouseButtons & MouseButtons.Right) == MouseButtons.Right) {
 							string[] sp = itm.key.Split(',');
-							// Without ModScdR, deleting is allowed only with ModOwnScdR and when
+							// Without delete_schedule, deleting is allowed only with delete_schedule_one and when
 							// ExistsHlpNum for this event returns 0.
-							toolStripDel.Enabled = PeldevexRoleManager.CurrentUserCan(KOps.ModScdR) || (PeldevexRoleManager.CurrentUserCan(KOps.ModOwnScdR) && RiyouEventEx.ExistsHlpNum(int.Parse(sp[3])) == 0);
-							toolStripEditHlp.Enabled = PeldevexRoleManager.CurrentUserCan(KOps.ModScdRW);
+							toolStripDel.Enabled = PeldevexRoleManager.CurrentUserCan(KOps.delete_schedule) || (PeldevexRoleManager.CurrentUserCan(KOps.delete_schedule_one) && RiyouEventEx.ExistsHlpNum(int.Parse(sp[3])) == 0);
+							toolStripEditHlp.Enabled = PeldevexRoleManager.CurrentUserCan(KOps.edit_schedule_helper);
 							contextMenu1.Show(Cursor.Position);
 						}
-						else if ((Control.MouseButtons & MouseButtons.Middle) == MouseButtons.Middle && PeldevexRoleManager.CurrentUserCan(KOps.ModScdRW)) {
+						else if ((Control.MouseButtons & MouseButtons.Middle) == MouseButtons.Middle && PeldevexRoleManager.CurrentUserCan(KOps.edit_schedule_helper)) {
 							toolStripMenuItem2_Click(this, EventArgs.Empty);
 						}
 						else {
@@ -330,7 +330,7 @@ namespace Peldevex
 					else {
 						var form = new ScSelectRiy(year_month_day, itm.cel, riy);
 						form.ShowDialog();
-						if (form.EndCode == FormResult.Modified) {
+						if (form.EndCode == FormResult.DataMod) {
 							RefreshCalendarView();
 						}
 						form.Dispose();
@@ -344,7 +344,7 @@ namespace Peldevex
 			var id = int.Parse((selected_itm.key.Split(','))[3]);
 			var form = new ScInputRiyA(id);
 			form.ShowDialog();
-			if (form.EndCode == FormResult.None) return;
+			if (form.EndCode == FormResult.Invalid) return;
 			this.RefreshCalendarView();
 			form.Dispose();
 			this.peldevexCalendar.Sort(selected_itm.cel, true);
@@ -356,7 +356,7 @@ namespace Peldevex
 			int id = int.Parse(sp[3]);
 			var form = new ScInputDok(id);
 			form.ShowDialog();
-			if (form.EndCode != FormResult.None) {
+			if (form.EndCode != FormResult.Invalid) {
 				RefreshCalendarView();
 			}
 			form.Dispose();
@@ -388,13 +388,13 @@ namespace Peldevex
 			int year_month_day = m_year * 10000 + m_month * 100 + selected_itm.day;
 			var flip = ScdRiyClip.model;
 			switch (flip.CopyToR(year_month_day, ScdRiyClip.hlp)) {
-				case CopyState.Booking:
+				case CopyState.DoubleBooking:
 					MessageDlg.ShowBox("前後のスケジュールとのブッキングがあります。", "かいすけ");
 					break;
-				case CopyState.OverService:
+				case CopyState.ExpiredService:
 					MessageDlg.ShowBox("期限切れのサービスのため貼り付けできません。", "かいすけ");
 					break;
-				case CopyState.HlpBooking:
+				case CopyState.RemovedHelper:
 					MessageBox.Show(String.Format("他スケジュールとブッキングのあったヘルパー\r\n{0}の{1}名をリセットしました。", flip.HlpResetNames, flip.HlpResetNum), "かいすけ");
 					break;
 			}

@@ -34,8 +34,8 @@ namespace Peldevex
             // History menu items appear only when logging is enabled and the user may read both
             // schedule and helper logs.
             if (!(PeldevexUtil.peldevex_config2.EnableLog
-                && PeldevexRoleManager.CurrentUserCan(KOps.SkdLog_re)
-                && PeldevexRoleManager.CurrentUserCan(KOps.SkdLog_hlp_re)))
+                && PeldevexRoleManager.CurrentUserCan(KOps.view_past_schedule)
+                && PeldevexRoleManager.CurrentUserCan(KOps.manage_helper_schedule)))
             {
                 toolStripSeparator2.Visible = false;
                 toolStripSeparator3.Visible = false;
@@ -43,7 +43,7 @@ namespace Peldevex
                 toolStripDayHistory.Visible = false;
                 toolStripDayHistory2.Visible = false;
             }
-            btnDelAll.Enabled = PeldevexRoleManager.CurrentUserCan(KOps.SkdDelMthRiy);
+            btnDelAll.Enabled = PeldevexRoleManager.CurrentUserCan(KOps.delete_schedule);
             UpdateDeleteButton();
 
             if (PeldevexUtil.peldevex_config2.NameBack)
@@ -218,7 +218,7 @@ namespace Peldevex
             SynoTec.Model.Schedule.FreeMemo[] memos = RiyouEventProvider.GetFreeMemos('r', riyId, yyyyMM);
             // スケジュールがあれば、コピーを押下不可
             bool existChanged = evs.Length > 0;
-            btnMonthCopy.Enabled = !existChanged && PeldevexRoleManager.CurrentUserCan(KOps.SkdCopyMth);
+            btnMonthCopy.Enabled = !existChanged && PeldevexRoleManager.CurrentUserCan(KOps.manage_copy_month);
             peldevexCalendar.ResetAllCellDataByRiy(riyId, evs, memos);
         }
 
@@ -290,7 +290,7 @@ namespace Peldevex
             prtForm.Activate();
             prtForm.org_hide_hlp = org_hide_hlp;
             prtForm.DoProcessMonthly(target.Year, target.Month, riyId,
-                SkdUtil.ModeFlag.Riy);
+                SkdUtil.ModeFlag.Riyou);
         }
 
         /// <summary>
@@ -377,7 +377,7 @@ namespace Peldevex
             var todayNum = target.Year * 10000 + target.Month * 100 + e.DayIndex;
 
             // ロール的にスケジュールが見れない場合は、終了
-            if (PeldevexRoleManager.CurrentUserCan(KOps.SkdHideRiyou) == true) return;
+            if (PeldevexRoleManager.CurrentUserCan(KOps.manage_schedule_read_only) == true) return;
 
             // セルが空いているかどうかは関係なく
             if (e.DayIndex == -1) // dd は -1 で作るので 
@@ -415,7 +415,7 @@ namespace Peldevex
                 {
                     scSelectRiy.ShowDialog();
 
-                    if (scSelectRiy.EndCode == FormResult.OK)
+                    if (scSelectRiy.EndCode == FormResult.DataMod)
                     {
                         RefreshCalendarView();
                     }
@@ -437,7 +437,7 @@ namespace Peldevex
             var theDay = target.Year * 10000 + (target.Month * 100) + e.CellIndex;
 
             // ロール的にスケジュールが見れない場合は、終了
-            if (PeldevexRoleManager.CurrentUserCan(KOps.SkdHideRiyou) == true)
+            if (PeldevexRoleManager.CurrentUserCan(KOps.manage_schedule_read_only) == true)
             {
                 // メモ以外ならば、編集不可の入力ページを見れるように
                 if (e.KCalendarItem.IsMemo == false)
@@ -469,16 +469,16 @@ namespace Peldevex
                     // 右クリックだった場合は、コンテキストメニューを表示する
 
                     // 削除：提供記録がある場合は無効
-                    toolStripDel.Enabled = PeldevexRoleManager.CurrentUserCan(KOps.SkdDelMthRiy)
-                    || PeldevexRoleManager.CurrentUserCan(KOps.SkdDelMonthAttend) && RiyouEventEx.ExistsHlpNum(evId) == 0;
+                    toolStripDel.Enabled = PeldevexRoleManager.CurrentUserCan(KOps.delete_schedule)
+                    || PeldevexRoleManager.CurrentUserCan(KOps.delete_schedule_one) && RiyouEventEx.ExistsHlpNum(evId) == 0;
 
                     // ヘルパー編集は個別でおこなうので、表示にして制御をする
-                    toolStripEditHlp.Enabled = PeldevexRoleManager.CurrentUserCan(KOps.SkdEditHlpMth);
+                    toolStripEditHlp.Enabled = PeldevexRoleManager.CurrentUserCan(KOps.edit_schedule_helper);
 
                     contextMenu1.Show(Cursor.Position);
                 }
                 else if ((MouseButtons & MouseButtons.Middle) == MouseButtons.Middle
-                    && PeldevexRoleManager.CurrentUserCan(KOps.SkdEditHlpMth))
+                    && PeldevexRoleManager.CurrentUserCan(KOps.edit_schedule_helper))
                 {
                     // 中ボタンの場合は、ヘルパー編集だったら画面を立ち上げる 
                     toolStripEditHlp_Click(this, EventArgs.Empty);
@@ -505,7 +505,7 @@ namespace Peldevex
 
                 // Any end code other than NULL means the dialog may have changed data, so the
                 // calendar is reloaded.
-                if (scInputRiyA.EndCode != FormResult.NULL)
+                if (scInputRiyA.EndCode != FormResult.Invalid)
                 {
                     RefreshCalendarView();
                 }
@@ -523,7 +523,7 @@ namespace Peldevex
             {
                 scInputDok.ShowDialog();
 
-                if (scInputDok.EndCode != FormResult.NULL)
+                if (scInputDok.EndCode != FormResult.Invalid)
                 {
                     RefreshCalendarView();
                 }
@@ -574,17 +574,17 @@ namespace Peldevex
             int theDay = target.Year * 10000 + (target.Month * 100) + selectedItem.DayIndex;
             var model = ScdRiyClip.model;
             var ret = model.CopyToR(theDay, ScdRiyClip.hlp);
-            // Booking and Outofdate show a message; Reset reports helpers removed because of
+            // DoubleBooking and ExpiredService show a message; RemovedHelper reports helpers removed because of
             // overlaps. The calendar is reloaded in every case.
-            if (ret == CopyState.Booking)
+            if (ret == CopyState.DoubleBooking)
             {
                 MessageDlg.ShowBox("前後のスケジュールとのブッキングがあります。", "かいすけ");
             }
-            else if (ret == CopyState.Outofdate)
+            else if (ret == CopyState.ExpiredService)
             {
                 MessageDlg.ShowBox("期限切れのサービスのため貼り付けできません。", "かいすけ");
             }
-            else if (ret == CopyState.Reset)
+            else if (ret == CopyState.RemovedHelper)
             {
                 MessageBox.Show($"他スケジュールとブッキングのあったヘルパー\r\n{model.HlpResetNames}の{model.HlpResetNum}名をリセットしました。",
                     "かいすけ");

@@ -96,7 +96,7 @@ namespace Peldevex
 		{
 			this.InitializeComponent();
 			PeldevexForm.InitPeldevexForm(this);
-			this.EndCode = FormResult.Cancel;
+			this.EndCode = FormResult.Invalid;
 			this._others = RiyouEx.GetHelperOthers();
 			this.viewModel = new SpScdRegData(this._others);
 			this.helpers = new List<Helper>[0xB];
@@ -301,7 +301,7 @@ namespace Peldevex
 				if (this.riyouEventEx.Exists)
 				{
 					this.riyouEventEx.Delete();
-					this.EndCode = FormResult.Delete;
+					this.EndCode = FormResult.DataDel;
 				}
 				base.Close();
 				return;
@@ -312,7 +312,7 @@ namespace Peldevex
 			{
 				MessageBox.Show(string.Format("他スケジュールとブッキングのあったヘルパー\r\n{0}の{1}名をリセットしました。", this.riyouEventEx.HlpResetNames, this.riyouEventEx.HlpResetNum), "かいすけ");
 			}
-			this.EndCode = FormResult.OK;
+			this.EndCode = FormResult.DataMod;
 			base.DialogResult = DialogResult.OK;
 		}
 
@@ -323,7 +323,7 @@ namespace Peldevex
 				if (this.riyouEventEx.Exists)
 				{
 					this.riyouEventEx.Delete();
-					this.EndCode = FormResult.Delete;
+					this.EndCode = FormResult.DataDel;
 				}
 				// Apply keeps the dialog open, so the helper lists are reloaded from the stored
 				// item.
@@ -335,7 +335,7 @@ namespace Peldevex
 				MessageBox.Show(string.Format("他スケジュールとブッキングのあったヘルパー\r\n{0}の{1}名をリセットしました。", this.riyouEventEx.HlpResetNames, this.riyouEventEx.HlpResetNum), "かいすけ");
 			}
 			this.HlpUpdate();
-			this.EndCode = FormResult.OK;
+			this.EndCode = FormResult.DataMod;
 		}
 
 		private bool SaveChanges()

@@ -1,0 +1,23 @@
+using System;
+using System.Windows.Forms;
+
+namespace Peldevex
+{
+    /// <summary>
+    /// 設定メニューの各ページの基底クラス
+    /// </summary>
+    public class ExtendedUserControl : UserControl
+    {
+        /// <summary>
+        /// ページが表示され、設定値が読み込まれたか
+        /// </summary>
+        protected bool isLoaded;
+
+        /// <summary>
+        /// 画面の内容を設定に書き戻す（OK ボタンでページごとに呼ばれる）
+        /// </summary>
+        public virtual void Save()
+        {
+        }
+    }
+}
