@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using System.Reflection;
-using System.Windows.Forms;
+using Button = System.Windows.Forms.Button;
 using Peldevex;
 using SynoTec;
 using Xunit;
