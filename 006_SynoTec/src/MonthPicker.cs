@@ -16,7 +16,6 @@ namespace SynoTec
         private FixNumericUpDown numMonth;
         private Label lblMonth;
         private Button btnNext;
-        private Button btnToday;
 
         public MonthPicker()
         {
@@ -43,7 +42,7 @@ namespace SynoTec
         /// <summary>
         /// 年月を設定する
         /// </summary>
-        public void SetMonth(int year, int month)
+        private void SetMonth(int year, int month)
         {
             var dt = new DateTime(year, 1, 1).AddMonths(month - 1);
             numYear.Value = dt.Year;
@@ -67,9 +66,19 @@ namespace SynoTec
             AddMonths(1);
         }
 
-        private void btnToday_Click(object sender, EventArgs e)
+        /// <summary>
+        /// 子コントロールを幅に合わせて並べる（置かれた画面の拡大縮小に関係なく収まるように）
+        /// </summary>
+        protected override void OnLayout(LayoutEventArgs e)
         {
-            SetMonth(DateTime.Today.Year, DateTime.Today.Month);
+            base.OnLayout(e);
+            int w = ClientSize.Width, h = ClientSize.Height;
+            btnPrev.SetBounds(0, 0, w * 16 / 100, h);
+            numYear.SetBounds(w * 18 / 100, (h - numYear.Height) / 2, w * 26 / 100, numYear.Height);
+            lblYear.Location = new Point(w * 45 / 100, (h - lblYear.Height) / 2);
+            numMonth.SetBounds(w * 49 / 100, (h - numMonth.Height) / 2, w * 19 / 100, numMonth.Height);
+            lblMonth.Location = new Point(w * 69 / 100, (h - lblMonth.Height) / 2);
+            btnNext.SetBounds(w * 84 / 100, 0, w - w * 84 / 100, h);
         }
 
         private void InitializeComponent()
@@ -80,69 +89,54 @@ namespace SynoTec
             this.numMonth = new FixNumericUpDown();
             this.lblMonth = new Label();
             this.btnNext = new Button();
-            this.btnToday = new Button();
             ((System.ComponentModel.ISupportInitialize)(this.numYear)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.numMonth)).BeginInit();
             this.SuspendLayout();
             // btnPrev
-            this.btnPrev.Location = new Point(3, 6);
+            this.btnPrev.Location = new Point(0, 0);
             this.btnPrev.Name = "btnPrev";
-            this.btnPrev.Size = new Size(75, 30);
+            this.btnPrev.Size = new Size(110, 42);
             this.btnPrev.TabIndex = 0;
             this.btnPrev.Text = "◀ 前月";
             this.btnPrev.Click += new EventHandler(this.btnPrev_Click);
             // numYear
-            this.numYear.Font = new Font(this.Font.FontFamily, 12F);
-            this.numYear.Location = new Point(90, 8);
+            this.numYear.Location = new Point(124, 5);
             this.numYear.Minimum = 2000;
             this.numYear.Maximum = 2099;
             this.numYear.Name = "numYear";
-            this.numYear.Size = new Size(80, 23);
+            this.numYear.Size = new Size(110, 31);
             this.numYear.TabIndex = 1;
-            this.numYear.TextAlign = HorizontalAlignment.Right;
             // lblYear
             this.lblYear.AutoSize = true;
-            this.lblYear.Font = new Font(this.Font.FontFamily, 12F);
-            this.lblYear.Location = new Point(172, 11);
+            this.lblYear.Location = new Point(236, 9);
             this.lblYear.Name = "lblYear";
             this.lblYear.Text = "年";
             // numMonth
-            this.numMonth.Font = new Font(this.Font.FontFamily, 12F);
-            this.numMonth.Location = new Point(205, 8);
+            this.numMonth.Location = new Point(276, 5);
             this.numMonth.Minimum = 1;
             this.numMonth.Maximum = 12;
             this.numMonth.Name = "numMonth";
-            this.numMonth.Size = new Size(55, 23);
+            this.numMonth.Size = new Size(70, 31);
             this.numMonth.TabIndex = 2;
-            this.numMonth.TextAlign = HorizontalAlignment.Right;
             // lblMonth
             this.lblMonth.AutoSize = true;
-            this.lblMonth.Font = new Font(this.Font.FontFamily, 12F);
-            this.lblMonth.Location = new Point(262, 11);
+            this.lblMonth.Location = new Point(348, 9);
             this.lblMonth.Name = "lblMonth";
             this.lblMonth.Text = "月";
             // btnNext
-            this.btnNext.Location = new Point(300, 6);
+            this.btnNext.Location = new Point(392, 0);
             this.btnNext.Name = "btnNext";
-            this.btnNext.Size = new Size(75, 30);
+            this.btnNext.Size = new Size(110, 42);
             this.btnNext.TabIndex = 3;
             this.btnNext.Text = "翌月 ▶";
             this.btnNext.Click += new EventHandler(this.btnNext_Click);
-            // btnToday
-            this.btnToday.Location = new Point(390, 6);
-            this.btnToday.Name = "btnToday";
-            this.btnToday.Size = new Size(75, 30);
-            this.btnToday.TabIndex = 4;
-            this.btnToday.Text = "今月";
-            this.btnToday.Click += new EventHandler(this.btnToday_Click);
             // MonthPicker
-            this.Controls.Add(this.btnPrev);
             this.Controls.Add(this.numYear);
-            this.Controls.Add(this.lblYear);
             this.Controls.Add(this.numMonth);
+            this.Controls.Add(this.btnPrev);
+            this.Controls.Add(this.lblYear);
             this.Controls.Add(this.lblMonth);
             this.Controls.Add(this.btnNext);
-            this.Controls.Add(this.btnToday);
             this.Name = "MonthPicker";
             this.Size = new Size(505, 42);
             ((System.ComponentModel.ISupportInitialize)(this.numYear)).EndInit();
