@@ -68,7 +68,6 @@ namespace Peldevex {
 			this.numericLeft.Name = "numericLeft";
 			this.numericLeft.Size = new System.Drawing.Size(60, 19);
 			this.numericLeft.TabIndex = 2;
-			this.numericLeft.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
 			// 
 			// labelRight
 			// 
@@ -85,7 +84,6 @@ namespace Peldevex {
 			this.numericRight.Name = "numericRight";
 			this.numericRight.Size = new System.Drawing.Size(60, 19);
 			this.numericRight.TabIndex = 3;
-			this.numericRight.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
 			// 
 			// labelTop
 			// 
@@ -102,7 +100,6 @@ namespace Peldevex {
 			this.numericTop.Name = "numericTop";
 			this.numericTop.Size = new System.Drawing.Size(60, 19);
 			this.numericTop.TabIndex = 4;
-			this.numericTop.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
 			// 
 			// labelBottom
 			// 
@@ -119,7 +116,6 @@ namespace Peldevex {
 			this.numericBottom.Name = "numericBottom";
 			this.numericBottom.Size = new System.Drawing.Size(60, 19);
 			this.numericBottom.TabIndex = 5;
-			this.numericBottom.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
 			// 
 			// CfgViewExtra
 			// 

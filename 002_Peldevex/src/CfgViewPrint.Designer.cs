@@ -50,7 +50,7 @@ namespace Peldevex {
 			// checkBoxSixthWeek
 			// 
 			this.checkBoxSixthWeek.AutoSize = true;
-			this.checkBoxSixthWeek.Location = new System.Drawing.Point(6, 32);
+			this.checkBoxSixthWeek.Location = new System.Drawing.Point(6, 30);
 			this.checkBoxSixthWeek.Name = "checkBoxSixthWeek";
 			this.checkBoxSixthWeek.TabIndex = 1;
 			this.checkBoxSixthWeek.Text = "6週目を5週目に詰める";
@@ -59,7 +59,7 @@ namespace Peldevex {
 			// checkBoxTimeByHH
 			// 
 			this.checkBoxTimeByHH.AutoSize = true;
-			this.checkBoxTimeByHH.Location = new System.Drawing.Point(6, 58);
+			this.checkBoxTimeByHH.Location = new System.Drawing.Point(6, 54);
 			this.checkBoxTimeByHH.Name = "checkBoxTimeByHH";
 			this.checkBoxTimeByHH.TabIndex = 2;
 			this.checkBoxTimeByHH.Text = "時間を時:分で表示する";
@@ -68,7 +68,7 @@ namespace Peldevex {
 			// checkBoxDivideLine
 			// 
 			this.checkBoxDivideLine.AutoSize = true;
-			this.checkBoxDivideLine.Location = new System.Drawing.Point(6, 84);
+			this.checkBoxDivideLine.Location = new System.Drawing.Point(6, 78);
 			this.checkBoxDivideLine.Name = "checkBoxDivideLine";
 			this.checkBoxDivideLine.TabIndex = 3;
 			this.checkBoxDivideLine.Text = "予定の区切り線を引く";
@@ -77,89 +77,85 @@ namespace Peldevex {
 			// labelNumericBeforeMemo
 			// 
 			this.labelNumericBeforeMemo.AutoSize = true;
-			this.labelNumericBeforeMemo.Location = new System.Drawing.Point(6, 113);
+			this.labelNumericBeforeMemo.Location = new System.Drawing.Point(6, 109);
 			this.labelNumericBeforeMemo.Name = "labelNumericBeforeMemo";
 			this.labelNumericBeforeMemo.Text = "前回メモの最大行数";
 			// 
 			// numericBeforeMemo
 			// 
 			this.numericBeforeMemo.Increment = new decimal(new int[] { 1, 0, 0, 0 });
-			this.numericBeforeMemo.Location = new System.Drawing.Point(170, 110);
+			this.numericBeforeMemo.Location = new System.Drawing.Point(150, 106);
 			this.numericBeforeMemo.Maximum = new decimal(new int[] { 20, 0, 0, 0 });
 			this.numericBeforeMemo.Minimum = new decimal(new int[] { 0, 0, 0, 0 });
 			this.numericBeforeMemo.Name = "numericBeforeMemo";
-			this.numericBeforeMemo.Size = new System.Drawing.Size(60, 19);
+			this.numericBeforeMemo.Size = new System.Drawing.Size(54, 19);
 			this.numericBeforeMemo.TabIndex = 4;
-			this.numericBeforeMemo.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
 			this.numericBeforeMemo.Value = new decimal(new int[] { 0, 0, 0, 0 });
 			// 
 			// labelNumericCellHeight
 			// 
 			this.labelNumericCellHeight.AutoSize = true;
-			this.labelNumericCellHeight.Location = new System.Drawing.Point(6, 139);
+			this.labelNumericCellHeight.Location = new System.Drawing.Point(216, 109);
 			this.labelNumericCellHeight.Name = "labelNumericCellHeight";
 			this.labelNumericCellHeight.Text = "日の枠の高さ(mm)";
 			// 
 			// numericCellHeight
 			// 
 			this.numericCellHeight.Increment = new decimal(new int[] { 1, 0, 0, 0 });
-			this.numericCellHeight.Location = new System.Drawing.Point(170, 136);
+			this.numericCellHeight.Location = new System.Drawing.Point(360, 106);
 			this.numericCellHeight.Maximum = new decimal(new int[] { 300, 0, 0, 0 });
 			this.numericCellHeight.Minimum = new decimal(new int[] { 10, 0, 0, 0 });
 			this.numericCellHeight.Name = "numericCellHeight";
-			this.numericCellHeight.Size = new System.Drawing.Size(60, 19);
+			this.numericCellHeight.Size = new System.Drawing.Size(54, 19);
 			this.numericCellHeight.TabIndex = 5;
-			this.numericCellHeight.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
 			this.numericCellHeight.Value = new decimal(new int[] { 10, 0, 0, 0 });
 			// 
 			// labelNumericColumnSpan
 			// 
 			this.labelNumericColumnSpan.AutoSize = true;
-			this.labelNumericColumnSpan.Location = new System.Drawing.Point(6, 165);
+			this.labelNumericColumnSpan.Location = new System.Drawing.Point(6, 135);
 			this.labelNumericColumnSpan.Name = "labelNumericColumnSpan";
 			this.labelNumericColumnSpan.Text = "日別一覧の横並び人数";
 			// 
 			// numericColumnSpan
 			// 
 			this.numericColumnSpan.Increment = new decimal(new int[] { 1, 0, 0, 0 });
-			this.numericColumnSpan.Location = new System.Drawing.Point(170, 162);
+			this.numericColumnSpan.Location = new System.Drawing.Point(150, 132);
 			this.numericColumnSpan.Maximum = new decimal(new int[] { 20, 0, 0, 0 });
 			this.numericColumnSpan.Minimum = new decimal(new int[] { 1, 0, 0, 0 });
 			this.numericColumnSpan.Name = "numericColumnSpan";
-			this.numericColumnSpan.Size = new System.Drawing.Size(60, 19);
+			this.numericColumnSpan.Size = new System.Drawing.Size(54, 19);
 			this.numericColumnSpan.TabIndex = 6;
-			this.numericColumnSpan.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
 			this.numericColumnSpan.Value = new decimal(new int[] { 1, 0, 0, 0 });
 			// 
 			// labelNumericTimeInterval
 			// 
 			this.labelNumericTimeInterval.AutoSize = true;
-			this.labelNumericTimeInterval.Location = new System.Drawing.Point(6, 191);
+			this.labelNumericTimeInterval.Location = new System.Drawing.Point(216, 135);
 			this.labelNumericTimeInterval.Name = "labelNumericTimeInterval";
 			this.labelNumericTimeInterval.Text = "タイムラインの刻み(分)";
 			// 
 			// numericTimeInterval
 			// 
 			this.numericTimeInterval.Increment = new decimal(new int[] { 5, 0, 0, 0 });
-			this.numericTimeInterval.Location = new System.Drawing.Point(170, 188);
+			this.numericTimeInterval.Location = new System.Drawing.Point(360, 132);
 			this.numericTimeInterval.Maximum = new decimal(new int[] { 60, 0, 0, 0 });
 			this.numericTimeInterval.Minimum = new decimal(new int[] { 5, 0, 0, 0 });
 			this.numericTimeInterval.Name = "numericTimeInterval";
-			this.numericTimeInterval.Size = new System.Drawing.Size(60, 19);
+			this.numericTimeInterval.Size = new System.Drawing.Size(54, 19);
 			this.numericTimeInterval.TabIndex = 7;
-			this.numericTimeInterval.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
 			this.numericTimeInterval.Value = new decimal(new int[] { 5, 0, 0, 0 });
 			// 
 			// labelTextBoxLogo
 			// 
 			this.labelTextBoxLogo.AutoSize = true;
-			this.labelTextBoxLogo.Location = new System.Drawing.Point(6, 217);
+			this.labelTextBoxLogo.Location = new System.Drawing.Point(6, 161);
 			this.labelTextBoxLogo.Name = "labelTextBoxLogo";
 			this.labelTextBoxLogo.Text = "タイトル画像の接尾辞";
 			// 
 			// textBoxLogo
 			// 
-			this.textBoxLogo.Location = new System.Drawing.Point(170, 214);
+			this.textBoxLogo.Location = new System.Drawing.Point(150, 158);
 			this.textBoxLogo.Name = "textBoxLogo";
 			this.textBoxLogo.Size = new System.Drawing.Size(100, 19);
 			this.textBoxLogo.TabIndex = 8;
@@ -183,7 +179,7 @@ namespace Peldevex {
 			this.Controls.Add(this.labelTextBoxLogo);
 			this.Controls.Add(this.textBoxLogo);
 			this.Name = "CfgViewPrint";
-			this.Size = new System.Drawing.Size(420, 246);
+			this.Size = new System.Drawing.Size(420, 185);
 			this.Load += new System.EventHandler(this.CfgViewPrint_Load);
 			((System.ComponentModel.ISupportInitialize)(this.numericBeforeMemo)).EndInit();
 			((System.ComponentModel.ISupportInitialize)(this.numericCellHeight)).EndInit();

@@ -42,7 +42,7 @@ namespace Peldevex {
 					srv.code, srv.txtS, srv.txtL,
 					srv.red.ToString(), srv.green.ToString(), srv.blue.ToString(), srv.hatch.ToString()
 				});
-				item.BackColor = Color.FromArgb(srv.red, srv.green, srv.blue);
+				SetColor(item, Color.FromArgb(srv.red, srv.green, srv.blue));
 				this.listViewService.Items.Add(item);
 			}
 			this.listViewService.EndUpdate();
@@ -65,7 +65,15 @@ namespace Peldevex {
 			item.SubItems[3].Text = c.R.ToString();
 			item.SubItems[4].Text = c.G.ToString();
 			item.SubItems[5].Text = c.B.ToString();
-			item.BackColor = Color.FromArgb(c.R, c.G, c.B);
+			SetColor(item, Color.FromArgb(c.R, c.G, c.B));
+		}
+
+		/// <summary>
+		/// 行をサービスの色で塗る（暗い色の文字は白）
+		/// </summary>
+		private static void SetColor(ListViewItem item, Color c) {
+			item.BackColor = c;
+			item.ForeColor = c.GetBrightness() < 0.5f ? Color.White : Color.Black;
 		}
 
 		/// <summary>

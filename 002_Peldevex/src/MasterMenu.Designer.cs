@@ -85,14 +85,15 @@ namespace Peldevex
             this.groupBox2.Controls.Add(this.masViewHol1);
             this.groupBox2.Location = new System.Drawing.Point(192, 12);
             this.groupBox2.Name = "groupBox2";
-            this.groupBox2.Size = new System.Drawing.Size(520, 446);
+            this.groupBox2.Size = new System.Drawing.Size(513, 443);
             this.groupBox2.TabIndex = 1;
             this.groupBox2.TabStop = false;
             this.groupBox2.Text = "休日";
             // 
             // masViewHol1
             // 
-            this.masViewHol1.Location = new System.Drawing.Point(6, 16);
+            this.masViewHol1.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.masViewHol1.Location = new System.Drawing.Point(3, 15);
             this.masViewHol1.Name = "masViewHol1";
             this.masViewHol1.Size = new System.Drawing.Size(507, 425);
             this.masViewHol1.TabIndex = 0;
@@ -106,7 +107,7 @@ namespace Peldevex
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.ClientSize = new System.Drawing.Size(724, 470);
+            this.ClientSize = new System.Drawing.Size(717, 467);
             this.Controls.Add(this.groupBox2);
             this.Controls.Add(this.groupBox1);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
