@@ -86,6 +86,10 @@ namespace Peldevex
                 }
             }
 
+            // Activated is not raised where no window manager activates the form (mono under
+            // Xvfb), so the buttons are set by role and licence here once as well.
+            MainMenu_Activated(this, EventArgs.Empty);
+
             // 外部でマスター更新が行われた場合に通知するイベントを作成。
             // MSTだけならDataGridViewでAutoRefreshを使えばメインスレッドでないとエラーになることから少々まどろっこしい。
             EditFlagChecker.RunWorkerAsync();

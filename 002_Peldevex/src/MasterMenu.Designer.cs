@@ -115,7 +115,7 @@ namespace Peldevex
             this.Name = "MasterMenu";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "マスタメンテナンス";
-            this.Activated += new System.EventHandler(this.MasterMenu_Activated);
+            this.Load += new System.EventHandler(this.MasterMenu_Load);
             this.groupBox1.ResumeLayout(false);
             this.groupBox2.ResumeLayout(false);
             this.ResumeLayout(false);

@@ -20,7 +20,7 @@ namespace Peldevex
             PeldevexForm.InitPeldevexForm(this);
         }
 
-        private void MasterMenu_Activated(object sender, EventArgs e)
+        private void MasterMenu_Load(object sender, EventArgs e)
         {
             btnTanto.Enabled = PeldevexRoleManager.CurrentUserCan(KOps.manage_master);
             btnGroup.Enabled = PeldevexRoleManager.CurrentUserCan(KOps.manage_groups);

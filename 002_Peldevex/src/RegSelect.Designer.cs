@@ -32,7 +32,7 @@ namespace Peldevex
             this.btnRegister.Location = new System.Drawing.Point(190, 116);
             this.btnRegister.Name = "btnRegister";
             this.btnRegister.Size = new System.Drawing.Size(130, 26);
-            this.btnRegister.TabIndex = 1;
+            this.btnRegister.TabIndex = 2;
             this.btnRegister.Text = "登録キーを入力";
             this.btnRegister.UseVisualStyleBackColor = true;
             this.btnRegister.Click += new System.EventHandler(this.btnRegister_Click);
@@ -43,7 +43,7 @@ namespace Peldevex
             this.btnContinue.Location = new System.Drawing.Point(326, 116);
             this.btnContinue.Name = "btnContinue";
             this.btnContinue.Size = new System.Drawing.Size(130, 26);
-            this.btnContinue.TabIndex = 2;
+            this.btnContinue.TabIndex = 1;
             this.btnContinue.Text = "制限付きで起動";
             this.btnContinue.UseVisualStyleBackColor = true;
             // 
