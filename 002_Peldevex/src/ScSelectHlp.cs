@@ -128,7 +128,7 @@ namespace Peldevex
             // The second argument keeps all but the last two digits of _ymd and puts _cel there;
             // the third argument is those last two digits. For example, _ymd 12345678 with _cel 5
             // gives 12345605 and 78.
-            FreeMemo _memo = new FreeMemo('h', _hlp, (_ymd / 100 * 100 + _cel), (_ymd % 100));
+            FreeMemoDlg _memo = new FreeMemoDlg('h', _hlp, (_ymd / 100 * 100 + _cel), (_ymd % 100));
             if (_memo.ShowDialog() == DialogResult.OK) EndCode = FormResult.OK;
             _memo.Dispose();
             //DialogResult.OKを返す

@@ -162,7 +162,7 @@ namespace Peldevex
             this.Hide();
             // Same date packing as the memo in ScSelectHlp, but with 'r' and _riy in place of 'h'
             // and the helper number.
-            FreeMemo _memo = new FreeMemo('r', _riy, (_ymd / 100 * 100 + _cel), (_ymd % 100));
+            FreeMemoDlg _memo = new FreeMemoDlg('r', _riy, (_ymd / 100 * 100 + _cel), (_ymd % 100));
             if (_memo.ShowDialog() == DialogResult.OK) EndCode = FormResult.OK;
             _memo.Dispose();
             //DialogResult.OKを返す

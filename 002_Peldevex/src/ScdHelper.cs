@@ -526,7 +526,7 @@ namespace Peldevex
 			{
 				if (itm.cel != -1)
 				{
-					FreeMemo freeMemo = new FreeMemo('h', hlp, ymc, 0);
+					FreeMemoDlg freeMemo = new FreeMemoDlg('h', hlp, ymc, 0);
 					if (freeMemo.ShowDialog() == DialogResult.OK)
 					{
 						RefreshCalendarView();
@@ -538,7 +538,7 @@ namespace Peldevex
 			{
 				if (itm.key == "9999")
 				{
-					FreeMemo freeMemo2 = new FreeMemo('h', hlp, ymc, 0);
+					FreeMemoDlg freeMemo2 = new FreeMemoDlg('h', hlp, ymc, 0);
 					if (freeMemo2.ShowDialog() == DialogResult.OK)
 					{
 						RefreshCalendarView();

@@ -780,7 +780,7 @@ namespace Peldevex
             // for that cell with day 0 instead of a schedule.
             if (itm.DayIndex == -1)
             {
-                using (FreeMemo memo = new FreeMemo('h', hlp, cell, 0))
+                using (FreeMemoDlg memo = new FreeMemoDlg('h', hlp, cell, 0))
                 {
                     if (memo.ShowDialog() == DialogResult.OK)
                     {
@@ -823,7 +823,7 @@ namespace Peldevex
 
             if (itm.KCalendarItem.IsMemo)
             {
-                using (FreeMemo memo = new FreeMemo('h', hlp, cell, itm.DayIndex))
+                using (FreeMemoDlg memo = new FreeMemoDlg('h', hlp, cell, itm.DayIndex))
                 {
                     if (memo.ShowDialog() == DialogResult.OK)
                     {

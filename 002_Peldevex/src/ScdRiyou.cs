@@ -284,7 +284,7 @@ namespace Peldevex
 			}
 			if (itm.day == -1) {
 				if (itm.cel != -1) {
-					var form = new FreeMemo('r', riy, year_month_cel);
+					var form = new FreeMemoDlg('r', riy, year_month_cel);
 					if (form.ShowDialog() == DialogResult.OK) {
 						RefreshCalendarView();
 					}
@@ -294,7 +294,7 @@ namespace Peldevex
 			else {
 				if (itm.key != "") {
 					if (itm.key == "9999") {
-						var form = new FreeMemo('r', riy, year_month_cel);
+						var form = new FreeMemoDlg('r', riy, year_month_cel);
 						if (form.ShowDialog() == DialogResult.OK) {
 							RefreshCalendarView();
 						}

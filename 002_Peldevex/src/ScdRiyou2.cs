@@ -382,7 +382,7 @@ namespace Peldevex
             // セルが空いているかどうかは関係なく
             if (e.DayIndex == -1) // dd は -1 で作るので 
             {
-                using (FreeMemo form = new FreeMemo('r', riyId, theDay, 0))
+                using (FreeMemoDlg form = new FreeMemoDlg('r', riyId, theDay, 0))
                 {
                     if (form.ShowDialog() == DialogResult.OK)
                     {
@@ -453,7 +453,7 @@ namespace Peldevex
 
             if (e.KCalendarItem.IsMemo)
             {
-                using (FreeMemo form = new FreeMemo('r', riyId, theDay, e.DayIndex)) //e.DayIndex は0始まり
+                using (FreeMemoDlg form = new FreeMemoDlg('r', riyId, theDay, e.DayIndex)) //e.DayIndex は0始まり
                 {
                     if (form.ShowDialog() == DialogResult.OK)
                     {
