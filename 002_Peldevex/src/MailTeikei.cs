@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Xml;
 using System.Xml.Serialization;
 
 namespace Peldevex
@@ -14,7 +15,7 @@ namespace Peldevex
 	[Serializable()]
 	public class MailTeikei
 	{
-		public static readonly string FileName = Path.Combine(
+		public static string FileName = Path.Combine(
 			Environment.GetFolderPath(Environment.SpecialFolder.Personal), "selrodor", "peldevex", "mailteikei.xml");
 
 		public string name { get; set; } = "";
@@ -41,7 +42,8 @@ namespace Peldevex
 		public static void SaveIds(IEnumerable<MailTeikei> ids)
 		{
 			Directory.CreateDirectory(Path.GetDirectoryName(FileName));
-			using (var writer = new StreamWriter(FileName, false))
+			// 改行の CR を残すため、文字参照にして書く
+			using (var writer = XmlWriter.Create(FileName, new XmlWriterSettings() { Indent = true, NewLineHandling = NewLineHandling.Entitize }))
 			{
 				new XmlSerializer(typeof(MailTeikei[])).Serialize(writer, new List<MailTeikei>(ids).ToArray());
 			}
