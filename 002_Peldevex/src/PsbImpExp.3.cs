@@ -11,7 +11,7 @@ using SynoTec.Util;
 
 namespace Peldevex
 {
-	public class PsbImpExp : System.Windows.Forms.Form
+	public partial class PsbImpExp : System.Windows.Forms.Form
 	{
 		private void ImportPsbR(PeldevexDbCore fromdb, PeldevexDbCore todb, List<string[]> infoList, dynamic trans)
 		{

@@ -11,10 +11,10 @@ namespace Peldevex
         /// <summary>
         /// Each infoList entry is {kind, code, text}; kinds are "ADD", "UP" and "INFO".
         /// </summary>
-        private void ImportPsbRK(PeldevexDbCore fromdb, PeldevexDbCore todb, List<string[]> infoList, object trans)
+        private void ImportPsbRK(PeldevexDbCore fromdb, PeldevexDbCore todb, List<string[]> infoList, dynamic trans)
         {
             using (PeldevexDbCoreReader r = fromdb.GetSqlReader("SELECT 利用者コード,利用者名,フリガナ,性別,認定有効期間開始,認定有効期間終了 FROM riyousyamsf"))
-            using (var cmd = todb.GetCommand())
+            using (dynamic cmd = todb.GetCommand())
             {
                 cmd.Transaction = trans;
 

@@ -36,7 +36,7 @@ namespace Peldevex
                 }
             }
 
-            using (var cmd = todb.GetCommand())
+            using (dynamic cmd = todb.GetCommand())
             {
                 cmd.Transaction = trans;
 

@@ -7,7 +7,7 @@ using SynoTec;
 
 namespace Peldevex
 {
-	public class PsbImpExp : Form
+	public partial class PsbImpExp : Form
 	{
 		/// <summary>
 		/// Imports one month of planned visits into todb inside trans, appending one row per change
@@ -36,7 +36,7 @@ namespace Peldevex
 			// "202403"; rows are read by date, then planned start time.
 			string sql=string.Format("SELECT t.利用者コード,t.内部コード,t.サービスコード,t.利用日,t.ヘルパーコード1,t.ヘルパーコード2,t.計画開始時間,t.計画終了時間,t2.統合サービス名称略称 FROM keikakudat t INNER JOIN servicemsf_new t2 ON t.サービスコード=t2.サービスコード WHERE t.利用日 LIKE '{0}{1:00}%' ORDER BY t.利用日,t.計画開始時間",y,m);
 			using(PeldevexDbCoreReader r=fromdb.GetSqlReader(sql)){
-				using(var cmd=todb.GetCommand()){
+				using(dynamic cmd=todb.GetCommand()){
 					cmd.Transaction=trans;
 					while(r.Read()){
 						string s=r.GetString("利用者コード");
@@ -107,7 +107,7 @@ namespace Peldevex
 							object oid=todb.ExecuteScalar(string.Format("SELECT id FROM servicek WHERE code={0}",svccd));
 							if(oid==null){
 								info[0]="ADD";
-								cmd.Clear();
+								cmd.Parameters.Clear();
 								cmd.Parameters.AddWithValue("@code",svccd);
 								cmd.Parameters.AddWithValue("@ninzu",ninzu);
 								cmd.Parameters.AddWithValue("@txtS",s);
@@ -117,7 +117,7 @@ namespace Peldevex
 								if(exist.ContainsKey(Tuple.Create(svccd,ninzu,s,txt)))
 									dup=true;
 								info[0]="UP";
-								cmd.Clear();
+								cmd.Parameters.Clear();
 								cmd.Parameters.AddWithValue("@code",svccd);
 								cmd.Parameters.AddWithValue("@ninzu",ninzu);
 								cmd.Parameters.AddWithValue("@txtS",s);
@@ -132,7 +132,7 @@ namespace Peldevex
 							// 'KG'; an existing match is reused instead of being inserted again.
 							oid=todb.ExecuteScalar(string.Format("SELECT id FROM scd WHERE ymd={0} AND riy={1} AND ksthm={2} AND kedhm={3} AND srv='KG'",ymd,psbid,hjs,hje));
 							if(oid==null){
-								cmd.Clear();
+								cmd.Parameters.Clear();
 								cmd.CommandText="INSERT INTO scd(ymd,riy,srv,ksvcd,ksthm,kedhm,sthm,edhm) VALUES (@ymd,@riy,'KG',@ksvcd,@ksthm,@kedhm,@sthm,@edhm)";
 								cmd.Parameters.AddWithValue("@ymd",ymd);
 								cmd.Parameters.AddWithValue("@riy",psbid);
@@ -152,7 +152,7 @@ namespace Peldevex
 							if(helper1Fid>0){
 								oid=todb.ExecuteScalar(string.Format("SELECT id FROM scdsub WHERE scd={0} AND hlp={1}",scdid,helper1Fid));
 								if(oid==null){
-									cmd.Clear();
+									cmd.Parameters.Clear();
 									cmd.CommandText="INSERT INTO scdsub(scd,hlp,seiq) VALUES (@scd,@hlp,1)";
 									cmd.Parameters.AddWithValue("@scd",scdid);
 									cmd.Parameters.AddWithValue("@hlp",helper1Fid);
@@ -163,7 +163,7 @@ namespace Peldevex
 							if(helper2Fid>0){
 								oid=todb.ExecuteScalar(string.Format("SELECT id FROM scdsub WHERE scd={0} AND hlp={1}",scdid,helper2Fid));
 								if(oid==null){
-									cmd.Clear();
+									cmd.Parameters.Clear();
 									cmd.CommandText="INSERT INTO scdsub(scd,hlp,seiq) VALUES (@scd,@hlp,1)";
 									cmd.Parameters.AddWithValue("@scd",scdid);
 									cmd.Parameters.AddWithValue("@hlp",helper2Fid);

@@ -62,6 +62,78 @@ namespace Peldevex
                 e.Cancel = this.isProcessing;
             }
         }
+
+        private void backgroundWorker1_DoWork(object sender, DoWorkEventArgs e)
+        {
+            var arg = (Tuple<int, int>)e.Argument;
+
+            switch (ImpExpState)
+            {
+                case ImpExpState.Import:
+                    PsbImpExec(arg.Item1, arg.Item2);
+                    break;
+                case ImpExpState.Export:
+                    PsbExpExec(arg.Item1, arg.Item2);
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// UserState is the step's heading and its rows {kind, code, text}.
+        /// </summary>
+        private void backgroundWorker1_ProgressChanged(object sender, ProgressChangedEventArgs e)
+        {
+            var step = (Tuple<string, string[][]>)e.UserState;
+
+            this.label1.Text = step.Item1;
+            this.listView1.Items.AddRange(step.Item2.Select(n => new ListViewItem(n)).ToArray());
+        }
+
+        /// <summary>
+        /// An import failure reaches here as e.Error and is listed like an export failure. The
+        /// dialog then closes by itself after closeCount seconds.
+        /// </summary>
+        private void backgroundWorker1_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+            if (e.Error != null)
+            {
+                this.listView1.Items.Add(new ListViewItem(new string[] { "ERR", "インポート失敗", e.Error.Message }));
+            }
+
+            this.isProcessing = false;
+            this.button1.Text = string.Format("閉じる({0})", this.closeCount);
+            this.button1.Enabled = true;
+            this.timer1.Start();
+        }
+
+        private void timer1_Tick(object sender, EventArgs e)
+        {
+            this.closeCount--;
+            this.button1.Text = string.Format("閉じる({0})", this.closeCount);
+
+            if (this.closeCount <= 0)
+            {
+                this.timer1.Stop();
+                this.Close();
+            }
+        }
+
+        /// <summary>
+        /// On an export the first press starts writing the checked month; otherwise it closes.
+        /// </summary>
+        private void button1_Click(object sender, EventArgs e)
+        {
+            if (ImpExpState == ImpExpState.Export && !this.timer1.Enabled)
+            {
+                this.isProcessing = true;
+                this.button1.Enabled = false;
+                this.listView1.Items.Clear();
+                this.backgroundWorker1.RunWorkerAsync(this.ym);
+                return;
+            }
+
+            this.Close();
+        }
         public void StartProcess()
         {
             // StartProcess with no arguments processes the month the dialog was created with.
@@ -245,6 +317,72 @@ namespace Peldevex
             kk_db.Close();
             this.backgroundWorker1.ReportProgress(0, Tuple.Create("自立支援計画データエクスポート", errList.ToArray()));
 
+        }
+
+        private void ExportPsbSkd(SynoTec.PeldevexDbCore fromdb, SynoTec.PeldevexDbCore todb, List<string[]> infoList, int y, int m, dynamic trans)
+        {
+            this.ExportPsbSkdEx(fromdb, todb, infoList, y, m, trans);
+        }
+
+        /// <summary>
+        /// The reverse of ImportPsbSkd: each plan of the month for a PSB client under a PSB
+        /// service becomes one keikakudat row per billed helper (seiq 1), or one row with no
+        /// helper code. Every row is listed; the rows are written only under a transaction, so
+        /// a null trans only checks.
+        /// </summary>
+        private void ExportPsbSkdEx(SynoTec.PeldevexDbCore fromdb, SynoTec.PeldevexDbCore todb, List<string[]> infoList, int y, int m, dynamic trans)
+        {
+            string sql = string.Format("SELECT t4.psbcd, t1.srv, t3.user, t1.ymd, t1.sthm, t1.edhm, t1.mvhm FROM scd AS t1" +
+                " INNER JOIN riyou AS t4 ON t1.riy=t4.id" +
+                " LEFT OUTER JOIN scdsub AS t2 ON t1.id=t2.scd AND t2.seiq=1" +
+                " LEFT OUTER JOIN helper AS t3 ON t2.hlp=t3.id" +
+                " WHERE t1.ymd BETWEEN '{0}{1:00}01' AND '{0}{1:00}31' AND t4.psbcd <> -1" +
+                " ORDER BY t1.ymd, t1.sthm, t4.psbcd", y, m);
+
+            using (SynoTec.PeldevexDbCoreReader dr = fromdb.GetSqlReader(sql))
+            using (dynamic cmd = (trans == null) ? null : todb.GetCommand())
+            {
+                if (cmd != null)
+                {
+                    cmd.Transaction = trans;
+                }
+
+                while (dr.Read())
+                {
+                    string psbcd = dr.GetInt32(0).ToString();
+                    string srv = dr.GetString(1);
+                    string hlpcd = dr.IsDBNull(2) ? "" : dr.GetString(2);
+                    int ymd = dr.GetInt32(3);
+                    int sthm = dr.GetInt32(4);
+                    int edhm = dr.GetInt32(5);
+                    int mvhm = dr.GetInt32(6);
+
+                    // KG, OT and other services PSB does not bill stay in this program only.
+                    SynoTec.Model.Care.Service sve = SynoTec.PeldevexCache.GetService(srv);
+                    if (sve == null || sve.psb == 0)
+                    {
+                        continue;
+                    }
+
+                    infoList.Add(new string[] { "ADD", string.Format("{0} {1:0000}-{2:0000} {3}", ymd, sthm, edhm, srv), "R" + psbcd + " H" + hlpcd });
+
+                    if (cmd == null)
+                    {
+                        continue;
+                    }
+
+                    cmd.Parameters.Clear();
+                    cmd.CommandText = "INSERT INTO keikakudat(利用者コード,支給サービス,ヘルパーコード,利用日,計画開始時間,計画終了時間,計画移動時間) VALUES (@cstcd,@srv,@hlpcd,@ymd,@sthm,@edhm,@mvhm)";
+                    cmd.Parameters.AddWithValue("@cstcd", psbcd);
+                    cmd.Parameters.AddWithValue("@srv", srv);
+                    cmd.Parameters.AddWithValue("@hlpcd", hlpcd);
+                    cmd.Parameters.AddWithValue("@ymd", ymd.ToString());
+                    cmd.Parameters.AddWithValue("@sthm", sthm);
+                    cmd.Parameters.AddWithValue("@edhm", edhm);
+                    cmd.Parameters.AddWithValue("@mvhm", mvhm);
+                    cmd.ExecuteNonQuery();
+                }
+            }
         }
 
     }

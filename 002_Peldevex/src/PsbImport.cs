@@ -309,7 +309,7 @@ namespace Peldevex
 
 						//障害ならば、支給量を30分固定
 						int sikyu;
-						if (PeldevexCache.GetService(srv).sisetsu == SynoTec.Model.Service.ServiceBase.SisetsuType.SHOUGAI)
+						if (PeldevexCache.GetService(srv).sisetsu == 1)
 						{
 							sikyu = 30;
 						}
