@@ -90,14 +90,14 @@ namespace Peldevex
         }
 
         /// <summary>
-        /// An import failure reaches here as e.Error and is listed like an export failure. The
-        /// dialog then closes by itself after closeCount seconds.
+        /// A failure thrown out of the work reaches here as e.Error and is listed as an ERR row.
+        /// The dialog then closes by itself after closeCount seconds.
         /// </summary>
         private void backgroundWorker1_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             if (e.Error != null)
             {
-                this.listView1.Items.Add(new ListViewItem(new string[] { "ERR", "インポート失敗", e.Error.Message }));
+                this.listView1.Items.Add(new ListViewItem(new string[] { "ERR", (ImpExpState == ImpExpState.Import) ? "インポート失敗" : "エクスポート失敗", e.Error.Message }));
             }
 
             this.isProcessing = false;
