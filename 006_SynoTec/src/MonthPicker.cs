@@ -97,7 +97,7 @@ namespace SynoTec
             this.btnPrev.Name = "btnPrev";
             this.btnPrev.Size = new Size(110, 42);
             this.btnPrev.TabIndex = 0;
-            this.btnPrev.Text = "◀ 前月";
+            this.btnPrev.Text = "◀";
             this.btnPrev.Click += new EventHandler(this.btnPrev_Click);
             // numYear
             this.numYear.Location = new Point(124, 5);
@@ -128,7 +128,7 @@ namespace SynoTec
             this.btnNext.Name = "btnNext";
             this.btnNext.Size = new Size(110, 42);
             this.btnNext.TabIndex = 3;
-            this.btnNext.Text = "翌月 ▶";
+            this.btnNext.Text = "▶";
             this.btnNext.Click += new EventHandler(this.btnNext_Click);
             // MonthPicker
             this.Controls.Add(this.numYear);
