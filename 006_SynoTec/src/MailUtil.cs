@@ -371,7 +371,7 @@ namespace SynoTec {
 			using (var mm = new MailMessage()) {
 				mm.To.Add(mail_to);
 				mm.From = new MailAddress(cfg.Addr);
-				mm.Subject = GetBase64String(GetBase64String(mail_title, Encoding.UTF8), Encoding.UTF8);
+				mm.Subject = GetBase64String(mail_title, Encoding.UTF8);
 				mm.Body = mail_body_txt;
 				if (cfg.MailType == 1) {
 					mm.IsBodyHtml = true;
