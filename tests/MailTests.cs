@@ -172,7 +172,7 @@ namespace Tests
             var m = LocalMail.WaitFor(Addr("h2"), 1).Single();
             Assert.Contains("サービス開始60分前です", m.TextBody);
             Assert.Contains("サービス開始時に", m.TextBody);
-            Assert.Equal("かいすけ;I;10;2", MimeKit.Utils.Rfc2047.DecodeText(System.Text.Encoding.UTF8.GetBytes(m.Subject)));
+            Assert.Equal("かいすけ;I;10;2", m.Subject);
         }
 
         [Fact]
