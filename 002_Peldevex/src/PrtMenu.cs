@@ -88,9 +88,9 @@ namespace Peldevex {
         private static string GetNotes(UserBase u) {
             if (u is Helper) {
                 switch (((Helper)u).level) {
-                    case 0: return "登録";
-                    case 1: return "一般";
-                    case 2: return "リーダー";
+                    case 16: return "登録";
+                    case 32: return "一般";
+                    case 64: return "リーダー";
                 }
             }
             return "";
