@@ -60,7 +60,14 @@ namespace Tests
         {
             var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".csv");
             var timer = new Timer { Interval = 100 };
+            int ticks = 0;
             timer.Tick += (s, e) => {
+                // A dialog that never shows the suggested name is closed, and the test fails below.
+                if (++ticks > 100) {
+                    timer.Stop();
+                    foreach (Form f in Application.OpenForms.Cast<Form>().ToArray()) f.Close();
+                    return;
+                }
                 foreach (Form f in Application.OpenForms.Cast<Form>().ToArray()) {
                     var box = Descendants(f).OfType<ComboBox>().FirstOrDefault(c => c.Text == suggested);
                     if (box != null && f.AcceptButton != null) {
