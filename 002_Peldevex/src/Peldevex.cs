@@ -201,7 +201,10 @@ namespace Peldevex {
 		}
 		private void SpScdReg_Load(object sender, EventArgs e) {
 			SynoTec.View.PeldevexForm.MoveFormToMouse(this);
+			this.spScdTypBindingSource.DataSource = viewModel.SpScdTyp;
 			this.bindingSource1.DataSource = viewModel;
+			// Each change of the view model pushes its values back out, so OK follows CanSubmit.
+			viewModel.PropertyChanged += (s, a) => this.bindingSource1.ResetBindings(false);
 			if ( riyouEventEx.Exists ) {
 				button2.Text = "削除";
 				StHm.Select();

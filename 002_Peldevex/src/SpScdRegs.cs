@@ -112,7 +112,10 @@ namespace Peldevex
 		private void SpScdRegs_Load(object sender, EventArgs e)
 		{
 			PeldevexForm.MoveFormToMouse(this);
+			this.spScdTypBindingSource.DataSource = this.viewModel.SpScdTyp;
 			this.bindingSource1.DataSource = (object)this.viewModel;
+			// Each change of the view model pushes its values back out, so OK and Apply follow CanSubmit.
+			this.viewModel.PropertyChanged += (s, a) => this.bindingSource1.ResetBindings(false);
 			if (this.viewModel.Memo1 != null)
 			{
 				this.textBox1.Text = this.viewModel.Memo1;
