@@ -256,4 +256,4 @@ INSERT INTO helper (id, name1, name2, kana, user, pass, level) VALUES
 (1, '管理者', '', 'カンリシャ', 'admin', '0DPiKuNIrrVmD8IUCuw1hQxNqZc=', 112);
 
 -- The other service (PeldevexUtil.SRV_OTHER) that staff time off and meetings are booked under
-INSERT INTO service (code, txtS, txtL) VALUES ('OT', '他', 'その他');
+INSERT INTO service (code, txtS, txtL, red, green, blue) VALUES ('OT', '他', 'その他', 255, 255, 255);

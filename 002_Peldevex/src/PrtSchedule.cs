@@ -81,6 +81,11 @@ namespace Peldevex {
             if (ymds.Length == 0) {
                 return;
             }
+            if (dailyItems.Count == 0) {
+                //持ってくるデータがない場合
+                MessageBox.Show("印刷用データがありません", "エラー");
+                return;
+            }
             SetViewList(SkdBuilder.ModeDailyNames);
             var builder = new SkdBuilder(ymds, dailyItems, comboView.SelectedIndex, modeFlag);
             this.Text = string.Format("スケジュール印刷 {0}年{1}月", builder.Year, builder.Month);
