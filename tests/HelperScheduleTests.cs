@@ -1,0 +1,107 @@
+using System.Linq;
+using System.Windows.Forms;
+using Peldevex;
+using SynoTec;
+using SynoTec.Domain;
+using SynoTec.Model.Schedule;
+using SynoTec.Util;
+using SynoTec.View;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// The helper screens' dialogs (ScdHelper2, ScdHelperDay) run as the user drives them: shown,
+    /// filled in through their bound controls, confirmed with their own buttons.
+    /// </summary>
+    [Collection("db")]
+    public class HelperScheduleTests
+    {
+        const int Ym = 202703, Day = 20270303;
+
+        public HelperScheduleTests()
+        {
+            TestDb.Reset();
+            TestDb.Exec("INSERT INTO riyou (id,name1,kana,psbcd) VALUES (5,'山田','ﾔﾏﾀﾞ',1001);" +
+                "INSERT INTO riyou (id,name1,seqcd,psbcd,nouse) VALUES (900,'休み','1',-1,0);" +
+                "INSERT INTO service (code,txtS,txtL) VALUES ('11','身体','身体介護');" +
+                "INSERT INTO riyousub (riy,srv,stymd,edymd) VALUES (5,'11',20270101,20271231);" +
+                "INSERT INTO helper (id,name1,kana,level) VALUES (2,'佐藤','ｻﾄｳ',32),(3,'鈴木','ｽｽﾞｷ',32);");
+            TestDb.BuildCaches();
+            LoginHelper.Set(PeldevexCache.GetHelperByID(1));
+        }
+
+        static T Find<T>(Form f, string name) where T : Control
+        {
+            return (T)f.Controls.Find(name, true).Single();
+        }
+
+        /// <summary>Types a time as the user does: the text, then the binding written on Enter.</summary>
+        static void Type(Form f, string name, string text)
+        {
+            var t = Find<TextBox>(f, name);
+            t.Text = text;
+            t.DataBindings[0].WriteValue();
+        }
+
+        [Fact]
+        public void TimeOffEnteredInBothFormsIsStoredAndShownInTheHelpersMonth()
+        {
+            // ScSelectOth → SpScdRegs: OK stays off until the times are valid, then the first listed
+            // helper is added and the entry saved
+            using (var f = new SpScdRegs(Day))
+            {
+                f.Show();
+                var ok = Find<Button>(f, "btnOK");
+                Assert.False(ok.Enabled);
+                Type(f, "StHm", "1300");
+                Type(f, "EdHm", "1700");
+                Assert.True(ok.Enabled);
+                Find<Button>(f, "btnAdd").PerformClick();
+                ok.PerformClick();
+                Assert.Equal(FormResult.DataMod, f.EndCode);
+            }
+            // ScSelectHlp → SpScdReg for helper 3
+            using (var f = new SpScdReg(20270305, 3))
+            {
+                f.Show();
+                Type(f, "StHm", "0900");
+                Type(f, "EdHm", "1000");
+                Find<Button>(f, "button1").PerformClick();
+                Assert.Equal(FormResult.DataMod, f.EndCode);
+            }
+
+            var off = RiyouEventProvider.GetMthRiyouEventsByH(Ym, 2).Single();
+            Assert.Equal(new[] { 900, 1300, 1700 }, new[] { off.riy, off.sthm, off.edhm });
+            Assert.Equal(900, RiyouEventProvider.GetMthRiyouEventsByH(Ym, 3).Single().riy);
+            using (var cal = new PeldevexCalendarHlp())
+            {
+                // March 2027 starts on a Monday, so the 3rd is cell 3
+                cal.SetYearMonth(2027, 3);
+                cal.ResetAllCellDataByHlp(RiyouEventProvider.GetMthRiyouEventsByH(Ym, 2), RiyouEventProvider.GetFreeMemos('h', 2, Ym));
+                Assert.Equal(1, cal.GetCellDataNum(3));
+            }
+        }
+
+        [Fact]
+        public void VisitEditorOpensOnTheVisitsServiceAndSavesTheNewTime()
+        {
+            // ScdHelper2 "スケジュール編集" / ScdHelperDay "時間変更など"
+            var ev = RiyouEventEx.CreateRiyouEvent(Day, 5);
+            ev.RiyouEvent.srv = "11";
+            ev.RiyouEvent.sthm = 900;
+            ev.RiyouEvent.edhm = 1000;
+            ev.AttendHelpers.Add(new AttendHelper { hlp = 2, seiq = 1 });
+            ev.Save();
+
+            using (var f = new ScInputRiyA(ev.RiyouEvent.id))
+            {
+                f.Show();
+                Assert.Equal("11", ((ScInputRiyData.SrvListData)Find<ComboBox>(f, "SrvList").SelectedItem).Code);
+                Type(f, "EdHm", "1030");
+                Find<Button>(f, "OK").PerformClick();
+            }
+            Assert.Equal(1030, RiyouEventProvider.GetMthRiyouEventsByH(Ym, 2).Single().edhm);
+        }
+    }
+}
