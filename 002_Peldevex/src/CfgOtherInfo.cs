@@ -54,7 +54,7 @@ namespace Peldevex
             sysStr.Append(((double)Process.GetCurrentProcess().PrivateMemorySize64).BytesToFormat());
             sysStr.Append("\r\n\r\n");
 
-            var di = new System.IO.DriveInfo("C");
+            var di = new System.IO.DriveInfo(System.IO.Path.GetPathRoot(Application.StartupPath));
 
             if (di.IsReady)
             {

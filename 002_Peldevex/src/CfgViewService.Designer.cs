@@ -65,7 +65,7 @@ namespace Peldevex {
 			this.listViewService.Location = new System.Drawing.Point(3, 24);
 			this.listViewService.MultiSelect = false;
 			this.listViewService.Name = "listViewService";
-			this.listViewService.Size = new System.Drawing.Size(414, 230);
+			this.listViewService.Size = new System.Drawing.Size(414, 136);
 			this.listViewService.TabIndex = 2;
 			this.listViewService.UseCompatibleStateImageBehavior = false;
 			this.listViewService.View = System.Windows.Forms.View.Details;
@@ -110,7 +110,7 @@ namespace Peldevex {
 			// btnColor
 			// 
 			this.btnColor.Enabled = false;
-			this.btnColor.Location = new System.Drawing.Point(261, 260);
+			this.btnColor.Location = new System.Drawing.Point(261, 166);
 			this.btnColor.Name = "btnColor";
 			this.btnColor.Size = new System.Drawing.Size(75, 23);
 			this.btnColor.TabIndex = 3;
@@ -121,7 +121,7 @@ namespace Peldevex {
 			// btnHatch
 			// 
 			this.btnHatch.Enabled = false;
-			this.btnHatch.Location = new System.Drawing.Point(342, 260);
+			this.btnHatch.Location = new System.Drawing.Point(342, 166);
 			this.btnHatch.Name = "btnHatch";
 			this.btnHatch.Size = new System.Drawing.Size(75, 23);
 			this.btnHatch.TabIndex = 4;
@@ -143,7 +143,7 @@ namespace Peldevex {
 			this.Controls.Add(this.label2);
 			this.Controls.Add(this.label1);
 			this.Name = "CfgViewService";
-			this.Size = new System.Drawing.Size(420, 290);
+			this.Size = new System.Drawing.Size(420, 195);
 			this.Load += new System.EventHandler(this.CfgViewService_Load);
 			this.ResumeLayout(false);
 			this.PerformLayout();

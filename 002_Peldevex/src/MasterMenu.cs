@@ -4,6 +4,7 @@ using System.IO;
 using System.Text;
 using System.Windows.Forms;
 using SynoTec;
+using SynoTec.Domain;
 using SynoTec.View;
 
 namespace Peldevex
@@ -66,7 +67,8 @@ namespace Peldevex
             try
             {
                 string text = File.ReadAllText(openFileDialog1.FileName, Encoding.GetEncoding("shift_jis"));
-                dt = MasterCsv.CsvToDataTable(text, 1);
+                // 1列目は新しいID (既存の最大ID+1から連番)
+                dt = MasterCsv.CsvToDataTable(text, mode == MasterCsv.ModeType.Helper ? HelperEx.GetNewId() : RiyouEx.GetNewId());
             }
             catch (Exception ex)
             {
@@ -84,7 +86,15 @@ namespace Peldevex
                 dlg.DataTable = dt;
                 if (dlg.ShowDialog() != DialogResult.OK) return;
 
-                MasterCsv.ImportData(mode, dlg.DataTable);
+                try
+                {
+                    MasterCsv.ImportData(mode, dlg.DataTable);
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show("CSVファイルを取り込めませんでした。\r\n" + ex.Message, "エラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return;
+                }
             }
 
             if (mode == MasterCsv.ModeType.Helper)
