@@ -84,7 +84,10 @@ namespace Peldevex
             PeldevexForm.MoveFormToMouse(this);
 
             // ビューモデルをバインド
+            this.srvListBindingSource.DataSource = viewModel.SrvList;
             this.bindingSource1.DataSource = viewModel;
+            // Each change of the view model pushes its values back out, so OK follows CanSubmit.
+            viewModel.PropertyChanged += (s, a) => this.bindingSource1.ResetBindings(false);
 
             if (this.SrvList.Items.Count > 0)
             {
