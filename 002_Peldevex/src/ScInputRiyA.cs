@@ -101,6 +101,7 @@ namespace Peldevex
             this.UpdateExpandedForm();
             PeldevexForm.MoveFormToMouse(this);
 
+            this.srvListBindingSource.DataSource = this.viewModel.SrvList;
             this.bindingSource1.DataSource = this.viewModel;
 
             if (this.viewModel.Memo1 != null)
