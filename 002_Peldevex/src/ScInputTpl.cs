@@ -89,7 +89,10 @@ namespace Peldevex
         {
             PeldevexForm.MoveFormToMouse(this);
 
+            srvListBindingSource.DataSource = _viewModel.SrvList;
             bindingSource1.DataSource = _viewModel;
+            // Each change of the view model pushes its values back out, so OK follows CanSubmit.
+            _viewModel.PropertyChanged += (s, a) => bindingSource1.ResetBindings(false);
             if (_viewModel.Memo != null)
             {
                 this.txtMemo.Text = _viewModel.Memo;
