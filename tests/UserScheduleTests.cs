@@ -1,0 +1,88 @@
+using System.Linq;
+using System.Windows.Forms;
+using Peldevex;
+using SynoTec;
+using SynoTec.Domain;
+using SynoTec.Util;
+using SynoTec.View;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// The entry forms of the client's month (ScdRiyou2) and its template sheets (MthTemplate),
+    /// shown and filled in through their bound controls as the user does.
+    /// </summary>
+    [Collection("db")]
+    public class UserScheduleTests
+    {
+        const int Day = 20270303;
+
+        public UserScheduleTests()
+        {
+            TestDb.Reset();
+            TestDb.Exec("INSERT INTO riyou (id,name1,kana,psbcd) VALUES (5,'山田','ﾔﾏﾀﾞ',1001);" +
+                "INSERT INTO service (code,txtS,txtL) VALUES ('11','身体','身体介護');" +
+                "INSERT INTO riyousub (riy,srv,stymd,edymd) VALUES (5,'11',20270101,20271231);");
+            TestDb.BuildCaches();
+            LoginHelper.Set(PeldevexCache.GetHelperByID(1));
+        }
+
+        static T Find<T>(Form f, string name) where T : Control
+        {
+            return (T)f.Controls.Find(name, true).Single();
+        }
+
+        static void Type(Form f, string name, string text)
+        {
+            var t = Find<TextBox>(f, name);
+            t.Text = text;
+            t.DataBindings[0].WriteValue();
+        }
+
+        static string[] Services(Form f)
+        {
+            return Find<ComboBox>(f, "SrvList").Items.Cast<ScInputRiyData.SrvListData>().Select(i => i.Code).ToArray();
+        }
+
+        [Fact]
+        public void NewVisitFormListsTheClientsServicesAndSavesOnceTheTimesAreValid()
+        {
+            // ScSelectRiy "新規スケジュール登録"
+            using (var f = new ScInputRiy(Day, 5))
+            {
+                f.Show();
+                Assert.Equal(new[] { "11", "OT" }, Services(f));
+                var ok = Find<Button>(f, "OK");
+                Assert.False(ok.Enabled);
+                Type(f, "StHm", "0900");
+                Type(f, "EdHm", "1000");
+                Assert.True(ok.Enabled);
+                ok.PerformClick();
+                Assert.Equal(FormResult.DataMod, f.EndCode);
+                var ev = new RiyouEventEx(f.oScd).RiyouEvent;
+                Assert.Equal(new object[] { Day, 5, "11", 900, 1000 }, new object[] { ev.ymd, ev.riy, ev.srv, ev.sthm, ev.edhm });
+            }
+        }
+
+        [Fact]
+        public void NewTemplateEntryListsTheClientsServicesAndIsAppliedToTheSheet()
+        {
+            // MthTemplate → ScSelectTpl "新規スケジュール登録": sheet 1, cell 10 (second Wednesday)
+            using (var f = new ScInputTpl(0, 10, 5))
+            {
+                f.Show();
+                Assert.Equal(new[] { "11", "OT" }, Services(f));
+                var apply = Find<Button>(f, "btnApply");
+                Assert.False(apply.Enabled);
+                Type(f, "stHm", "1000");
+                Type(f, "edHm", "1130");
+                Assert.True(apply.Enabled);
+                apply.PerformClick();
+                Assert.Equal(FormResult.DataMod, f.EndCode);
+            }
+            var tpl = TemplateScdProvider.GetMthTplScdByR(0, 5).Single();
+            Assert.Equal(new object[] { (byte)10, "11", 1000, 1130 }, new object[] { tpl.dayOfWk, tpl.srv, tpl.sthm, tpl.edhm });
+        }
+    }
+}
