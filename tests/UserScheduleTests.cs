@@ -66,6 +66,26 @@ namespace Tests
         }
 
         [Fact]
+        public void VisitEditorTurnsOkOffWhileTheEndIsBeforeTheStart()
+        {
+            // ScdRiyou2: a click on the visit opens ScInputRiyA
+            var ev = RiyouEventEx.CreateRiyouEvent(Day, 5);
+            ev.RiyouEvent.srv = "11";
+            ev.RiyouEvent.sthm = 900;
+            ev.RiyouEvent.edhm = 1000;
+            ev.Save();
+            using (var f = new ScInputRiyA(ev.RiyouEvent.id))
+            {
+                f.Show();
+                var ok = Find<Button>(f, "OK");
+                Type(f, "EdHm", "0800");
+                Assert.False(ok.Enabled);
+                Type(f, "EdHm", "1030");
+                Assert.True(ok.Enabled);
+            }
+        }
+
+        [Fact]
         public void NewTemplateEntryListsTheClientsServicesAndIsAppliedToTheSheet()
         {
             // MthTemplate → ScSelectTpl "新規スケジュール登録": sheet 1, cell 10 (second Wednesday)

@@ -103,6 +103,8 @@ namespace Peldevex
 
             this.srvListBindingSource.DataSource = this.viewModel.SrvList;
             this.bindingSource1.DataSource = this.viewModel;
+            // Each change of the view model pushes its values back out, so OK and Apply follow CanSubmit.
+            this.viewModel.PropertyChanged += (s, a) => this.bindingSource1.ResetBindings(false);
 
             if (this.viewModel.Memo1 != null)
             {
