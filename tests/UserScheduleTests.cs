@@ -66,7 +66,7 @@ namespace Tests
         }
 
         [Fact]
-        public void VisitEditorTurnsOkOffWhileTheEndIsBeforeTheStart()
+        public void VisitAndHelperTimeFormsTurnOkOffWhileATimeIsWrong()
         {
             // ScdRiyou2: a click on the visit opens ScInputRiyA
             var ev = RiyouEventEx.CreateRiyouEvent(Day, 5);
@@ -81,6 +81,17 @@ namespace Tests
                 Type(f, "EdHm", "0800");
                 Assert.False(ok.Enabled);
                 Type(f, "EdHm", "1030");
+                Assert.True(ok.Enabled);
+            }
+            // ScInputRiyA's helper list → ScInputHlp: the same for an out time before the in time
+            using (var f = new ScInputHlp(ev.RiyouEvent.id, 1))
+            {
+                f.Show();
+                var ok = Find<Button>(f, "OK");
+                Type(f, "InHm", "0905");
+                Type(f, "OutHm", "0800");
+                Assert.False(ok.Enabled);
+                Type(f, "OutHm", "1025");
                 Assert.True(ok.Enabled);
             }
         }

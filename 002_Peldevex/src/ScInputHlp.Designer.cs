@@ -45,6 +45,8 @@ namespace Peldevex
             PeldevexForm.MoveFormToMouse(this);
 
             this.bindingSource1.DataSource = this.viewModel;
+            // Each change of the view model pushes its values back out, so OK follows CanSubmit.
+            this.viewModel.PropertyChanged += (s, a) => this.bindingSource1.ResetBindings(false);
 
             // 利用日
             this.LabelYmd.Text = RiyouEventFormatter.ToScInputHlpString(this.riyouEventEx.RiyouEvent);
