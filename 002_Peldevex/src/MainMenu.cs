@@ -75,7 +75,7 @@ namespace Peldevex
                 this.Size = new Size(this.Width, this.Height - btnPsbExport.Height);
             }
 
-            if (LoginHelper.license == LicenseType.LimitedFree)
+            if (LoginHelper.license == LicenseType.Free)
             {
                 if (
                    PeldevexRoleManager.CurrentUserCan(KOps.manage_settings) == false ||
@@ -86,8 +86,8 @@ namespace Peldevex
                 }
             }
 
-            // Activated is not raised where no window manager activates the form (mono under
-            // Xvfb), so the buttons are set by role and licence here once as well.
+            // Activated is not raised when no window manager activates the form, so the buttons
+            // are set by role and licence here once as well.
             MainMenu_Activated(this, EventArgs.Empty);
 
             // 外部でマスター更新が行われた場合に通知するイベントを作成。
