@@ -332,55 +332,60 @@ namespace Peldevex
         /// </summary>
         private void ExportPsbSkdEx(SynoTec.PeldevexDbCore fromdb, SynoTec.PeldevexDbCore todb, List<string[]> infoList, int y, int m, dynamic trans)
         {
-            string sql = string.Format("SELECT t4.psbcd, t1.srv, t3.user, t1.ymd, t1.sthm, t1.edhm, t1.mvhm FROM scd AS t1" +
-                " INNER JOIN riyou AS t4 ON t1.riy=t4.id" +
-                " LEFT OUTER JOIN scdsub AS t2 ON t1.id=t2.scd AND t2.seiq=1" +
-                " LEFT OUTER JOIN helper AS t3 ON t2.hlp=t3.id" +
-                " WHERE t1.ymd BETWEEN '{0}{1:00}01' AND '{0}{1:00}31' AND t4.psbcd <> -1" +
-                " ORDER BY t1.ymd, t1.sthm, t4.psbcd", y, m);
-
-            using (SynoTec.PeldevexDbCoreReader dr = fromdb.GetSqlReader(sql))
-            using (dynamic cmd = (trans == null) ? null : todb.GetCommand())
+            using (dynamic sel = fromdb.GetCommand())
             {
-                if (cmd != null)
-                {
-                    cmd.Transaction = trans;
-                }
+                sel.CommandText = "SELECT t4.psbcd, t1.srv, t3.user, t1.ymd, t1.sthm, t1.edhm, t1.mvhm FROM scd AS t1" +
+                    " INNER JOIN riyou AS t4 ON t1.riy=t4.id" +
+                    " LEFT OUTER JOIN scdsub AS t2 ON t1.id=t2.scd AND t2.seiq=1" +
+                    " LEFT OUTER JOIN helper AS t3 ON t2.hlp=t3.id" +
+                    " WHERE t1.ymd BETWEEN @st AND @ed AND t4.psbcd <> -1" +
+                    " ORDER BY t1.ymd, t1.sthm, t4.psbcd";
+                sel.Parameters.AddWithValue("@st", y * 10000 + m * 100 + 1);
+                sel.Parameters.AddWithValue("@ed", y * 10000 + m * 100 + 31);
 
-                while (dr.Read())
+                using (dynamic dr = sel.ExecuteReader())
+                using (dynamic cmd = (trans == null) ? null : todb.GetCommand())
                 {
-                    string psbcd = dr.GetInt32(0).ToString();
-                    string srv = dr.GetString(1);
-                    string hlpcd = dr.IsDBNull(2) ? "" : dr.GetString(2);
-                    int ymd = dr.GetInt32(3);
-                    int sthm = dr.GetInt32(4);
-                    int edhm = dr.GetInt32(5);
-                    int mvhm = dr.GetInt32(6);
-
-                    // KG, OT and other services PSB does not bill stay in this program only.
-                    SynoTec.Model.Care.Service sve = SynoTec.PeldevexCache.GetService(srv);
-                    if (sve == null || sve.psb == 0)
+                    if (cmd != null)
                     {
-                        continue;
+                        cmd.Transaction = trans;
                     }
 
-                    infoList.Add(new string[] { "ADD", string.Format("{0} {1:0000}-{2:0000} {3}", ymd, sthm, edhm, srv), "R" + psbcd + " H" + hlpcd });
-
-                    if (cmd == null)
+                    while (dr.Read())
                     {
-                        continue;
-                    }
+                        string psbcd = dr.GetInt32(0).ToString();
+                        string srv = dr.GetString(1);
+                        string hlpcd = dr.IsDBNull(2) ? "" : dr.GetString(2);
+                        int ymd = dr.GetInt32(3);
+                        int sthm = dr.GetInt32(4);
+                        int edhm = dr.GetInt32(5);
+                        int mvhm = dr.GetInt32(6);
 
-                    cmd.Parameters.Clear();
-                    cmd.CommandText = "INSERT INTO keikakudat(利用者コード,支給サービス,ヘルパーコード,利用日,計画開始時間,計画終了時間,計画移動時間) VALUES (@cstcd,@srv,@hlpcd,@ymd,@sthm,@edhm,@mvhm)";
-                    cmd.Parameters.AddWithValue("@cstcd", psbcd);
-                    cmd.Parameters.AddWithValue("@srv", srv);
-                    cmd.Parameters.AddWithValue("@hlpcd", hlpcd);
-                    cmd.Parameters.AddWithValue("@ymd", ymd.ToString());
-                    cmd.Parameters.AddWithValue("@sthm", sthm);
-                    cmd.Parameters.AddWithValue("@edhm", edhm);
-                    cmd.Parameters.AddWithValue("@mvhm", mvhm);
-                    cmd.ExecuteNonQuery();
+                        // KG, OT and other services PSB does not bill stay in this program only.
+                        SynoTec.Model.Care.Service sve = SynoTec.PeldevexCache.GetService(srv);
+                        if (sve == null || sve.psb == 0)
+                        {
+                            continue;
+                        }
+
+                        infoList.Add(new string[] { "ADD", string.Format("{0} {1:0000}-{2:0000} {3}", ymd, sthm, edhm, srv), "R" + psbcd + " H" + hlpcd });
+
+                        if (cmd == null)
+                        {
+                            continue;
+                        }
+
+                        cmd.Parameters.Clear();
+                        cmd.CommandText = "INSERT INTO keikakudat(利用者コード,支給サービス,ヘルパーコード,利用日,計画開始時間,計画終了時間,計画移動時間) VALUES (@cstcd,@srv,@hlpcd,@ymd,@sthm,@edhm,@mvhm)";
+                        cmd.Parameters.AddWithValue("@cstcd", psbcd);
+                        cmd.Parameters.AddWithValue("@srv", srv);
+                        cmd.Parameters.AddWithValue("@hlpcd", hlpcd);
+                        cmd.Parameters.AddWithValue("@ymd", ymd.ToString());
+                        cmd.Parameters.AddWithValue("@sthm", sthm);
+                        cmd.Parameters.AddWithValue("@edhm", edhm);
+                        cmd.Parameters.AddWithValue("@mvhm", mvhm);
+                        cmd.ExecuteNonQuery();
+                    }
                 }
             }
         }
