@@ -86,7 +86,7 @@ namespace Peldevex
                 }
             }
             
-            if (PeldevexRoleManager.CurrentUserCan(KOps.delete_schedule_one) == false)
+            if (PeldevexRoleManager.CurrentUserCan(KOps.edit_schedule_helper) == false)
             {
                 this.Del.Enabled = false;
                 this.Seiq.Enabled = false;
