@@ -93,11 +93,6 @@ namespace Peldevex
 		private void btnOK_Click(object sender, EventArgs e)
 		{
 			var ids = listNames.Items.Cast<MailTeikei>().ToArray();
-			if (ids.Any(n => string.IsNullOrWhiteSpace(n.name)))
-			{
-				MessageBox.Show("定型文の名前を入力してください", "かいすけ");
-				return;
-			}
 			MailTeikei.SaveIds(ids);
 			DialogResult = DialogResult.OK;
 		}
