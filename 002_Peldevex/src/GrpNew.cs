@@ -23,6 +23,16 @@ namespace Peldevex {
     }
 
     private void btnOK_Click(object sender, EventArgs e) {
+      if (textBox1.Text.Trim() == "") {
+        MessageBox.Show("グループ名を入力してください。", "確認", MessageBoxButtons.OK, MessageBoxIcon.Information);
+        textBox1.Focus();
+        return;
+      }
+      if (comboBox1.SelectedValue == null) {
+        MessageBox.Show("リーダーを選択してください。", "確認", MessageBoxButtons.OK, MessageBoxIcon.Information);
+        comboBox1.Focus();
+        return;
+      }
       PeldevexRoleManager.groups.Add(new Groups { name = textBox1.Text.Trim(), leader = (int)comboBox1.SelectedValue });
       PeldevexRoleManager.SaveGroups();
       this.DialogResult = DialogResult.OK;

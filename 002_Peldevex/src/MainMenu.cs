@@ -75,7 +75,7 @@ namespace Peldevex
                 this.Size = new Size(this.Width, this.Height - btnPsbExport.Height);
             }
 
-            if (LoginHelper.license == LicenseType.Free)
+            if (LoginHelper.license == LicenseType.LimitedFree)
             {
                 if (
                    PeldevexRoleManager.CurrentUserCan(KOps.manage_settings) == false ||

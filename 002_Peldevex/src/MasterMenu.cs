@@ -63,16 +63,38 @@ namespace Peldevex
         {
             if (openFileDialog1.ShowDialog() != DialogResult.OK) return;
 
-            string text = File.ReadAllText(openFileDialog1.FileName, Encoding.GetEncoding("shift_jis"));
-            // 1列目は新しいID (既存の最大ID+1から連番)
-            DataTable dt = MasterCsv.CsvToDataTable(text, mode == MasterCsv.ModeType.Helper ? HelperEx.GetNewId() : RiyouEx.GetNewId());
+            DataTable dt;
+            try
+            {
+                string text = File.ReadAllText(openFileDialog1.FileName, Encoding.GetEncoding("shift_jis"));
+                // 1列目は新しいID (既存の最大ID+1から連番)
+                dt = MasterCsv.CsvToDataTable(text, mode == MasterCsv.ModeType.Helper ? HelperEx.GetNewId() : RiyouEx.GetNewId());
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show("CSVファイルを読み込めませんでした。\r\n" + ex.Message, "エラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
+            if (dt.Rows.Count == 0)
+            {
+                MessageBox.Show("CSVファイルにデータがありません。", "確認", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                return;
+            }
 
             using (var dlg = new MasterCsv(mode))
             {
                 dlg.DataTable = dt;
                 if (dlg.ShowDialog() != DialogResult.OK) return;
 
-                MasterCsv.ImportData(mode, dlg.DataTable);
+                try
+                {
+                    MasterCsv.ImportData(mode, dlg.DataTable);
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show("CSVファイルを取り込めませんでした。\r\n" + ex.Message, "エラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return;
+                }
             }
 
             if (mode == MasterCsv.ModeType.Helper)
