@@ -52,7 +52,6 @@ namespace SynoTec
         private void AddMonths(int n)
         {
             var dt = new DateTime(SelectedYear, SelectedMonth, 1).AddMonths(n);
-            if (dt.Year < numYear.Minimum || dt.Year > numYear.Maximum) return;
             SetMonth(dt.Year, dt.Month);
         }
 
