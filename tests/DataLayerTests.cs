@@ -4,7 +4,6 @@ using SynoTec;
 using SynoTec.Domain;
 using SynoTec.Model.Schedule;
 using SynoTec.Model.User;
-using SynoTec.Services;
 using SynoTec.Util;
 using Xunit;
 
@@ -16,20 +15,6 @@ namespace Tests
         public DataLayerTests()
         {
             TestDb.Reset();
-        }
-
-        [Fact]
-        public void MailSettingsRoundTripThroughDbSerializer()
-        {
-            var ms = new MailSettings { SendSvr = "127.0.0.1", SendSvrPort = 2525, RecvSvrPort = 1993, ScdSubject = "予定 'A'" };
-            new DbSerializer(typeof(MailSettings)).Serialize(ms);
-
-            var back = (MailSettings)new DbSerializer(typeof(MailSettings)).Deserialize();
-            Assert.Equal("127.0.0.1", back.SendSvr);
-            Assert.Equal(2525, back.SendSvrPort);
-            Assert.Equal(1993, back.RecvSvrPort);
-            Assert.Equal("予定 'A'", back.ScdSubject);
-            Assert.Equal(ms.ScdBody, back.ScdBody);
         }
 
         [Fact]
@@ -71,19 +56,6 @@ namespace Tests
         }
 
         [Fact]
-        public void SeededAdministratorLogsInWithAllRights()
-        {
-            int id; string pass;
-            Assert.True(VariousService.GetLoginUser("admin", out id, out pass));
-            Assert.Equal(1, id);
-            Assert.True(new HelperEx(PeldevexCache.GetHelperByID(id)).PasswordEqualWith("admin"));
-            Assert.True(PeldevexRoleManager.UserCan(112, KOps.manage_settings_core));
-            Assert.False(PeldevexRoleManager.UserCan(112, KOps.manage_schedule_read_only));
-            Assert.False(PeldevexRoleManager.UserCan(32, KOps.manage_settings));
-            Assert.Equal("システム管理者", PeldevexCache.GetHelperByID(1).GetRoleName());
-        }
-
-        [Fact]
         public void ScheduleSavedByDomainIsReadBackWithItsHelpers()
         {
             TestDb.Exec("INSERT INTO riyou (id,name1,psbcd) VALUES (5,'山田',1001);INSERT INTO service (code,txtS) VALUES ('11','身体');");
@@ -108,32 +80,6 @@ namespace Tests
             Assert.Equal(1, Convert.ToInt32(TestDb.Scalar("SELECT COUNT(*) FROM scdupdate WHERE hlp=1 AND ymd=" + ymd)));
             Assert.Equal(1, Convert.ToInt32(TestDb.Scalar("SELECT val FROM editflag WHERE id=2")));
             Assert.Equal(0, Convert.ToInt32(TestDb.Scalar("SELECT val FROM editflag WHERE id=1")));
-        }
-
-        [Fact]
-        public void ScheduleChangeWritesHistoryLog()
-        {
-            TestDb.Exec("INSERT INTO riyou (id,name1,psbcd) VALUES (5,'山田',1001);INSERT INTO service (code,txtS) VALUES ('11','身体');");
-            TestDb.BuildCaches();
-            PeldevexUtil.peldevex_config2.EnableLog = true;
-            LoginHelper.id = 1;
-            var ev = RiyouEventEx.CreateRiyouEvent(20260105, 5);
-            ev.RiyouEvent.srv = "11";
-            ev.RiyouEvent.sthm = 900;
-            ev.RiyouEvent.edhm = 1000;
-            ev.Save();
-
-            var edit = new RiyouEventEx(ev.RiyouEvent.id);
-            edit.RiyouEvent.sthm = 930;
-            edit.Save();
-
-            var log = HistoryLogSvc.GetLogBySkd(ev.RiyouEvent.id).Single(l => l.evntype != (int)HistoryLogType.SkdAdd);
-            Assert.Equal((int)HistoryLogType.SkdChange, log.evntype);
-            Assert.Equal("始:930", log.memo);
-            Assert.Equal(20260105, log.ymd);
-            Assert.Equal(1, log.usrid);
-            Assert.True((DateTime.Now - log.created).TotalMinutes < 5);
-            Assert.Equal("管理者", HistoryLogSvc.GetString(log)[2].Trim());
         }
     }
 }

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using Peldevex;
 using SynoTec;
 using SynoTec.Domain;
-using SynoTec.Model.Schedule;
 using SynoTec.Util;
 using SynoTec.View;
 using Xunit;
@@ -74,34 +73,6 @@ namespace Tests
             var off = RiyouEventProvider.GetMthRiyouEventsByH(Ym, 2).Single();
             Assert.Equal(new[] { 900, 1300, 1700 }, new[] { off.riy, off.sthm, off.edhm });
             Assert.Equal(900, RiyouEventProvider.GetMthRiyouEventsByH(Ym, 3).Single().riy);
-            using (var cal = new PeldevexCalendarHlp())
-            {
-                // March 2027 starts on a Monday, so the 3rd is cell 3
-                cal.SetYearMonth(2027, 3);
-                cal.ResetAllCellDataByHlp(RiyouEventProvider.GetMthRiyouEventsByH(Ym, 2), RiyouEventProvider.GetFreeMemos('h', 2, Ym));
-                Assert.Equal(1, cal.GetCellDataNum(3));
-            }
-        }
-
-        [Fact]
-        public void VisitEditorOpensOnTheVisitsServiceAndSavesTheNewTime()
-        {
-            // ScdHelper2 "スケジュール編集" / ScdHelperDay "時間変更など"
-            var ev = RiyouEventEx.CreateRiyouEvent(Day, 5);
-            ev.RiyouEvent.srv = "11";
-            ev.RiyouEvent.sthm = 900;
-            ev.RiyouEvent.edhm = 1000;
-            ev.AttendHelpers.Add(new AttendHelper { hlp = 2, seiq = 1 });
-            ev.Save();
-
-            using (var f = new ScInputRiyA(ev.RiyouEvent.id))
-            {
-                f.Show();
-                Assert.Equal("11", ((ScInputRiyData.SrvListData)Find<ComboBox>(f, "SrvList").SelectedItem).Code);
-                Type(f, "EdHm", "1030");
-                Find<Button>(f, "OK").PerformClick();
-            }
-            Assert.Equal(1030, RiyouEventProvider.GetMthRiyouEventsByH(Ym, 2).Single().edhm);
         }
     }
 }

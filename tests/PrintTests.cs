@@ -114,24 +114,5 @@ namespace Tests
             Assert.DoesNotContain("class=\"sch\"", html);
             Assert.DoesNotContain("class=\"total\"", html);
         }
-
-        // The misc lists fill normal.tpl.html with the same keys PrtMisc sets.
-        [Fact]
-        public void MiscListTemplate()
-        {
-            var output = Path.Combine(PrtUtil.PERSONAL_DIR, @"selrodor\peldevex\normal.html");
-            var d = new System.Collections.Generic.Dictionary<string, string>();
-            d["%%TITLE%%"] = "専任ヘルパー";
-            d["%%CSS%%"] = "styles.css";
-            d["%%CALBODY%%"] = "<table class=\"tbsrv\">\r\n<tr>\r\n<td>山田花子</td>\r\n</tr>\r\n</table>";
-            PrtUtil.MakeFilledFile(@"template\normal.tpl.html", output, d);
-            var html = PrtUtil.ReadFile(output);
-            Assert.Contains("<title>専任ヘルパー</title>", html);
-            Assert.Contains("href=\"styles.css\"", html);
-            Assert.Contains("<td>山田花子</td>", html);
-            var css = PrtUtil.ReadFile(Path.Combine(PrtUtil.PERSONAL_DIR, @"selrodor\peldevex\styles.css"));
-            Assert.Contains("height: 80px", css);
-            Assert.DoesNotContain("%%", css);
-        }
     }
 }

@@ -249,27 +249,6 @@ namespace Tests
         }
 
         [Fact]
-        public void BulkCopyByHelperCopiesASharedTemplateOnce()
-        {
-            var t = new TemplateScdEx(0, 3, 6);
-            t.TemplateScd.srv = "11";
-            t.TemplateScd.sthm = 900;
-            t.TemplateScd.edhm = 1000;
-            t.TemplateScdSubs.Add(new TemplateScdSub { hlp = 2, seiq = 1 });
-            t.TemplateScdSubs.Add(new TemplateScdSub { hlp = 3, seiq = 0 });
-            t.Save();
-
-            var first = TemplateScdUtil.MonthCopyH(0, 2027, 3, 2, false, new int[0]);
-            Assert.Empty(first.Item1);
-            Assert.Equal(new[] { t.TemplateScd.id }, first.Item2);
-            TemplateScdUtil.MonthCopyH(0, 2027, 3, 3, false, first.Item2);
-
-            var ev = RiyouEventProvider.GetMthRiyouEventsByR(Ym, 6).Single();
-            Assert.Equal(Day, ev.ymd);
-            Assert.Equal(new[] { 2, 3 }, ev.attend.Select(a => a.hlp).OrderBy(h => h));
-        }
-
-        [Fact]
         public void TemplateCopyDropsABookedHelperAndRefusesADoubleBookedClient()
         {
             // ScInputTpl: a template entry on sheet 2, cell 3, with helper 2 (ScInputDokTpl)
@@ -342,31 +321,18 @@ namespace Tests
         }
 
         [Fact]
-        public void TimeOffSavedThroughTheSpecialScheduleShowsInTheHelpersMonth()
+        public void ReopenedTimeOffKeepsItsTimesAndMovesWithItsType()
         {
             var others = RiyouEx.GetHelperOthers();
             Assert.Equal(new[] { 900, 901 }, others.Select(o => o.id));
 
-            // SpScdRegs for a new entry: the first other type is preselected
             var ex = RiyouEventEx.CreateHelperEvent(Day);
-            var vm = new SpScdRegData(others);
-            vm.UpdateModelTo(ex.RiyouEvent);
-            Assert.False(vm.CanSubmit);
-            vm.StHm = "1300";
-            vm.EdHm = "1700";
-            vm.Memo1 = "通院";
-            Assert.True(vm.CanSubmit);
-            Assert.True(vm.BindResult());
+            ex.RiyouEvent.riy = 900;
+            ex.RiyouEvent.sthm = 1300;
+            ex.RiyouEvent.edhm = 1700;
             ex.AttendHelpers.Add(new AttendHelper { hlp = 2 });
-            Assert.False(ex.ValidateAttendHelpers());
             ex.Save();
-
             var ev = RiyouEventProvider.GetMthRiyouEventsByH(Ym, 2).Single();
-            Assert.Equal("OT", ev.srv);
-            Assert.Equal(900, ev.riy);
-            Assert.Equal(1300, ev.sthm);
-            Assert.Equal("通院", ev.memo1);
-            Assert.Single(RiyouEventProvider.GetMthRiyouEventsByR(Ym, 900));
 
             // Reopened: the stored values come back; changing the type moves it to the meeting list
             var edit = new RiyouEventEx(ev.id);

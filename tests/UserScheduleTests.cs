@@ -68,7 +68,7 @@ namespace Tests
         [Fact]
         public void VisitAndHelperTimeFormsTurnOkOffWhileATimeIsWrong()
         {
-            // ScdRiyou2: a click on the visit opens ScInputRiyA
+            // ScdRiyou2 (and ScdHelper2, ScdHelperDay): a click on the visit opens ScInputRiyA on its service
             var ev = RiyouEventEx.CreateRiyouEvent(Day, 5);
             ev.RiyouEvent.srv = "11";
             ev.RiyouEvent.sthm = 900;
@@ -77,12 +77,15 @@ namespace Tests
             using (var f = new ScInputRiyA(ev.RiyouEvent.id))
             {
                 f.Show();
+                Assert.Equal("11", ((ScInputRiyData.SrvListData)Find<ComboBox>(f, "SrvList").SelectedItem).Code);
                 var ok = Find<Button>(f, "OK");
                 Type(f, "EdHm", "0800");
                 Assert.False(ok.Enabled);
                 Type(f, "EdHm", "1030");
                 Assert.True(ok.Enabled);
+                ok.PerformClick();
             }
+            Assert.Equal(1030, new RiyouEventEx(ev.RiyouEvent.id).RiyouEvent.edhm);
             // ScInputRiyA's helper list → ScInputHlp: the same for an out time before the in time
             using (var f = new ScInputHlp(ev.RiyouEvent.id, 1))
             {
