@@ -30,10 +30,8 @@ namespace Smdn.Net.Imap4.Client
                     | MessageSummaryItems.Size | MessageSummaryItems.BodyStructure;
             var uids = Folder.Search(searchCriteria.Query);
             var messages = new List<ImapMessageInfo>();
-            if (uids.Count > 0) {
-                foreach (IMessageSummary summary in Folder.Fetch(uids, items))
-                    messages.Add(new ImapMessageInfo(Folder, summary));
-            }
+            foreach (IMessageSummary summary in Folder.Fetch(uids, items))
+                messages.Add(new ImapMessageInfo(Folder, summary));
             return messages;
         }
     }
