@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Xml.Serialization;
@@ -32,7 +31,7 @@ namespace Tests
         {
             using (var f = new MailSetting.Form1())
             {
-                LocalMail.Set(f, "mail_config", new MailSettings());
+                Reflect.Set(f, "mail_config", new MailSettings());
                 var values = new Dictionary<string, string> {
                     { "textBoxPeriod", "1730" }, { "textBoxLast", "30" }, { "textBoxPolling", "120" },
                     { "textBoxFrom", "kaisuke@localhost" }, { "textBoxErrTo", "helper+admin@localhost" },
@@ -40,8 +39,8 @@ namespace Tests
                     { "textBoxImap", "localhost" }, { "textBoxImapPort", "993" },
                     { "textBoxSmtp", "localhost" }, { "textBoxSmtpPort", "587" } };
                 foreach (var v in values)
-                    ((System.Windows.Forms.Control)LocalMail.Get(f, v.Key)).Text = v.Value;
-                LocalMail.Call(f, "buttonSave_Click", null, EventArgs.Empty);
+                    ((System.Windows.Forms.Control)Reflect.Get(f, v.Key)).Text = v.Value;
+                Reflect.Call(f, "buttonSave_Click", null, EventArgs.Empty);
             }
 
             var back = (MailSettings)new DbSerializer(typeof(MailSettings)).Deserialize();
@@ -120,7 +119,7 @@ namespace Tests
             var cwd = Directory.GetCurrentDirectory();
             svc = new kmaild.MailService();
             Directory.SetCurrentDirectory(cwd);
-            LocalMail.Set(svc, "_mailSettings", cfg);
+            Reflect.Set(svc, "_mailSettings", cfg);
         }
 
         string Addr(string who)
@@ -151,7 +150,7 @@ namespace Tests
         public void DailyJobMailsTomorrowsVisitsClearsUpdatesAndSummarisesToTheAdmin()
         {
             TestDb.Exec(string.Format("INSERT INTO scdupdate (hlp,ymd) VALUES (2,{0}),(3,{0}),(2,{1})", ymd, ymd + 1));
-            LocalMail.Call(svc, "DoProcess1", date);
+            Reflect.Call(svc, "DoProcess1", date);
 
             var m = LocalMail.WaitFor(Addr("h2"), 1).Single();
             Assert.Contains("9:00～10:00", m.TextBody);
@@ -167,7 +166,7 @@ namespace Tests
         [Fact]
         public void PriorNoticeGoesOutPrevMinuteBeforeAVisitAskingForTheStartReply()
         {
-            LocalMail.Call(svc, "DoProcess2", date.AddHours(8));
+            Reflect.Call(svc, "DoProcess2", date.AddHours(8));
 
             var m = LocalMail.WaitFor(Addr("h2"), 1).Single();
             Assert.Contains("サービス開始60分前です", m.TextBody);
@@ -225,40 +224,20 @@ namespace Tests
         /// <summary>Runs the service's receive loop until its inbox is empty, then lets it end.</summary>
         void RunReceiveLoop()
         {
-            var task = Task.Run(() => LocalMail.Call(svc, "bgWorker_DoWork", null, null));
+            var task = Task.Run(() => Reflect.Call(svc, "bgWorker_DoWork", null, null));
             for (int i = 0; i < 300 && LocalMail.InboxCount() > 0 && !task.IsCompleted; i++)
                 Thread.Sleep(100);
-            ((System.ComponentModel.BackgroundWorker)LocalMail.Get(svc, "bgWorker")).CancelAsync();
+            ((System.ComponentModel.BackgroundWorker)Reflect.Get(svc, "bgWorker")).CancelAsync();
             task.Wait(30000);
             Assert.Equal(0, LocalMail.InboxCount());
         }
     }
 
-    /// <summary>Reflection, program folders and the local mailboxes (users kaisuke and helper) for the mail tests.</summary>
+    /// <summary>Program folders and the local mailboxes (users kaisuke and helper) for the mail tests.</summary>
     static class LocalMail
     {
         public static readonly string BinDir = Path.GetDirectoryName(new Uri(typeof(MailSettings).Assembly.CodeBase).LocalPath);
         const string ProcessedFolder = "かいすけ処理済";
-
-        public static object Get(object o, string name)
-        {
-            return o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
-        }
-
-        public static void Set(object o, string name, object value)
-        {
-            o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(o, value);
-        }
-
-        public static void Call(object o, string name, params object[] args)
-        {
-            try {
-                o.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(o, args);
-            }
-            catch (TargetInvocationException e) {
-                throw e.InnerException;
-            }
-        }
 
         /// <summary>A folder holding the program, the libraries beside it and a config.xml for the test database.</summary>
         public static string ProgramFolder(string exe)

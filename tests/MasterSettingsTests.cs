@@ -5,7 +5,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
@@ -16,6 +15,7 @@ using SynoTec.Domain;
 using SynoTec.Model;
 using SynoTec.Util;
 using Xunit;
+using static Tests.Reflect;
 
 namespace Tests
 {
@@ -27,18 +27,12 @@ namespace Tests
     [Collection("db")]
     public class MasterSettingsTests
     {
-        const BindingFlags Flags = BindingFlags.NonPublic | BindingFlags.Instance;
-
         public MasterSettingsTests()
         {
             TestDb.Reset();
         }
 
         static void NextStart(Type t) { t.TypeInitializer.Invoke(null, null); }
-
-        static T Field<T>(object o, string name) { return (T)o.GetType().GetField(name, Flags).GetValue(o); }
-
-        static void Call(object o, string name) { o.GetType().GetMethod(name, Flags).Invoke(o, new object[] { o, EventArgs.Empty }); }
 
         /// <summary>The column dialog with its preselected fields, confirmed with OK.</summary>
         static DataTable Columns(string csv, MasterCsv.ModeType mode, int firstId)
@@ -47,7 +41,7 @@ namespace Tests
             using (var dlg = new MasterCsv(mode) { DataTable = dt })
             {
                 dlg.SetColumn(mode);
-                Call(dlg, "button1_Click");
+                Call(dlg, "button1_Click", dlg, EventArgs.Empty);
                 Assert.Equal(DialogResult.OK, dlg.DialogResult);
             }
             return dt;
@@ -209,7 +203,7 @@ namespace Tests
                     var info = panel.Controls.Cast<Control>().Single();
                     Assert.StartsWith("かいすけ Ver." + File.ReadAllText("version.txt"), Field<Label>(info, "labelVer").Text);
                     Assert.Contains("HDD空き容量: ", Field<Label>(info, "labelSys").Text);
-                    Call(menu, "acceptButton_Click");
+                    Call(menu, "acceptButton_Click", menu, EventArgs.Empty);
                 }
 
                 // next start

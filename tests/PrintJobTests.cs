@@ -1,12 +1,12 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 using Peldevex;
 using SynoTec.Util;
 using Xunit;
+using static Tests.Reflect;
 
 namespace Tests
 {
@@ -35,21 +35,6 @@ namespace Tests
         static string Page(string name)
         {
             return PrtUtil.ReadFile(Path.Combine(PrtUtil.PERSONAL_DIR, @"selrodor\peldevex\" + name));
-        }
-
-        static void Call(object o, string name, params object[] args)
-        {
-            try {
-                o.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(o, args);
-            }
-            catch (TargetInvocationException e) {
-                throw e.InnerException;
-            }
-        }
-
-        static T Field<T>(object o, string name)
-        {
-            return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
         }
 
         /// <summary>

@@ -57,19 +57,19 @@ namespace Tests
                 using (var timer = new System.Windows.Forms.Timer { Interval = 100 })
                 {
                     dlg.Show();
-                    ((ComboBox)LocalMail.Get(dlg, "MailSendDate")).SelectedIndex = 1;
-                    ((ComboBox)LocalMail.Get(dlg, "TextSelect")).SelectedIndex = 1;
-                    ((ComboBox)LocalMail.Get(dlg, "TextInsertPos")).SelectedIndex = 1;
-                    Assert.Equal(3, ((ListView)LocalMail.Get(dlg, "listView1")).CheckedItems.Count);
+                    ((ComboBox)Reflect.Get(dlg, "MailSendDate")).SelectedIndex = 1;
+                    ((ComboBox)Reflect.Get(dlg, "TextSelect")).SelectedIndex = 1;
+                    ((ComboBox)Reflect.Get(dlg, "TextInsertPos")).SelectedIndex = 1;
+                    Assert.Equal(3, ((ListView)Reflect.Get(dlg, "listView1")).CheckedItems.Count);
                     // MailProg is modal: once its worker is done, note the rows and close it.
                     timer.Tick += (s, e) => {
                         var prog = Application.OpenForms.OfType<MailProg>().FirstOrDefault();
-                        if (prog == null || ((Button)LocalMail.Get(prog, "btnCancel")).Text != "閉じる") return;
-                        states = ((ListView)LocalMail.Get(prog, "listView1")).Items.Cast<ListViewItem>().Select(n => n.SubItems[2].Text).ToArray();
+                        if (prog == null || ((Button)Reflect.Get(prog, "btnCancel")).Text != "閉じる") return;
+                        states = ((ListView)Reflect.Get(prog, "listView1")).Items.Cast<ListViewItem>().Select(n => n.SubItems[2].Text).ToArray();
                         prog.Close();
                     };
                     timer.Start();
-                    LocalMail.Call(dlg, "btnMailSend_Click", null, EventArgs.Empty);
+                    Reflect.Call(dlg, "btnMailSend_Click", null, EventArgs.Empty);
                 }
             }
             finally
@@ -97,7 +97,7 @@ namespace Tests
                 using (var dlg = new MailDlg())
                 {
                     dlg.Show();
-                    return ((Button)LocalMail.Get(dlg, "btnMailSend")).Enabled;
+                    return ((Button)Reflect.Get(dlg, "btnMailSend")).Enabled;
                 }
             };
             Assert.False(canSend());

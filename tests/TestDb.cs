@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using System.Xml.Serialization;
 using SynoTec;
 using SynoTec.Util;
@@ -67,6 +68,37 @@ namespace Tests
                 if (File.Exists(f)) return f;
             }
             throw new FileNotFoundException("006_SynoTec/schema.sql");
+        }
+    }
+
+    /// <summary>Reaches the screens' and the service's own private fields and handlers.</summary>
+    public static class Reflect
+    {
+        const BindingFlags Flags = BindingFlags.Instance | BindingFlags.NonPublic;
+
+        public static object Get(object o, string name)
+        {
+            return o.GetType().GetField(name, Flags).GetValue(o);
+        }
+
+        public static T Field<T>(object o, string name)
+        {
+            return (T)Get(o, name);
+        }
+
+        public static void Set(object o, string name, object value)
+        {
+            o.GetType().GetField(name, Flags).SetValue(o, value);
+        }
+
+        public static void Call(object o, string name, params object[] args)
+        {
+            try {
+                o.GetType().GetMethod(name, Flags).Invoke(o, args);
+            }
+            catch (TargetInvocationException e) {
+                throw e.InnerException;
+            }
         }
     }
 
