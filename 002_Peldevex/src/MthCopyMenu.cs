@@ -149,15 +149,21 @@ namespace Peldevex
                 }
                 else
                 {
-                    if (RiyouEventProvider.GetMthRiyouEventsByR(y * 100 + m, id).Length > 0)
-                    {
-                        list.Add(new ListViewItem(new[] { "S", PeldevexCache.GetRiyouByID(id).GetName(), "スケジュールがあるためスキップしました" }));
-                        continue;
-                    }
+                    if (SkipScheduled(y, m, id, list)) continue;
                     list.AddRange(TemplateScdUtil.MonthCopyR(sheet, y, m, id, onlychk));
                 }
             }
             return list.ToArray();
+        }
+
+        /// <summary>
+        /// 転記先の月に予定のある利用者は飛ばし、その旨を list に加える
+        /// </summary>
+        private static bool SkipScheduled(int y, int m, int id, List<ListViewItem> list)
+        {
+            if (RiyouEventProvider.GetMthRiyouEventsByR(y * 100 + m, id).Length == 0) return false;
+            list.Add(new ListViewItem(new[] { "S", PeldevexCache.GetRiyouByID(id).GetName(), "スケジュールがあるためスキップしました" }));
+            return true;
         }
 
         /// <summary>
@@ -168,11 +174,7 @@ namespace Peldevex
             var list = new List<ListViewItem>();
             foreach (int id in ids)
             {
-                if (RiyouEventProvider.GetMthRiyouEventsByR(y * 100 + m, id).Length > 0)
-                {
-                    list.Add(new ListViewItem(new[] { "S", PeldevexCache.GetRiyouByID(id).GetName(), "スケジュールがあるためスキップしました" }));
-                    continue;
-                }
+                if (SkipScheduled(y, m, id, list)) continue;
                 if (checkOnly.Checked) continue;
                 using (var w = new PrevMonthCpyDlg(y, m, id, checkWithHlp.Checked) { ShowInTaskbar = false })
                 {
