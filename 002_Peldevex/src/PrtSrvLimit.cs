@@ -37,13 +37,7 @@ namespace Peldevex {
         /// [印刷プレビュー] ボタン
         /// </summary>
         private void btnPrint_Click(object sender, EventArgs e) {
-            if (SkdBuilder.PrintSettings.UsePrintTemplate) {
-                object url = PrtUtil.PRINT_TEMPLATE;
-                object empty = new object();
-                ((Win32.IWebBrowser2)webBrowser1.ActiveXInstance).ExecWB(Win32.OLECMDID.OLECMDID_PRINTPREVIEW, Win32.OLECMDEXECOPT.OLECMDEXECOPT_DODEFAULT, ref url, ref empty);
-            } else {
-                webBrowser1.ShowPrintPreviewDialog();
-            }
+            PrtUtil.ShowPrintPreview(webBrowser1);
         }
 
         /// <summary>

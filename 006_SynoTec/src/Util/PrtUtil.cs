@@ -37,6 +37,23 @@ namespace SynoTec.Util
             InitializeDirectory();
         }
 
+        /// <summary>印刷プレビューを開く</summary>
+        public static void ShowPrintPreview(System.Windows.Forms.WebBrowser webBrowser)
+        {
+            // With the template setting on, the preview goes through ExecWB with PRINT_TEMPLATE as
+            // the argument; otherwise the browser's standard preview dialog is used.
+            if (SkdBuilder.PrintSettings.UsePrintTemplate)
+            {
+                object url = PRINT_TEMPLATE;
+                object empty = new object();
+                ((Win32.IWebBrowser2)webBrowser.ActiveXInstance).ExecWB(Win32.OLECMDID.OLECMDID_PRINTPREVIEW, Win32.OLECMDEXECOPT.OLECMDEXECOPT_DODEFAULT, ref url, ref empty);
+            }
+            else
+            {
+                webBrowser.ShowPrintPreviewDialog();
+            }
+        }
+
         /// <summary>印刷プレビュー用テンプレートを作る</summary>
         public static void MakePrintTemplate()
         {
