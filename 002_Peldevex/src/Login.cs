@@ -1,7 +1,6 @@
 using System;
-using System.Security.Cryptography;
-using System.Text;
 using System.Windows.Forms;
+using SynoTec.Domain;
 using SynoTec.Util;
 using SynoTec.View;
 
@@ -37,8 +36,7 @@ namespace Peldevex
                 error = "ヘルパーIDが正しくありません。";
                 return 0;
             }
-            byte[] passwordBytes = Encoding.ASCII.GetBytes(pass);
-            if (Convert.ToBase64String(SHA1.Create().ComputeHash(passwordBytes)) != passwordHash)
+            if (HelperEx.EncryptedPassword(pass) != passwordHash)
             {
                 error = "パスワードが正しくありません。";
                 return 0;

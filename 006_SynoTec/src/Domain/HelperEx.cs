@@ -90,7 +90,7 @@ namespace SynoTec.Domain
             PeldevexUtil.UpdateEditFlagMst();
         }
 
-        private static string EncryptedPassword(string src)
+        public static string EncryptedPassword(string src)
         {
             byte[] bytes = Encoding.ASCII.GetBytes(src);
             return Convert.ToBase64String(SHA1.Create().ComputeHash(bytes));
