@@ -34,10 +34,10 @@ namespace Peldevex {
 			this.isLoaded = true;
 			this.checkBoxTemplate.Checked = PrintSettings.UsePrintTemplate;
 			this.checkBoxMargin.Checked = PrintPreviewSettings.UseMargin;
-			SetValue(this.numericLeft, PrintPreviewSettings.MarginLeft);
-			SetValue(this.numericRight, PrintPreviewSettings.MarginRight);
-			SetValue(this.numericTop, PrintPreviewSettings.MarginTop);
-			SetValue(this.numericBottom, PrintPreviewSettings.MarginBottom);
+			SetValue(this.numericLeft, (decimal)PrintPreviewSettings.MarginLeft);
+			SetValue(this.numericRight, (decimal)PrintPreviewSettings.MarginRight);
+			SetValue(this.numericTop, (decimal)PrintPreviewSettings.MarginTop);
+			SetValue(this.numericBottom, (decimal)PrintPreviewSettings.MarginBottom);
 			checkBoxMargin_CheckedChanged(this, EventArgs.Empty);
 		}
 
@@ -46,10 +46,6 @@ namespace Peldevex {
 			this.numericRight.Enabled = this.checkBoxMargin.Checked;
 			this.numericTop.Enabled = this.checkBoxMargin.Checked;
 			this.numericBottom.Enabled = this.checkBoxMargin.Checked;
-		}
-
-		private static void SetValue(NumericUpDown num, float value) {
-			num.Value = Math.Max(num.Minimum, Math.Min(num.Maximum, (decimal)value));
 		}
 	}
 }

@@ -49,9 +49,5 @@ namespace Peldevex {
 			SetValue(this.numericTimeInterval, PrintSettings.TimeInterval);
 			this.textBoxLogo.Text = PrintSettings.LogoNameAppend;
 		}
-
-		private static void SetValue(NumericUpDown num, int value) {
-			num.Value = Math.Max(num.Minimum, Math.Min(num.Maximum, value));
-		}
 	}
 }

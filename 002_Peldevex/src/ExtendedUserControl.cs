@@ -19,5 +19,13 @@ namespace Peldevex
         public virtual void Save()
         {
         }
+
+        /// <summary>
+        /// 設定値を入力欄の範囲に収めて表示する
+        /// </summary>
+        protected static void SetValue(NumericUpDown num, decimal value)
+        {
+            num.Value = Math.Max(num.Minimum, Math.Min(num.Maximum, value));
+        }
     }
 }
