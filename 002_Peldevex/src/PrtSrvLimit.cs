@@ -60,7 +60,7 @@ namespace Peldevex {
             string output = Path.Combine(PrtUtil.PERSONAL_DIR, @"selrodor\peldevex\srvlimit.html");
 
             // 0: 1か月以内 1: 2か月以内 2: 3か月以内 3: すべて. Grants already expired are listed too.
-            int limit = 99999999;
+            int limit = PeldevexUtil.INDEFINITE_YMD;
             if (comboLimit.SelectedIndex >= 0 && comboLimit.SelectedIndex < 3) {
                 var dt = DateTime.Today.AddMonths(comboLimit.SelectedIndex + 1);
                 limit = dt.Year * 10000 + dt.Month * 100 + dt.Day;
@@ -100,7 +100,7 @@ namespace Peldevex {
         /// yyyymmdd を yyyy/mm/dd に（99999999 は期限なし）
         /// </summary>
         private static string FormatYmd(int ymd) {
-            if (ymd == 99999999) {
+            if (ymd == PeldevexUtil.INDEFINITE_YMD) {
                 return "";
             }
             return string.Format("{0}/{1:00}/{2:00}", ymd / 10000, ymd / 100 % 100, ymd % 100);

@@ -69,8 +69,8 @@ namespace Peldevex
                 grid.Rows[row].Cells[0].Value = g.First().user.GetName();
                 foreach (var item in g.SelectMany(n => n.items))
                 {
-                    int st = item.sthm / 100 * 60 + item.sthm % 100;
-                    int ed = item.edhm / 100 * 60 + item.edhm % 100;
+                    int st = InputFormatter.ConvHHMM2Min(item.sthm);
+                    int ed = InputFormatter.ConvHHMM2Min(item.edhm);
                     UserBase riyou = item.users.Keys.FirstOrDefault();
                     string name = riyou != null ? riyou.GetName() : "";
                     string tip = string.Format("{0}:{1:00}～{2}:{3:00} {4} {5}", item.sthm / 100, item.sthm % 100,
