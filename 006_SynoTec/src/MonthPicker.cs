@@ -20,7 +20,7 @@ namespace SynoTec
         public MonthPicker()
         {
             InitializeComponent();
-            SetMonth(DateTime.Today.Year, DateTime.Today.Month);
+            SetMonth(DateTime.Today);
         }
 
         /// <summary>
@@ -42,17 +42,15 @@ namespace SynoTec
         /// <summary>
         /// 年月を設定する
         /// </summary>
-        private void SetMonth(int year, int month)
+        private void SetMonth(DateTime dt)
         {
-            var dt = new DateTime(year, 1, 1).AddMonths(month - 1);
             numYear.Value = dt.Year;
             numMonth.Value = dt.Month;
         }
 
         private void AddMonths(int n)
         {
-            var dt = new DateTime(SelectedYear, SelectedMonth, 1).AddMonths(n);
-            SetMonth(dt.Year, dt.Month);
+            SetMonth(new DateTime(SelectedYear, SelectedMonth, 1).AddMonths(n));
         }
 
         private void btnPrev_Click(object sender, EventArgs e)
