@@ -135,7 +135,7 @@ namespace Tests
             TestDb.BuildCaches();
             TestDb.Exec("CREATE TABLE keikakudat (利用者コード VARCHAR(8), 支給サービス VARCHAR(8), ヘルパーコード VARCHAR(8), 利用日 VARCHAR(8), 計画開始時間 SMALLINT, 計画終了時間 SMALLINT, 計画移動時間 SMALLINT)");
 
-            Assert.Equal("ADD,20240410 0900-1000 01,R101 HH01", Info(Step("ExportPsbSkd", true)));
+            Assert.Equal("ADD,20240410 0900-1000 01,R101 HH01", Info(Step("ExportPsbSkdEx", true)));
             Assert.Equal("101,01,H01,20240410,900,1000,30", Rows("SELECT * FROM keikakudat"));
         }
     }

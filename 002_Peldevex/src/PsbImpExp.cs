@@ -300,7 +300,7 @@ namespace Peldevex
                         command.CommandText = sql;
                         command.ExecuteNonQuery();
                     }
-                    this.ExportPsbSkd(kk_db, psb_db, errList, y, m, dtan);
+                    this.ExportPsbSkdEx(kk_db, psb_db, errList, y, m, dtan);
 
                     dtan.Commit();
                 }
@@ -317,11 +317,6 @@ namespace Peldevex
             kk_db.Close();
             this.backgroundWorker1.ReportProgress(0, Tuple.Create("自立支援計画データエクスポート", errList.ToArray()));
 
-        }
-
-        private void ExportPsbSkd(SynoTec.PeldevexDbCore fromdb, SynoTec.PeldevexDbCore todb, List<string[]> infoList, int y, int m, dynamic trans)
-        {
-            this.ExportPsbSkdEx(fromdb, todb, infoList, y, m, trans);
         }
 
         /// <summary>
