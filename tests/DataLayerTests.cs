@@ -54,32 +54,5 @@ namespace Tests
             Assert.Equal(2, PeldevexCache.GetServiceK(1111).ninzu);
             Assert.Equal(new[] { "12" }, PeldevexCache.GetRiyouServicesByYmd(5, 20260301).Select(n => n.srv));
         }
-
-        [Fact]
-        public void ScheduleSavedByDomainIsReadBackWithItsHelpers()
-        {
-            TestDb.Exec("INSERT INTO riyou (id,name1,psbcd) VALUES (5,'山田',1001);INSERT INTO service (code,txtS) VALUES ('11','身体');");
-            TestDb.BuildCaches();
-            int ymd = int.Parse(DateTime.Today.AddDays(1).ToString("yyyyMMdd"));
-
-            var ev = RiyouEventEx.CreateRiyouEvent(ymd, 5);
-            ev.RiyouEvent.srv = "11";
-            ev.RiyouEvent.sthm = 900;
-            ev.RiyouEvent.edhm = 1000;
-            ev.RiyouEvent.memo1 = "鍵は'ポスト'";
-            ev.AttendHelpers.Add(new AttendHelper { hlp = 1, seiq = 1 });
-            ev.Save();
-
-            var read = RiyouEventProvider.GetMthRiyouEventsByR(ymd / 100, 5).Single();
-            Assert.Equal(ev.RiyouEvent.id, read.id);
-            Assert.Equal(900, read.sthm);
-            Assert.Equal("鍵は'ポスト'", read.memo1);
-            Assert.Equal(1, read.attend.Single().hlp);
-            Assert.Equal(1, read.attend.Single().seiq);
-            Assert.Single(RiyouEventProvider.GetDayRiyouEventsByH(ymd, 1));
-            Assert.Equal(1, Convert.ToInt32(TestDb.Scalar("SELECT COUNT(*) FROM scdupdate WHERE hlp=1 AND ymd=" + ymd)));
-            Assert.Equal(1, Convert.ToInt32(TestDb.Scalar("SELECT val FROM editflag WHERE id=2")));
-            Assert.Equal(0, Convert.ToInt32(TestDb.Scalar("SELECT val FROM editflag WHERE id=1")));
-        }
     }
 }

@@ -44,10 +44,10 @@ namespace Tests
         }
 
         [Fact]
-        public void TimeOffEnteredInBothFormsIsStoredAndShownInTheHelpersMonth()
+        public void TimeOffEnteredSharedSplitAndDeletedThroughItsForms()
         {
-            // ScSelectOth → SpScdRegs: OK stays off until the times are valid, then the first listed
-            // helper is added and the entry saved
+            // ScSelectOth → SpScdRegs: OK stays off until the times are valid; the first two listed
+            // helpers are added and the entry saved
             using (var f = new SpScdRegs(Day))
             {
                 f.Show();
@@ -57,10 +57,39 @@ namespace Tests
                 Type(f, "EdHm", "1700");
                 Assert.True(ok.Enabled);
                 Find<Button>(f, "btnAdd").PerformClick();
+                Find<Button>(f, "btnAdd").PerformClick();
                 ok.PerformClick();
                 Assert.Equal(FormResult.DataMod, f.EndCode);
             }
-            // ScSelectHlp → SpScdReg for helper 3
+            var off = RiyouEventProvider.GetMthRiyouEventsByH(Ym, 2).Single();
+            Assert.Equal(new[] { 900, 1300, 1700 }, new[] { off.riy, off.sthm, off.edhm });
+            Assert.Equal(off.id, RiyouEventProvider.GetMthRiyouEventsByH(Ym, 3).Single().id);
+
+            // ScSelectHlp → SpScdReg for helper 3: a new end time moves helper 3 to an entry of its own
+            using (var f = new SpScdReg(Day, 3, off.id))
+            {
+                f.Show();
+                Assert.Equal("1300", Find<TextBox>(f, "StHm").Text);
+                Type(f, "EdHm", "1500");
+                Find<Button>(f, "button1").PerformClick();
+                Assert.Equal(FormResult.DataMod, f.EndCode);
+            }
+            Assert.Equal(1700, RiyouEventProvider.GetDayRiyouEventsByH(Day, 2).Single().edhm);
+            var own = RiyouEventProvider.GetDayRiyouEventsByH(Day, 3).Single();
+            Assert.NotEqual(off.id, own.id);
+            Assert.Equal(1500, own.edhm);
+
+            // 削除: the entry stays for the others and goes with its last helper
+            foreach (var del in new[] { new SpScdReg(Day, 3, own.id), new SpScdReg(Day, 2, off.id) })
+                using (del)
+                {
+                    del.Show();
+                    Find<Button>(del, "button2").PerformClick();
+                    Assert.Equal(FormResult.DataDel, del.EndCode);
+                }
+            Assert.Equal(0L, TestDb.Scalar("SELECT (SELECT COUNT(*) FROM scd) + (SELECT COUNT(*) FROM scdsub)"));
+
+            // ScSelectHlp → SpScdReg, a new entry for helper 3
             using (var f = new SpScdReg(20270305, 3))
             {
                 f.Show();
@@ -69,9 +98,6 @@ namespace Tests
                 Find<Button>(f, "button1").PerformClick();
                 Assert.Equal(FormResult.DataMod, f.EndCode);
             }
-
-            var off = RiyouEventProvider.GetMthRiyouEventsByH(Ym, 2).Single();
-            Assert.Equal(new[] { 900, 1300, 1700 }, new[] { off.riy, off.sthm, off.edhm });
             Assert.Equal(900, RiyouEventProvider.GetMthRiyouEventsByH(Ym, 3).Single().riy);
         }
     }

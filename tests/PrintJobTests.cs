@@ -142,7 +142,6 @@ namespace Tests
                 html = Page("srvlimit.html");
                 Assert.True(html.IndexOf("山田 花子") < html.IndexOf("田中 次郎"));
                 Assert.Contains("<td>1:30</td>", html);
-                Assert.DoesNotContain("期限切れ", html);
             }
         }
     }

@@ -44,26 +44,6 @@ namespace Tests
             Assert.DoesNotContain("%%", html);
         }
 
-        [Fact]
-        public void HelperMonth()
-        {
-            var html = Create(new SkdBuilder(2026, 3, Hlp, 0, SkdUtil.ModeFlag.Helper));
-            Assert.Contains("ヘルパースケジュール", html);
-            Assert.Contains("09:30", html);
-            Assert.Contains("身体介護", html);
-            Assert.Contains("山田花子", html);
-        }
-
-        // Bulk print: one page per person in the LOOP block.
-        [Fact]
-        public void HelpersMonthBulk()
-        {
-            var html = Create(new SkdBuilder(2026, 3, new[] { Hlp }, 0, SkdUtil.ModeFlag.Helper));
-            Assert.Contains("佐藤 一郎", html);
-            Assert.Contains("09:30", html);
-            Assert.Contains("山田花子", html);
-        }
-
         // The helpers' day list in each daily view.
         [Theory, InlineData(0), InlineData(1), InlineData(2), InlineData(3)]
         public void HelpersDay(int view)

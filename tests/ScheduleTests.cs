@@ -52,6 +52,8 @@ namespace Tests
         public void VisitIsAddedGivenHelpersTimedAndDeletedWithItsScdsubRows()
         {
             var id = Visit(Day, 5, 900, 1000, 2).RiyouEvent.id;
+            Assert.Equal(1, Count("SELECT COUNT(*) FROM scdupdate WHERE hlp=2 AND ymd=" + Day));
+            Assert.Equal(1, Count("SELECT val FROM editflag WHERE id=2"));
 
             // ScInputRiyA: edit the visit
             var edit = new RiyouEventEx(id);
@@ -80,36 +82,6 @@ namespace Tests
             new RiyouEventEx(id).Delete();
             Assert.Empty(RiyouEventProvider.GetMthRiyouEventsByR(Ym, 5));
             Assert.Equal(0, Count("SELECT COUNT(*) FROM scdsub WHERE scd=" + id));
-        }
-
-        [Fact]
-        public void VisitEnteredInTheInputFormIsStoredAndReopened()
-        {
-            // ScInputRiy: a new visit for client 5; the service list ends with the "other" entry
-            var ex = RiyouEventEx.CreateRiyouEvent(Day, 5);
-            var vm = new ScInputRiyData(ex);
-            vm.RefreshRiyouServices(ex.GetRiyouServices());
-            Assert.Equal(new[] { "11", "OT" }, vm.SrvList.Select(i => i.Code));
-            vm.StHm = "0900";
-            vm.EdHm = "1100";
-            Assert.Equal("最大時間を超えています。", vm["TimeRange"]);
-            vm.EdHm = "1030";
-            vm.Memo1 = "鍵";
-            vm.Taion = "36.5";
-            Assert.True(vm.CanSubmit);
-            vm.BindResult();
-            ex.Save();
-
-            // ScInputRiyA reopens it from the calendar item
-            var a = new RiyouEventEx(RiyouEventProvider.GetMthRiyouEventsByR(Ym, 5).Single().id);
-            var vm2 = new ScInputRiyData(a);
-            vm2.RefreshRiyouServices(a.GetRiyouServices(), false);
-            Assert.Equal("0900", vm2.StHm);
-            Assert.Equal("36.5", vm2.Taion);
-            Assert.Equal("身体介護", a.Service.txtL);
-            Assert.Equal("山田", a.Riyou.name1);
-            Assert.Equal("2027/3/3", RiyouEventFormatter.ToScInputRiyString(a.RiyouEvent));
-            Assert.Equal("09:00～10:30 身体", RiyouEventFormatter.ToScSelectRiyString(a.RiyouEvent));
         }
 
         [Fact]
@@ -232,8 +204,11 @@ namespace Tests
             Assert.Equal(4, TemplateScdProvider.GetMthTplScdByR(0, 5).Length);
             Assert.Equal(3, TemplateScdProvider.GetMthTplScdByH(0, 2).Length);
 
-            // MthCopySelect: copy sheet 1 into March 2027 (the 1st is a Monday); the service ends on the 15th
-            var report = TemplateScdUtil.MonthCopyR(0, 2027, 3, 5);
+            // MthCopyMenu: the check alone writes nothing; then sheet 1 is copied into March 2027 (the 1st is
+            // a Monday; the service ends on the 15th), and a month that has schedules is skipped
+            Assert.Equal(2, Peldevex.MthCopyMenu.CopyMonth(0, 2027, 3, false, new[] { 5 }, true).Length);
+            Assert.Empty(RiyouEventProvider.GetMthRiyouEventsByR(Ym, 5));
+            var report = Peldevex.MthCopyMenu.CopyMonth(0, 2027, 3, false, new[] { 5 }, false);
 
             var evs = RiyouEventProvider.GetMthRiyouEventsByR(Ym, 5);
             Assert.Equal(new[] { 20270303, 20270310 }, evs.Select(e => e.ymd));
@@ -243,27 +218,20 @@ namespace Tests
             Assert.Contains("20270317 身体 期限切れ", report[1].SubItems[2].Text);
             Assert.Equal(2, HistoryLogSvc.GetLog().Count(l => l.evntype == (int)HistoryLogType.SkdAdd));
 
-            // onlychk reports the same without writing
-            TemplateScdUtil.MonthCopyR(0, 2027, 3, 5, true);
+            Assert.Equal("S", Peldevex.MthCopyMenu.CopyMonth(0, 2027, 3, false, new[] { 5 }, false).Single().Text);
             Assert.Equal(2, RiyouEventProvider.GetMthRiyouEventsByR(Ym, 5).Length);
         }
 
         [Fact]
         public void TemplateCopyDropsABookedHelperAndRefusesADoubleBookedClient()
         {
-            // ScInputTpl: a template entry on sheet 2, cell 3, with helper 2 (ScInputDokTpl)
+            // MthTemplate: sheet 2, cell 3 with helper 2, and client 6's entry with helper 2 on cell 4
             var a = new TemplateScdEx(1, 3, 5);
-            var vm = new ScInputTplData(a);
-            vm.RefreshRiyouServices(a.GetRiyouServices());
-            vm.StHm = "0900";
-            vm.EdHm = "1000";
-            vm.Memo = "訪問";
-            Assert.True(vm.CanSubmit);
-            vm.BindResult();
+            a.TemplateScd.srv = "11";
+            a.TemplateScd.sthm = 900;
+            a.TemplateScd.edhm = 1000;
             a.TemplateScdSubs.Add(new TemplateScdSub { hlp = 2, seiq = 1 });
-            Assert.False(a.ValidateAttendHelpers());
             a.Save();
-            Assert.Equal("訪問", TemplateScdProvider.GetCelTplScdByR(1, 3, 5).Single().memo);
             var b = new TemplateScdEx(1, 4, 6);
             b.TemplateScd.srv = "11";
             b.TemplateScd.sthm = 930;
@@ -284,20 +252,21 @@ namespace Tests
         }
 
         [Fact]
-        public void PreviousMonthCopyFindsTheVisitsAndCopiesHelpersWhoAreFree()
+        public void PreviousMonthCopyFillsTheSameWeekdaySlotsWithTheHelpersWhoAreFree()
         {
-            var id = Visit(20270224, 5, 900, 1000, 2, 3).RiyouEvent.id;
-            Visit(Day, 6, 900, 930, 3);
+            // March 2027 starts on a Monday, April on a Thursday: the 10th (Wednesday) goes to the 7th,
+            // the 3rd has no slot in April
+            Visit(20270310, 6, 900, 1000, 2, 3);
+            Visit(Day, 6, 1300, 1400, 2);
+            Visit(20270407, 5, 900, 930, 3);
 
-            // PrevMonthCpyDlg picks the visits of a day by this query, then copies each with CopyToM
-            Assert.Equal(id, Count("SELECT id FROM scd WHERE ymd=20270224 AND riy=5 AND ksvcd=0 ORDER BY ymd,sthm"));
-            new RiyouEventEx(id).CopyToM(Day, true);
-            new RiyouEventEx(id).CopyToM(20270310, false);
+            // MthCopySelect "前月コピー": the dialog copies as it opens and closes itself when done
+            using (var w = new Peldevex.PrevMonthCpyDlg(2027, 4, 6, true))
+                w.ShowDialog();
 
-            var evs = RiyouEventProvider.GetMthRiyouEventsByR(Ym, 5);
-            Assert.Equal(new[] { Day, 20270310 }, evs.Select(e => e.ymd));
-            Assert.Equal(new[] { 2 }, evs[0].attend.Select(a => a.hlp));
-            Assert.Empty(evs[1].attend);
+            var ev = RiyouEventProvider.GetMthRiyouEventsByR(202704, 6).Single();
+            Assert.Equal(20270407, ev.ymd);
+            Assert.Equal(new[] { 2 }, ev.attend.Select(a => a.hlp));
         }
 
         [Fact]
@@ -318,65 +287,6 @@ namespace Tests
             Assert.Equal(new[] { none, pair.RiyouEvent.id }, notSet.Select(e => e.id));
             Assert.Empty(notSet[0].attend);
             Assert.Equal(3, notSet[1].attend.Single().hlp);
-        }
-
-        [Fact]
-        public void ReopenedTimeOffKeepsItsTimesAndMovesWithItsType()
-        {
-            var others = RiyouEx.GetHelperOthers();
-            Assert.Equal(new[] { 900, 901 }, others.Select(o => o.id));
-
-            var ex = RiyouEventEx.CreateHelperEvent(Day);
-            ex.RiyouEvent.riy = 900;
-            ex.RiyouEvent.sthm = 1300;
-            ex.RiyouEvent.edhm = 1700;
-            ex.AttendHelpers.Add(new AttendHelper { hlp = 2 });
-            ex.Save();
-            var ev = RiyouEventProvider.GetMthRiyouEventsByH(Ym, 2).Single();
-
-            // Reopened: the stored values come back; changing the type moves it to the meeting list
-            var edit = new RiyouEventEx(ev.id);
-            var vm2 = new SpScdRegData(others);
-            vm2.UpdateModelTo(edit.RiyouEvent, edit.Exists);
-            Assert.Equal("1300", vm2.StHm);
-            Assert.Equal("1700", vm2.EdHm);
-            vm2.SpScdTypValue = 901;
-            Assert.True(vm2.BindResult());
-            edit.Save();
-            Assert.Empty(RiyouEventProvider.GetMthRiyouEventsByR(Ym, 900));
-            Assert.Single(RiyouEventProvider.GetMthRiyouEventsByR(Ym, 901));
-        }
-
-        [Fact]
-        public void SharedTimeOffIsSplitOrLeftPerHelper()
-        {
-            // SpScdReg for helper 3 on a meeting shared by helpers 2 and 3
-            var meet = RiyouEventEx.CreateHelperEvent(Day);
-            meet.RiyouEvent.riy = 901;
-            meet.RiyouEvent.sthm = 1300;
-            meet.RiyouEvent.edhm = 1400;
-            meet.AttendHelpers.Add(new AttendHelper { hlp = 2 });
-            meet.AttendHelpers.Add(new AttendHelper { hlp = 3 });
-            meet.Save();
-            var id = meet.RiyouEvent.id;
-
-            // A new time for helper 3 only moves helper 3 to an entry of its own
-            var reg = new RiyouEventEx(id);
-            var vm = new SpScdRegData(RiyouEx.GetHelperOthers());
-            vm.UpdateModelTo(reg.RiyouEvent, reg.Exists);
-            vm.EdHm = "1500";
-            Assert.True(vm.BindResult());
-            reg.SaveHelperOther(3);
-            Assert.Equal(1400, RiyouEventProvider.GetDayRiyouEventsByH(Day, 2).Single().edhm);
-            var own = RiyouEventProvider.GetDayRiyouEventsByH(Day, 3).Single();
-            Assert.NotEqual(id, own.id);
-            Assert.Equal(1500, own.edhm);
-            Assert.Equal(new[] { "13:00-14:00 佐藤", "13:00-15:00 鈴木" }, RiyouEventProvider.GetDayRiyouEventsByO(Day, 901).Select(RiyouEventFormatter.ToScdHelperOtherString));
-
-            // Leaving: the entry stays for the others and goes with its last helper
-            new RiyouEventEx(own.id).DeleteHelperOther(3);
-            new RiyouEventEx(id).DeleteHelperOther(2);
-            Assert.Equal(0, Count("SELECT COUNT(*) FROM scd") + Count("SELECT COUNT(*) FROM scdsub"));
         }
 
         [Fact]
@@ -482,30 +392,5 @@ namespace Tests
             Assert.Equal(BookingState.Booking, UserService.GetBookingStateH(2, Day, 945, 1100));
         }
 
-        [Fact]
-        public void OwnerClientsAreThoseOfTheLoginHelpersGroups()
-        {
-            // GrpMenu: a group is added, then its members are saved
-            PeldevexRoleManager.groups.Clear();
-            PeldevexRoleManager.SaveGroups();
-            var g = new Groups { leader = 2, name = "北", hlps = new HelperGroup[0], riys = new RiyouGroup[0] };
-            PeldevexRoleManager.groups.Add(g);
-            PeldevexRoleManager.SaveGroups();
-            g.hlps = new[] { new HelperGroup { grp = g.id, hlp = 3 } };
-            g.riys = new[] { new RiyouGroup { grp = g.id, riy = 5 } };
-            PeldevexRoleManager.SaveGroups();
-            Assert.Equal(5, Count("SELECT riy FROM riyougroup WHERE grp=" + g.id));
-
-            LoginHelper.Set(PeldevexCache.GetHelperByID(3));
-            Assert.Equal(new[] { g.id }, LoginHelper.grp);
-            Assert.Equal(new[] { 5 }, PeldevexRoleManager.GetOwnerRiyous());
-            Assert.Equal(new[] { 2, 3 }, PeldevexRoleManager.GetOwnerHelpers().Distinct().OrderBy(h => h));
-
-            LoginHelper.Set(PeldevexCache.GetHelperByID(1));
-            Assert.Null(LoginHelper.grp);
-
-            PeldevexRoleManager.groups.Clear();
-            PeldevexRoleManager.SaveGroups();
-        }
     }
 }

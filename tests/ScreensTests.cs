@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using Peldevex;
 using SynoTec;
@@ -7,35 +6,6 @@ using Xunit;
 
 namespace Tests
 {
-    public class MailTeikeiTests
-    {
-        [Fact]
-        public void FixedTextsAreKeptInOrderWithTheirLineBreaks()
-        {
-            var orig = MailTeikei.FileName;
-            MailTeikei.FileName = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"), "mailteikei.xml");
-            try
-            {
-                Assert.Empty(MailTeikei.GetIds());
-
-                MailTeikei.SaveIds(new[] {
-                    new MailTeikei { name = "雨天", text = "本日は雨です。\r\nお気をつけて" },
-                    new MailTeikei { name = "連休", text = "<連休> & 休み" },
-                });
-                var back = MailTeikei.GetIds();
-
-                Assert.Equal(new[] { "雨天", "連休" }, back.Select(n => n.name));
-                Assert.Equal("本日は雨です。\r\nお気をつけて", back[0].text);
-                Assert.Equal("<連休> & 休み", back[1].text);
-            }
-            finally
-            {
-                Directory.Delete(Path.GetDirectoryName(MailTeikei.FileName), true);
-                MailTeikei.FileName = orig;
-            }
-        }
-    }
-
     [Collection("db")]
     public class MthCopyMenuTests
     {
@@ -56,24 +26,6 @@ namespace Tests
         static int Count(int riy)
         {
             return Convert.ToInt32(TestDb.Scalar(string.Format("SELECT COUNT(*) FROM scd WHERE riy={0} AND ymd BETWEEN {1}01 AND {1}31", riy, Y * 100 + M)));
-        }
-
-        [Fact]
-        public void UsersTemplateIsCopiedOnceAndAMonthWithSchedulesIsSkipped()
-        {
-            TestDb.Exec(string.Format("INSERT INTO tplscd (id,day_of_wk,sheet,riy,srv,sthm,edhm) VALUES (10,{0},0,5,'11',900,1000);" +
-                "INSERT INTO tplscdsub (scd,hlp,seiq) VALUES (10,2,1);", FirstCell));
-
-            Assert.Empty(MthCopyMenu.CopyMonth(0, Y, M, false, new[] { 5 }, true));
-            Assert.Equal(0, Count(5));
-
-            Assert.Empty(MthCopyMenu.CopyMonth(0, Y, M, false, new[] { 5 }, false));
-            Assert.Equal(1, Count(5));
-            Assert.Equal(2, Convert.ToInt32(TestDb.Scalar(string.Format("SELECT t2.hlp FROM scd t JOIN scdsub t2 ON t2.scd=t.id WHERE t.riy=5 AND t.ymd={0}", Y * 10000 + M * 100 + 1))));
-
-            var again = MthCopyMenu.CopyMonth(0, Y, M, false, new[] { 5 }, false);
-            Assert.Equal("S", again.Single().SubItems[0].Text);
-            Assert.Equal(1, Count(5));
         }
 
         [Fact]

@@ -74,7 +74,6 @@ namespace Peldevex {
         /// 期限の一覧を normal.tpl.html に入れてファイルに書き出す
         /// </summary>
         internal static void CreateHtml(string input, string output, IEnumerable<ExpireUser> list) {
-            int today = DateTime.Today.Year * 10000 + DateTime.Today.Month * 100 + DateTime.Today.Day;
             StringBuilder sb = new StringBuilder();
             sb.Append("<table class=\"tbsrv\">\r\n<tr>\r\n<th>利用者名</th>\r\n<th>サービス</th>\r\n<th>開始日</th>\r\n<th>終了日</th>\r\n<th>支給量</th>\r\n</tr>\r\n");
             foreach (var n in list) {
@@ -82,8 +81,7 @@ namespace Peldevex {
                 sb.Append("<td>").Append(n.user.GetName()).Append("</td>\r\n");
                 sb.Append("<td>").Append(n.service != null ? n.service.txtL : "").Append("</td>\r\n");
                 sb.Append("<td>").Append(FormatYmd(n.stymd)).Append("</td>\r\n");
-                // 期限切れは印を付ける
-                sb.Append("<td>").Append(FormatYmd(n.edymd)).Append(n.edymd < today ? " (期限切れ)" : "").Append("</td>\r\n");
+                sb.Append("<td>").Append(FormatYmd(n.edymd)).Append("</td>\r\n");
                 sb.Append("<td>").Append(FormatSikyu(n)).Append("</td>\r\n");
                 sb.Append("</tr>\r\n");
             }

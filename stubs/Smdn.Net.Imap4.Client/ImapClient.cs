@@ -9,24 +9,19 @@ namespace Smdn.Net.Imap4.Client
     public class ImapClient : IDisposable
     {
         readonly string host;
-        readonly bool securePort;
         readonly string userName;
         readonly MailKit.Net.Imap.ImapClient client = new MailKit.Net.Imap.ImapClient();
 
-        /// <summary>securePort: IMAP over TLS on port 993, otherwise port 143</summary>
+        /// <summary>IMAP over TLS on port 993 (kmaild always asks for the secure port)</summary>
         public ImapClient(string host, bool securePort, string userName)
         {
             this.host = host;
-            this.securePort = securePort;
             this.userName = userName;
         }
 
         public void Connect(string password)
         {
-            if (securePort)
-                client.Connect(host, 993, SecureSocketOptions.SslOnConnect);
-            else
-                client.Connect(host, 143, SecureSocketOptions.StartTlsWhenAvailable);
+            client.Connect(host, 993, SecureSocketOptions.SslOnConnect);
             client.Authenticate(userName, password);
         }
 

@@ -281,7 +281,7 @@ namespace SynoTec.View
         /// </summary>
         /// <param name="Jump"></param>
         /// <param name="up"></param>
-        public static bool CycleJump(this ComboBox Jump, bool up)
+        public static bool CycleJump(ComboBox Jump, bool up)
         {
             var jump_index = Jump.SelectedIndex;
             // At the top or bottom edge, wraps to the other end and returns true so the caller can
@@ -310,7 +310,7 @@ namespace SynoTec.View
         /// <param name="List"></param>
         /// <param name="up"></param>
         /// <returns></returns>
-        public static bool CycleList(this ComboBox Jump, ComboBox List, bool up)
+        public static bool CycleList(ComboBox Jump, ComboBox List, bool up)
         {
             // Wraps the list across kana rows. Moving up past the first entry goes to the last
             // entry of the previous row. Moving down past the last entry goes to the first entry
@@ -539,7 +539,7 @@ namespace SynoTec.View
             RiyList.EndUpdate();
         }
 
-        public static void JumpHelper(this ComboBox Jump, ComboBox HlpList, List<Helper>[] helpers)
+        public static void JumpHelper(ComboBox Jump, ComboBox HlpList, List<Helper>[] helpers)
         {
             var jump_index = Jump.SelectedIndex;
 
@@ -904,7 +904,7 @@ namespace SynoTec.View
         /// Same flow for the assigned-helper layout. The jump combo has two fixed entries, "専任" and
         /// "全", ahead of the rows, hence the offset 2.
         /// </summary>
-        public static bool SearchSetTanto(this ComboBox Jump, ComboBox HlpList, List<Helper>[] helpers, bool isJump = false)
+        public static bool SearchSetTanto(ComboBox Jump, ComboBox HlpList, List<Helper>[] helpers, bool isJump = false)
         {
             bool result;
             if (isJump)
