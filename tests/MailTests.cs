@@ -27,11 +27,33 @@ namespace Tests
         }
 
         [Fact]
-        public void Form1SavePathStoresSettingsThatReadBack()
+        public void Form1OpenAndSaveStoresSettingsThatReadBackAndTheFreeFooterOnce()
+        {
+            // Form1_Load reads the config.xml beside SynoTec.dll: the form runs in a domain on a
+            // program folder whose config.xml names the test database, opened and saved twice.
+            var dir = LocalMail.ProgramFolder("MailSetting.exe");
+            var domain = AppDomain.CreateDomain("MailSetting", null, new AppDomainSetup { ApplicationBase = dir });
+            domain.DoCallBack(OpenEditAndSave);
+            domain.DoCallBack(OpenEditAndSave);
+            AppDomain.Unload(domain);
+            Directory.Delete(dir, true);
+
+            var back = (MailSettings)new DbSerializer(typeof(MailSettings)).Deserialize();
+            Assert.Equal(1730, back.TimeHourMinute);
+            Assert.Equal(30, back.PrevMinute);
+            Assert.Equal("kaisuke", back.User);
+            Assert.Equal("localhost", back.RecvSvr);
+            Assert.Equal(993, back.RecvSvrPort);
+            Assert.Equal(587, back.SendSvrPort);
+            Assert.True(back.IsValid());
+            Assert.Equal("\n\nメールツールフリー版\nhttp://www.freeware.example/", back.SvcSetBottom);
+        }
+
+        static void OpenEditAndSave()
         {
             using (var f = new MailSetting.Form1())
             {
-                Reflect.Set(f, "mail_config", new MailSettings());
+                f.Show();
                 var values = new Dictionary<string, string> {
                     { "textBoxPeriod", "1730" }, { "textBoxLast", "30" }, { "textBoxPolling", "120" },
                     { "textBoxFrom", "kaisuke@localhost" }, { "textBoxErrTo", "helper+admin@localhost" },
@@ -42,15 +64,16 @@ namespace Tests
                     ((System.Windows.Forms.Control)Reflect.Get(f, v.Key)).Text = v.Value;
                 Reflect.Call(f, "buttonSave_Click", null, EventArgs.Empty);
             }
+        }
 
-            var back = (MailSettings)new DbSerializer(typeof(MailSettings)).Deserialize();
-            Assert.Equal(1730, back.TimeHourMinute);
-            Assert.Equal(30, back.PrevMinute);
-            Assert.Equal("kaisuke", back.User);
-            Assert.Equal("localhost", back.RecvSvr);
-            Assert.Equal(993, back.RecvSvrPort);
-            Assert.Equal(587, back.SendSvrPort);
-            Assert.True(back.IsValid());
+        [Fact]
+        public void Form2ShowsTheStoredTargetLevelsRecipients()
+        {
+            using (var f = new MailSetting.Form2(new MailSettings { TargetLevel = 1 }))
+            {
+                f.Show();
+                Assert.Equal("リーダー、一般", Reflect.Field<System.Windows.Forms.Label>(f, "label2").Text);
+            }
         }
 
         [Fact]

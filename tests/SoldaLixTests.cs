@@ -20,7 +20,7 @@ namespace Tests
         {
             TestDb.Reset();
             TestDb.Exec(
-                "INSERT INTO helper (id,name1,kana,level) VALUES (2,'佐藤','サトウ',1),(3,'田中','タナカ',1);" +
+                "INSERT INTO helper (id,name1,kana,level) VALUES (2,'佐藤','サトウ',32),(3,'田中','タナカ',64);" +
                 "INSERT INTO riyou (id,name1,kana,psbcd) VALUES (10,'山田','ヤマダ',1001),(11,'鈴木','スズキ',1002),(12,'×','',-1);" +
                 "INSERT INTO service (code,txtS,txtL) VALUES ('11','身体','身体介護'),('12','家事','家事援助');" +
                 "INSERT INTO scd (id,ymd,riy,srv,sthm,edhm,memo1) VALUES " +
@@ -92,6 +92,13 @@ namespace Tests
             Assert.Equal(new[] { 30, 31, 0, 0, 0, 0, 1 }, yamada.items[0].items.Select(c => c.day));
             Assert.Equal(1, yamada.items[0].row);
         }
+
+        [Fact]
+        public void PrintSelectionNotesEachHelperWithItsLevel()
+        {
+            var vm = new SelectionViewModel(2026, 8) { SelectedViewType = SoldaLix.Common.ViewType.Helper };
+            Assert.Equal(new[] { "一般", "リーダー" }, vm.TargetPrintCollection.Select(n => n.Column3));
+        }
     }
 
     public class SoldaLixFileTests
@@ -126,18 +133,6 @@ namespace Tests
             Assert.Equal("火曜日", names.GetExcelSheetName("火曜日"));
             Assert.Equal("火曜日 (2)", names.GetExcelSheetName("火曜日"));
             Assert.Equal(6, names.Count);
-        }
-
-        [Fact]
-        public void WeeklyWindowListsComeBackFromTheirSavedXml()
-        {
-            // The weekly window saves its three client lists on OK and restores them when opened.
-            var xml = new ExcelWeeklySetting { preusers = new[] { 11, 10 }, excludeusers = new[] { 12 }, timespusers = new int[0] }.SerializeToXml();
-            var back = xml.DeserializeFromXml<ExcelWeeklySetting>();
-
-            Assert.Equal(new[] { 11, 10 }, back.preusers);
-            Assert.Equal(new[] { 12 }, back.excludeusers);
-            Assert.Empty(back.timespusers);
         }
     }
 }

@@ -47,9 +47,8 @@ namespace MailSetting
             if (PeldevexUtil.IsFreeMode())
             {
                 this.label2.Text = "※フリー版ではサービス起動できません。";
-                // This appends to the in-memory settings on every load in free mode. Because Save
-                // serializes this same object, the appended text is stored too.
-                mail_config.SvcSetBottom += "\n\nメールツールフリー版\nhttp://www.freeware.example/";
+                if (!mail_config.SvcSetBottom.EndsWith("\n\nメールツールフリー版\nhttp://www.freeware.example/"))
+                    mail_config.SvcSetBottom += "\n\nメールツールフリー版\nhttp://www.freeware.example/";
             }
 
             // サービスインストール確認

@@ -65,14 +65,12 @@ namespace MailSetting
                 checkBoxInOut.Checked = mail_config.InOutCheck;                             //開始終了を有効にする
             }
             
-            // Assigning Value raises ValueChanged, not Scroll, so label2 is refreshed by hand only
-            // when the value is unchanged; otherwise label2 keeps its designer text until the user
-            // scrolls.
             if (trackBar1.Value == mail_config.TargetLevel) {
                 trackBar1_Scroll(trackBar1, EventArgs.Empty);
             }
             else {
                 trackBar1.Value = mail_config.TargetLevel;                                  //送信対象
+                trackBar1_Scroll(trackBar1, EventArgs.Empty);
             }
 
             button1.Select();

@@ -285,10 +285,7 @@ namespace SoldaLix.Util
 								string line;
 								while ((line = sr.ReadLine()) != null) {
 									para.Inlines.Add(line);
-									// The first line is added before the counter is checked, so up
-									// to maxLine + 1 lines appear. With maxLine 2 and five memo
-									// lines, three lines are shown.
-									if (--cnt < 0)
+									if (--cnt <= 0)
 										break;
 									para.Inlines.Add(new LineBreak());
 								}
@@ -553,7 +550,7 @@ namespace SoldaLix.Util
 					string line;
 					while ((line = sr.ReadLine()) != null) {
 						span.Inlines.Add(line);
-						if (--maxLine < 0)
+						if (--maxLine <= 0)
 							break;
 						span.Inlines.Add(new LineBreak());
 					}

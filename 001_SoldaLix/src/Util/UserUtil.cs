@@ -27,8 +27,8 @@ namespace SoldaLix.Util
         public static Helper[] GetHelpers()
         {
             var ret = new List<Helper>();
-            // Caregivers at level 3 or above, and those flagged nouse, are excluded.
-            string sql = "SELECT id FROM helper WHERE level < 3 AND nouse = 0 ORDER BY kana";
+            // Caregivers at level 80 or above, and those flagged nouse, are excluded.
+            string sql = "SELECT id FROM helper WHERE level < 80 AND nouse = 0 ORDER BY kana";
             var kdc = new PeldevexDbCore(PeldevexUtil.peldevex_config);
             PeldevexDbCoreReader reader = kdc.GetSqlReader(sql);
             while (reader.Read() )

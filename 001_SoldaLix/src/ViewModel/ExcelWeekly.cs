@@ -498,10 +498,7 @@ namespace SoldaLix.ViewModel
             ews.excludeusers = ExcludeUser.Select(n => n.User.id).ToArray();
             ews.preusers = PreUser.Select(n => n.User.id).ToArray();
             ews.timespusers = TimeSpUser.Select(n => n.User.id).ToArray();
-            // The file is written only when at least one list is non-empty. When all three are
-            // empty, any existing file is left as it was.
-            if (ews.excludeusers.Length != 0 || ews.preusers.Length != 0 || ews.timespusers.Length != 0)
-                File.WriteAllText(_path, ews.SerializeToXml());
+            File.WriteAllText(_path, ews.SerializeToXml());
 
             // 処理
             BackgroundWorker bw = new BackgroundWorker();

@@ -308,7 +308,7 @@ namespace SoldaLix.ViewModel
         }
 
         /// <summary>
-        /// Only helpers get a note, taken from their level. Other users, and levels outside 0–2,
+        /// Only helpers get a note, taken from their level. Other users, and other levels,
         /// get an empty string.
         /// </summary>
         private string GetNotes(UserBase u)
@@ -317,9 +317,9 @@ namespace SoldaLix.ViewModel
             {
                 switch (((Helper)u).level)
                 {
-                    case 0: return "登録";
-                    case 1: return "一般";
-                    case 2: return "リーダー";
+                    case 16: return "登録";
+                    case 32: return "一般";
+                    case 64: return "リーダー";
                 }
             }
             return "";
