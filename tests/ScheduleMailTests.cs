@@ -123,7 +123,8 @@ namespace Tests
             Assert.Equal(new[] { 2, 3, 4 }, all.Select(n => n.h.id));
             Assert.DoesNotContain("高橋", all[1].txt);
 
-            cfg.TargetLevel = 3;
+            // 2: "リーダー" (MailSetting Form2), the leader at 64 only
+            cfg.TargetLevel = 2;
             Assert.Equal(new[] { 3 }, MailUtil.MakeScdMail(cfg, date, hlps, false).Select(n => n.h.id));
 
             cfg.TargetLevel = 0;

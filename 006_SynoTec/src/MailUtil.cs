@@ -76,7 +76,7 @@ namespace SynoTec {
 			var FMowe = GetFreeMemos('r', (date.Year * 100 + date.Month), date.Day);
 			var FMmyw = GetFreeMemos('h', (date.Year * 100 + date.Month), date.Day);
 			foreach (var h in hlps) {
-				if (h.level < cfg.TargetLevel * 16) {
+				if (h.level <= cfg.TargetLevel * 16) {
 					continue;
 				}
 				bool scdupd = Array.BinarySearch(scdupdhlps, h.id) >= 0;
@@ -256,7 +256,7 @@ namespace SynoTec {
 			var hlps = GetHelpers();
 			var re_list = RiyouEventProvider.GetDayRiyouEventsA(ymd);
 			foreach (var hlp in hlps) {
-				if (hlp.level < cfg.TargetLevel * 16) {
+				if (hlp.level <= cfg.TargetLevel * 16) {
 					continue;
 				}
 				var re
