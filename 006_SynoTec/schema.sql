@@ -247,7 +247,7 @@ INSERT INTO operation_permission (level,name) VALUES
 (64,'delete_schedule'),(64,'delete_schedule_one'),(64,'edit_schedule_helper'),(64,'edit_schedule_other'),
 (64,'view_past_schedule'),(64,'x_day_schedule'),
 (32,'manage_helper_schedule'),(32,'manage_riyou_schedule'),(32,'manage_day_schedule'),(32,'manage_print_riyou'),
-(32,'x_day_schedule'),(32,'manage_schedule_read_only'),(32,'view_past_schedule_menu'),
+(32,'x_day_schedule'),(32,'manage_schedule_read_only'),(32,'view_past_schedule_menu'),(32,'manage_schedule_owner_only'),
 (16,'manage_helper_schedule'),(16,'manage_schedule_read_only'),(16,'view_past_schedule_menu');
 
 -- Administrator, used when the login screen is hidden: user admin, password admin

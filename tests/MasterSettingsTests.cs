@@ -83,8 +83,12 @@ namespace Tests
             Assert.Throws<FormatException>(() => MasterCsv.ImportData(MasterCsv.ModeType.Riyou, dt));
             Assert.Equal(riyous, Convert.ToInt32(TestDb.Scalar("SELECT COUNT(*) FROM riyou")));
 
-            MasterCsv.ImportData(MasterCsv.ModeType.Riyou, Columns("山田,太郎,ヤマダ,タロウ,一階\r\n", MasterCsv.ModeType.Riyou, RiyouEx.GetNewId()));
+            // The last line's memo is empty (a trailing comma); the final newline adds no row.
+            dt = Columns("山田,太郎,ヤマダ,タロウ,一階\r\n川口,春子,カワグチ,ハルコ,二階\r\n森,三郎,モリ,サブロウ,\r\n", MasterCsv.ModeType.Riyou, RiyouEx.GetNewId());
+            Assert.Equal(3, dt.Rows.Count);
+            MasterCsv.ImportData(MasterCsv.ModeType.Riyou, dt);
             Assert.Equal("山田", TestDb.Scalar("SELECT name1 FROM riyou WHERE psbcd=1"));
+            Assert.Equal("森", TestDb.Scalar("SELECT name1 FROM riyou WHERE psbcd=3 AND memo=''"));
         }
 
         [Fact]
@@ -103,46 +107,111 @@ namespace Tests
             Assert.Equal(new[] { 3 }, UserService.GetHelpers("2").Select(h => h.id));
         }
 
+        /// <summary>Selects the rows of a list that begin with one of the names, as clicks do.</summary>
+        static void Pick(ListBox list, params string[] names)
+        {
+            list.ClearSelected();
+            for (int i = 0; i < list.Items.Count; i++)
+                if (names.Any(n => list.GetItemText(list.Items[i]).StartsWith(n))) list.SetSelected(i, true);
+        }
+
+        /// <summary>Runs job and hands each modal window it opens to answer once.</summary>
+        static void Answering(Action<Form> answer, Action job)
+        {
+            var seen = new HashSet<Form>();
+            using (var timer = new System.Windows.Forms.Timer { Interval = 50 })
+            {
+                timer.Tick += (s, e) => {
+                    foreach (var f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && seen.Add(f)).ToArray())
+                        try { answer(f); } catch (Exception) { f.Close(); }
+                };
+                timer.Start();
+                job();
+            }
+        }
+
+        static void PressOk(Form box) { box.Controls.OfType<Button>().First(b => b.Text == "OK").PerformClick(); }
+
         [Fact]
         public void NewGroupItsMembersAndCrossHelperAreThereAtTheNextStart()
         {
-            TestDb.Exec("INSERT INTO helper (id,name1,user,level) VALUES (2,'佐藤','h2',32),(3,'鈴木','h3',64),(4,'高橋','h4',80);" +
-                "INSERT INTO riyou (id,name1,psbcd) VALUES (5,'山田',1001);");
+            TestDb.Exec("INSERT INTO helper (id,name1,kana,user,level) VALUES (2,'佐藤','ｻﾄｳ','h2',32),(3,'鈴木','ｽｽﾞｷ','h3',64),(4,'高橋','ﾀｶﾊｼ','h4',80);" +
+                "INSERT INTO riyou (id,name1,kana,psbcd) VALUES (5,'山田','ﾔﾏﾀﾞ',1001),(6,'川口','ｶﾜｸﾞﾁ',1002);");
             TestDb.BuildCaches();
             NextStart(typeof(PeldevexRoleManager));
             try
             {
-                // GrpNew: a name and a leader
-                PeldevexRoleManager.groups.Add(new Groups { name = "北", leader = 3 });
-                PeldevexRoleManager.SaveGroups();
-                // GrpMenu: its members and the client helper 2 looks after
-                var g = PeldevexRoleManager.groups.Single();
-                g.hlps = new[] { new HelperGroup { grp = g.id, hlp = 2 } };
-                g.riys = new[] { new RiyouGroup { grp = g.id, riy = 5 } };
-                PeldevexRoleManager.tantoGroup = new List<TantoGroup> { new TantoGroup { hlp = 2, riy = 5 } };
-                PeldevexRoleManager.SaveGroups();
-                PeldevexRoleManager.SaveTantoGroup();
-                // GrpCross offers the leaders in no group; helper 4 is set across the group
-                Assert.Equal(new[] { 4 }, PeldevexRoleManager.GetHelperBy(64, 80, 96).Select(h => h.id).Except(PeldevexRoleManager.GetGroupHelpers(true)));
-                PeldevexRoleManager.leaderGroup = new List<LeaderGroup> { new LeaderGroup { grp = g.id, hlp = 4 } };
-                PeldevexRoleManager.SaveLeaderGroup();
+                using (var menu = new GrpMenu())
+                {
+                    menu.Show();
+                    // グループ新規追加 → GrpNew: a name and a leader
+                    Answering(f => { Field<TextBox>(f, "textBox1").Text = "北"; Field<ComboBox>(f, "comboBox1").SelectedValue = 3; Call(f, "btnOK_Click", f, EventArgs.Empty); },
+                        () => Call(menu, "btnAdd_Click", menu, EventArgs.Empty));
+                    // its member and clients; the member's level (一般) may be given clients with 担当
+                    Pick(Field<ListBox>(menu, "listBoxHlp"), "佐藤");
+                    Call(menu, "btnHlpIn_Click", menu, EventArgs.Empty);
+                    Pick(Field<ListBox>(menu, "listBoxRiy"), "山田", "川口");
+                    Call(menu, "btnRiyIn_Click", menu, EventArgs.Empty);
+                    Pick(Field<ListBox>(menu, "listBoxHlpG"), "佐藤");
+                    Assert.True(Field<Button>(menu, "btnTantoIn").Enabled);
+                    Pick(Field<ListBox>(menu, "listBoxRiyG"), "山田");
+                    Call(menu, "btnTantoIn_Click", menu, EventArgs.Empty);
+                    Answering(PressOk, () => Call(menu, "btnUpdate_Click", menu, EventArgs.Empty));
+                    // グループ横断ヘルパー → GrpCross: helper 4, in no group, is set across it
+                    Answering(f => {
+                        Field<ComboBox>(f, "comboBox1").SelectedValue = 4;
+                        Pick(Field<ListBox>(f, "listBoxCross"), "北");
+                        Call(f, "btnCrossIn_Click", f, EventArgs.Empty);
+                        Call(f, "btnSave_Click", f, EventArgs.Empty);
+                    }, () => Call(menu, "btnCross_Click", menu, EventArgs.Empty));
+                }
 
                 NextStart(typeof(PeldevexRoleManager));
                 var back = PeldevexRoleManager.groups.Single();
                 Assert.Equal("北", back.name);
                 Assert.Equal(3, back.leader);
                 Assert.Equal(new[] { 2 }, back.hlps.Select(h => h.hlp));
-                Assert.Equal(new[] { 5 }, back.riys.Select(r => r.riy));
-                Assert.Equal(2, PeldevexRoleManager.tantoGroup.Single().hlp);
+                Assert.Equal(new[] { 5, 6 }, back.riys.Select(r => r.riy).OrderBy(r => r));
                 Assert.Equal(new[] { back.id }, PeldevexRoleManager.GetGroupId(4));
                 Assert.Equal(new[] { 2, 3 }, PeldevexRoleManager.GetGroupHelpers(true).OrderBy(h => h));
                 Assert.Equal(new[] { 2, 3, 4 }, PeldevexRoleManager.GetGroupHelpers(false).OrderBy(h => h));
+                // helper 2 logs in: of the group's clients only the one given with 担当
+                LoginHelper.Set(PeldevexCache.GetHelperByID(2));
+                Assert.Equal(new[] { back.id }, LoginHelper.grp);
+                Assert.Equal(new[] { 5 }, PeldevexRoleManager.GetOwnerRiyous());
+                Assert.Equal(new[] { 2, 3 }, PeldevexRoleManager.GetOwnerHelpers().Distinct().OrderBy(h => h));
+                LoginHelper.Set(PeldevexCache.GetHelperByID(1));
+                Assert.Null(LoginHelper.grp);
+
+                // グループ削除 takes its cross-group rows with it; GrpCross then opens on helper 4
+                using (var menu = new GrpMenu())
+                {
+                    menu.Show();
+                    Answering(PressOk, () => Call(menu, "btnDel_Click", menu, EventArgs.Empty));
+                }
+                Assert.Equal(0, Convert.ToInt32(TestDb.Scalar("SELECT COUNT(*) FROM leadergroup")));
+                using (var gc = new GrpCross())
+                {
+                    gc.Show();
+                    Field<ComboBox>(gc, "comboBox1").SelectedValue = 4;
+                    Assert.Equal(4, Field<ComboBox>(gc, "comboBox1").SelectedValue);
+                    Assert.Empty(Field<ListBox>(gc, "listBoxCrossG").Items);
+                }
             }
             finally
             {
                 TestDb.Exec("DELETE FROM leadergroup; DELETE FROM tantogroup; DELETE FROM helpergroup; DELETE FROM riyougroup; DELETE FROM `groups`");
                 NextStart(typeof(PeldevexRoleManager));
             }
+        }
+
+        /// <summary>Fetches url with MasViewHol's 取得 and waits for the fetch to end.</summary>
+        static void Fetch(MasViewHol hol, string url)
+        {
+            Field<TextBox>(hol, "txtiCalUrl").Text = url;
+            Call(hol, "btniCalUrl_Click", hol, EventArgs.Empty);
+            var end = DateTime.Now.AddSeconds(30);
+            while (!Field<Button>(hol, "btniCalUrl").Enabled && DateTime.Now < end) Application.DoEvents();
         }
 
         [Fact]
@@ -153,17 +222,30 @@ namespace Tests
                 "BEGIN:VEVENT\r\nDTSTART;VALUE=DATE:20270101\r\nSUMMARY:元日\r\nEND:VEVENT\r\n" +
                 "BEGIN:VEVENT\r\nDTSTART;VALUE=DATE:20270111\r\nSUMMARY:成人の日\r\nEND:VEVENT\r\n" +
                 "BEGIN:VEVENT\r\nDTSTART:20270115T090000Z\r\nSUMMARY:会議\r\nEND:VEVENT\r\nEND:VCALENDAR\r\n";
-            using (var http = new IcsServer(ics))
+            LoginHelper.Set(PeldevexCache.GetHelperByID(1));
+            var ctx = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            try
             {
-                // MasViewHol: the stored days, then the fetched ones over them, then 保存
-                var pre = CalendarService.InitializeCalendarData();
-                using (var cal = new CheckBoxCalendar())
+                using (var http = new IcsServer(ics))
+                using (var menu = new MasterMenu())
                 {
-                    cal.AddRange(pre);
-                    cal.AddRange(CheckBoxCalendarUtil.GetEventsFromIcs(http.Url + "hol.ics"));
-                    CalendarService.SmartSave(cal.GetAllData(), pre);
+                    // マスター編集's 休日: a missing file only shows its error; the fetched days go over the stored ones on 保存
+                    menu.Show();
+                    var hol = Field<MasViewHol>(menu, "masViewHol1");
+                    var save = Field<Button>(hol, "btnHolidaySave");
+                    var boxes = 0;
+                    Answering(f => { boxes++; PressOk(f); }, () => Fetch(hol, http.Url + "none.ics"));
+                    Assert.Equal(1, boxes);
+                    Assert.False(save.Enabled);
+                    Fetch(hol, http.Url + "hol.ics");
+                    Assert.True(save.Enabled);
+                    Call(hol, "btnHolidaySave_Click", save, EventArgs.Empty);
                 }
-                Assert.Throws<WebException>(() => CheckBoxCalendarUtil.GetEventsFromIcs(http.Url + "none.ics"));
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(ctx);
             }
             Assert.Equal(new[] { "20270101 元日", "20270111 成人の日", "20270505 こどもの日" },
                 CalendarService.InitializeCalendarData().Select(b => b.ymd + " " + b.summary));

@@ -77,12 +77,13 @@ namespace Tests
             using (var f = new ScInputRiyA(ev.RiyouEvent.id))
             {
                 f.Show();
-                Assert.Equal("11", ((ScInputRiyData.SrvListData)Find<ComboBox>(f, "SrvList").SelectedItem).Code);
                 var ok = Find<Button>(f, "OK");
                 Type(f, "EdHm", "0800");
                 Assert.False(ok.Enabled);
                 Type(f, "EdHm", "1030");
                 Assert.True(ok.Enabled);
+                // the service stays on screen after the times change
+                Assert.Equal("11", ((ScInputRiyData.SrvListData)Find<ComboBox>(f, "SrvList").SelectedItem).Code);
                 ok.PerformClick();
             }
             Assert.Equal(1030, new RiyouEventEx(ev.RiyouEvent.id).RiyouEvent.edhm);
@@ -97,6 +98,26 @@ namespace Tests
                 Type(f, "OutHm", "1025");
                 Assert.True(ok.Enabled);
             }
+        }
+
+        [Fact]
+        public void VisitDeletedInItsFormClosesTheFormAndStaysDeleted()
+        {
+            var ev = RiyouEventEx.CreateRiyouEvent(Day, 5);
+            ev.RiyouEvent.srv = "11";
+            ev.RiyouEvent.sthm = 900;
+            ev.RiyouEvent.edhm = 1000;
+            ev.Save();
+            // ScInputRiyA: 削除 after a time was touched
+            using (var f = new ScInputRiyA(ev.RiyouEvent.id))
+            {
+                f.Show();
+                Type(f, "StHm", "0930");
+                Find<Button>(f, "Del").PerformClick();
+                Assert.False(f.Visible);
+                Assert.Equal(FormResult.DataDel, f.EndCode);
+            }
+            Assert.Empty(RiyouEventProvider.GetMthRiyouEventsByR(Day / 100, 5));
         }
 
         [Fact]

@@ -67,10 +67,12 @@ namespace Peldevex {
       if (comboBox1.SelectedValue == null) return;
       if (MessageBox.Show("削除しますか？", "確認", MessageBoxButtons.OKCancel, MessageBoxIcon.Information, MessageBoxDefaultButton.Button2) != DialogResult.OK) return;
       var g = comboBox1.SelectedValue as Groups;
-      // Only the group is removed here; SaveTantoGroup writes the assignment list as it stands,
-      // without changes made on this form.
+      // The group and its cross-group leader rows are removed here; SaveTantoGroup writes the
+      // assignment list as it stands, without changes made on this form.
       PeldevexRoleManager.groups.RemoveAll((n) => n.id == g.id);
+      PeldevexRoleManager.leaderGroup.RemoveAll((n) => n.grp == g.id);
       PeldevexRoleManager.SaveGroups();
+      PeldevexRoleManager.SaveLeaderGroup();
       PeldevexRoleManager.SaveTantoGroup();
       RefreshView();
     }

@@ -377,7 +377,7 @@ namespace Peldevex
             int p = 0; //カラムの打ち止め位置
             bool columnsInit = true;
 
-            while (i < len)
+            while (i < len || line.Count > 0)
             {
                 //行頭の空白文字をスキップ
                 while (i < len && (csvText[i] == ' ' || csvText[i] == '\t'))
@@ -437,7 +437,7 @@ namespace Peldevex
                 line.Add(t);
 
                 // A field that ends at the end of the text or at LF completes the row. A trailing
-                // comma on the final line therefore produces no extra empty field.
+                // comma on the final line gives an empty last field, as on the other lines.
                 if (p >= len || csvText[p] == '\n')
                 {
                     //カラムの初期設定

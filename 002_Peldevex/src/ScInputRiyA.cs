@@ -126,6 +126,7 @@ namespace Peldevex
                 if (codes[i] == this.riyouEventEx.RiyouEvent.srv)
                 {
                     this.SrvList.SelectedIndex = i;
+                    this.SrvList.DataBindings[0].WriteValue();
                     findIt = true;
                     break;
                 }
