@@ -23,7 +23,7 @@ namespace Tests
             TestDb.Reset();
             TestDb.Exec("INSERT INTO riyou (id,name1,kana,psbcd) VALUES (5,'山田','ﾔﾏﾀﾞ',1001);" +
                 "INSERT INTO service (code,txtS,txtL) VALUES ('11','身体','身体介護');" +
-                "INSERT INTO riyousub (riy,srv,stymd,edymd) VALUES (5,'11',20270101,20271231);");
+                "INSERT INTO riyousub (riy,srv,stymd,edymd,onemax) VALUES (5,'11',20270101,20271231,90);");
             TestDb.BuildCaches();
             LoginHelper.Set(PeldevexCache.GetHelperByID(1));
         }
@@ -56,6 +56,8 @@ namespace Tests
                 var ok = Find<Button>(f, "OK");
                 Assert.False(ok.Enabled);
                 Type(f, "StHm", "0900");
+                Type(f, "EdHm", "1100");
+                Assert.False(ok.Enabled); // over the client's 90 minutes
                 Type(f, "EdHm", "1000");
                 Assert.True(ok.Enabled);
                 ok.PerformClick();
