@@ -47,8 +47,9 @@ namespace MailSetting
             if (PeldevexUtil.IsFreeMode())
             {
                 this.label2.Text = "※フリー版ではサービス起動できません。";
-                if (!mail_config.SvcSetBottom.EndsWith("\n\nメールツールフリー版\nhttp://www.freeware.example/"))
-                    mail_config.SvcSetBottom += "\n\nメールツールフリー版\nhttp://www.freeware.example/";
+                const string freeBottom = "\n\nメールツールフリー版\nhttp://www.freeware.example/";
+                if (!mail_config.SvcSetBottom.EndsWith(freeBottom))
+                    mail_config.SvcSetBottom += freeBottom;
             }
 
             // サービスインストール確認

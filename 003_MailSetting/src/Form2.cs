@@ -65,13 +65,8 @@ namespace MailSetting
                 checkBoxInOut.Checked = mail_config.InOutCheck;                             //開始終了を有効にする
             }
             
-            if (trackBar1.Value == mail_config.TargetLevel) {
-                trackBar1_Scroll(trackBar1, EventArgs.Empty);
-            }
-            else {
-                trackBar1.Value = mail_config.TargetLevel;                                  //送信対象
-                trackBar1_Scroll(trackBar1, EventArgs.Empty);
-            }
+            trackBar1.Value = mail_config.TargetLevel;                                      //送信対象
+            trackBar1_Scroll(trackBar1, EventArgs.Empty);
 
             button1.Select();
         }
