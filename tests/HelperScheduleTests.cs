@@ -6,6 +6,7 @@ using SynoTec.Domain;
 using SynoTec.Util;
 using SynoTec.View;
 using Xunit;
+using static Tests.UserInput;
 
 namespace Tests
 {
@@ -28,19 +29,6 @@ namespace Tests
                 "INSERT INTO helper (id,name1,kana,level) VALUES (2,'佐藤','ｻﾄｳ',32),(3,'鈴木','ｽｽﾞｷ',32);");
             TestDb.BuildCaches();
             LoginHelper.Set(PeldevexCache.GetHelperByID(1));
-        }
-
-        static T Find<T>(Form f, string name) where T : Control
-        {
-            return (T)f.Controls.Find(name, true).Single();
-        }
-
-        /// <summary>Types a time as the user does: the text, then the binding written on Enter.</summary>
-        static void Type(Form f, string name, string text)
-        {
-            var t = Find<TextBox>(f, name);
-            t.Text = text;
-            t.DataBindings[0].WriteValue();
         }
 
         [Fact]

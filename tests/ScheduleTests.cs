@@ -46,6 +46,17 @@ namespace Tests
             return ev;
         }
 
+        static TemplateScdEx Template(byte sheet, byte cell, int riy, int st, int ed, params int[] hlps)
+        {
+            var t = new TemplateScdEx(sheet, cell, riy);
+            t.TemplateScd.srv = "11";
+            t.TemplateScd.sthm = st;
+            t.TemplateScd.edhm = ed;
+            foreach (var h in hlps) t.TemplateScdSubs.Add(new TemplateScdSub { hlp = h, seiq = 1 });
+            t.Save();
+            return t;
+        }
+
         static int Count(string sql) { return Convert.ToInt32(TestDb.Scalar(sql)); }
 
         [Fact]
@@ -192,15 +203,9 @@ namespace Tests
         {
             // MthTemplate: a sheet is a month grid of weeks (cell = week * 7 + weekday). Wednesday
             // 9:00-10:00 with helper 2 in weeks 1 to 3, Friday of week 1 9:00-11:00 (over the 90 minute limit)
-            foreach (byte cell in new byte[] { 3, 10, 17, 5 })
-            {
-                var t = new TemplateScdEx(0, cell, 5);
-                t.TemplateScd.srv = "11";
-                t.TemplateScd.sthm = 900;
-                t.TemplateScd.edhm = cell == 5 ? 1100 : 1000;
-                if (cell != 5) t.TemplateScdSubs.Add(new TemplateScdSub { hlp = 2, seiq = 1 });
-                t.Save();
-            }
+            foreach (byte cell in new byte[] { 3, 10, 17 })
+                Template(0, cell, 5, 900, 1000, 2);
+            Template(0, 5, 5, 900, 1100);
             Assert.Equal(4, TemplateScdProvider.GetMthTplScdByR(0, 5).Length);
             Assert.Equal(3, TemplateScdProvider.GetMthTplScdByH(0, 2).Length);
 
@@ -226,18 +231,8 @@ namespace Tests
         public void TemplateCopyDropsABookedHelperAndRefusesADoubleBookedClient()
         {
             // MthTemplate: sheet 2, cell 3 with helper 2, and client 6's entry with helper 2 on cell 4
-            var a = new TemplateScdEx(1, 3, 5);
-            a.TemplateScd.srv = "11";
-            a.TemplateScd.sthm = 900;
-            a.TemplateScd.edhm = 1000;
-            a.TemplateScdSubs.Add(new TemplateScdSub { hlp = 2, seiq = 1 });
-            a.Save();
-            var b = new TemplateScdEx(1, 4, 6);
-            b.TemplateScd.srv = "11";
-            b.TemplateScd.sthm = 930;
-            b.TemplateScd.edhm = 1030;
-            b.TemplateScdSubs.Add(new TemplateScdSub { hlp = 2, seiq = 1 });
-            b.Save();
+            var a = Template(1, 3, 5, 900, 1000, 2);
+            var b = Template(1, 4, 6, 930, 1030, 2);
 
             Assert.Equal(new[] { b.TemplateScd.id }, TemplateScdUtil.GetBookingTemplateScds(1, 2, 4, 900, 1000, 0).Select(t => t.id));
 

@@ -1,6 +1,8 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
+using System.Windows.Forms;
 using System.Xml.Serialization;
 using SynoTec;
 using SynoTec.Util;
@@ -99,6 +101,23 @@ namespace Tests
             catch (TargetInvocationException e) {
                 throw e.InnerException;
             }
+        }
+    }
+
+    /// <summary>A form's controls, as the user fills them in.</summary>
+    public static class UserInput
+    {
+        public static T Find<T>(Form f, string name) where T : Control
+        {
+            return (T)f.Controls.Find(name, true).Single();
+        }
+
+        /// <summary>Types a time as the user does: the text, then the binding written on Enter.</summary>
+        public static void Type(Form f, string name, string text)
+        {
+            var t = Find<TextBox>(f, name);
+            t.Text = text;
+            t.DataBindings[0].WriteValue();
         }
     }
 

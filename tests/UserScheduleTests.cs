@@ -6,6 +6,7 @@ using SynoTec.Domain;
 using SynoTec.Util;
 using SynoTec.View;
 using Xunit;
+using static Tests.UserInput;
 
 namespace Tests
 {
@@ -28,21 +29,20 @@ namespace Tests
             LoginHelper.Set(PeldevexCache.GetHelperByID(1));
         }
 
-        static T Find<T>(Form f, string name) where T : Control
-        {
-            return (T)f.Controls.Find(name, true).Single();
-        }
-
-        static void Type(Form f, string name, string text)
-        {
-            var t = Find<TextBox>(f, name);
-            t.Text = text;
-            t.DataBindings[0].WriteValue();
-        }
-
         static string[] Services(Form f)
         {
             return Find<ComboBox>(f, "SrvList").Items.Cast<ScInputRiyData.SrvListData>().Select(i => i.Code).ToArray();
+        }
+
+        /// <summary>Client 5's visit on Day, 9:00-10:00.</summary>
+        static RiyouEventEx SavedVisit()
+        {
+            var ev = RiyouEventEx.CreateRiyouEvent(Day, 5);
+            ev.RiyouEvent.srv = "11";
+            ev.RiyouEvent.sthm = 900;
+            ev.RiyouEvent.edhm = 1000;
+            ev.Save();
+            return ev;
         }
 
         [Fact]
@@ -71,11 +71,7 @@ namespace Tests
         public void VisitAndHelperTimeFormsTurnOkOffWhileATimeIsWrong()
         {
             // ScdRiyou2 (and ScdHelper2, ScdHelperDay): a click on the visit opens ScInputRiyA on its service
-            var ev = RiyouEventEx.CreateRiyouEvent(Day, 5);
-            ev.RiyouEvent.srv = "11";
-            ev.RiyouEvent.sthm = 900;
-            ev.RiyouEvent.edhm = 1000;
-            ev.Save();
+            var ev = SavedVisit();
             using (var f = new ScInputRiyA(ev.RiyouEvent.id))
             {
                 f.Show();
@@ -105,11 +101,7 @@ namespace Tests
         [Fact]
         public void VisitDeletedInItsFormClosesTheFormAndStaysDeleted()
         {
-            var ev = RiyouEventEx.CreateRiyouEvent(Day, 5);
-            ev.RiyouEvent.srv = "11";
-            ev.RiyouEvent.sthm = 900;
-            ev.RiyouEvent.edhm = 1000;
-            ev.Save();
+            var ev = SavedVisit();
             // ScInputRiyA: 削除 after a time was touched
             using (var f = new ScInputRiyA(ev.RiyouEvent.id))
             {
