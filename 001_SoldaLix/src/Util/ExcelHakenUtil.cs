@@ -147,8 +147,8 @@ namespace SoldaLix.Util {
                             // greyed out and shows "×" instead of a time.
                             if (item.schedules[i].sthm == 0 && item.schedules[i].edhm == 2400) {
                                 //空きスケ
-                                ExcelNone(oSheet, i+row + 10);
-                                list[i + row + 1, 9] = "×";
+                                ExcelNone(oSheet, i - cnt + row + 10);
+                                list[i - cnt + row + 1, 9] = "×";
                             }
                             else {
                                 cnt++;
@@ -160,19 +160,19 @@ namespace SoldaLix.Util {
                         else {
                             // Minutes are not zero-padded, so 930 is written as 9:30 and 900 as
                             // 9:0.
-                            list[i + row + 1, 3] = string.Format("{0}:{1}", item.schedules[i].sthm / 100, item.schedules[i].sthm % 100);
-                            list[i + row + 1, 4] = "～";
-                            list[i + row + 1, 5] = string.Format("{0}:{1}", item.schedules[i].edhm / 100, item.schedules[i].edhm % 100);
+                            list[i - cnt + row + 1, 3] = string.Format("{0}:{1}", item.schedules[i].sthm / 100, item.schedules[i].sthm % 100);
+                            list[i - cnt + row + 1, 4] = "～";
+                            list[i - cnt + row + 1, 5] = string.Format("{0}:{1}", item.schedules[i].edhm / 100, item.schedules[i].edhm % 100);
 
-                            list[i + row + 1, 8] = item.schedules[i].memo1;
+                            list[i - cnt + row + 1, 8] = item.schedules[i].memo1;
                             // For a special schedule only its name goes in the service column. The
                             // staff column is left empty.
                             if (item.schedules[i].service.code == "OT" && ((Riyou)(object)userr.Key).IsSpScd()) {
-                                list[i + row + 1, 6] = userr.Key.name1;
+                                list[i - cnt + row + 1, 6] = userr.Key.name1;
                             }
                             else {
-                                list[i + row + 1, 6] = PeldevexCache.GetService(item.schedules[i].service.code).txtL;
-                                list[i + row + 1, 7] = userr.Key.name1 + userr.Key.name2;
+                                list[i - cnt + row + 1, 6] = PeldevexCache.GetService(item.schedules[i].service.code).txtL;
+                                list[i - cnt + row + 1, 7] = userr.Key.name1 + userr.Key.name2;
                             }
                         }
                     }
@@ -188,13 +188,13 @@ namespace SoldaLix.Util {
                             if (k + 1 < ktimes.Count) {
                                 v = ktimes[k + 1] / 10000;
                             }
-                            if (e == v) {
-                                continue;
-                            }
                             // A first block that does not start at 0:00 means the person is free
                             // from the start of the day until it begins.
                             if (k == 0 && n != 0) {
                                 ss.AppendFormat("○～{0}、", GetTimeStr(n));
+                            }
+                            if (e == v) {
+                                continue;
                             }
                             // Blocks 0–900 and 1200–2400 give "○9～12、". The last block adds
                             // nothing because it ends at 24:00.
@@ -206,7 +206,7 @@ namespace SoldaLix.Util {
                             }
                         }
                         // This drops the trailing "、" left by the last appended entry.
-                        list[row + 1, 9] = ss.Remove(ss.Length - 1, 1).ToString();
+                        list[row + 1, 9] = ss.Length > 0 ? ss.Remove(ss.Length - 1, 1).ToString() : "×";
 
                         // Blocks folded into the text use no rows of their own. The day takes one
                         // row per remaining schedule, and at least one row.
