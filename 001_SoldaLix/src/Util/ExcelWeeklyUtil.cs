@@ -120,7 +120,7 @@ namespace SoldaLix.Util
                     }
                     else
                     {
-                        start = ipp;
+                        start = ipp.Select(n => n + 6).ToArray();
                     }
                 }
                 //月間カレンダーに日付を記載
