@@ -79,8 +79,7 @@ namespace SoldaLix.Util
 			else {
 				dailyItems = SkdUtil.GetHelperDailyList(year, month, false);
 			}
-			// An empty list returns null, and SaveXps then fails on the cast, so callers rely on
-			// there being at least one item.
+			// An empty list returns null, and SaveXps then shows no document.
 			if (dailyItems.Count == 0)
 				return null;
 			var flwDoc = new FlowDocument();
@@ -616,6 +615,9 @@ namespace SoldaLix.Util
 				}
 			}
 			if (isSumSetTime && otjitotal != 0) {
+				if (strb.Length > 0)
+					para.Inlines.Add(strb.ToString());
+				strb.Clear();
 				Service service = PeldevexCache.GetService("OT");
 				Run run = new Run(service.txtS);
 				run.Background = new SolidColorBrush(Color.FromRgb(service.red, service.green, service.blue));
@@ -629,8 +631,17 @@ namespace SoldaLix.Util
 			return para;
 		}
 
+		/// <summary>
+		/// The read-only package shown in the viewer, kept open so pages can load later.
+		/// </summary>
+		private static XpsDocument viewXps;
+
 		private static void SaveXps(string fileName, FlowDocument flowDoc, DocumentViewer docView)
 		{
+			if (flowDoc == null) {
+				docView.Document = null;
+				return;
+			}
 			DocumentPaginator pagi = ((IDocumentPaginatorSource)flowDoc).DocumentPaginator;
 			// 1056 by 816 is 11 by 8.5 inches at 96 units per inch, a landscape letter page. The
 			// padding of 73.4 is about 19.4 mm on every side.
@@ -638,6 +649,11 @@ namespace SoldaLix.Util
 			flowDoc.PagePadding = new Thickness(73.4);
 			// The desktop file is replaced on every preview. File.Delete does not throw when the
 			// file is missing, but it does throw if the file is open elsewhere.
+			if (viewXps != null) {
+				docView.Document = null;
+				viewXps.Close();
+				viewXps = null;
+			}
 			File.Delete(fileName);
 			using (XpsDocument xpsd = new XpsDocument(fileName, FileAccess.ReadWrite)) {
 				XpsDocumentWriter xw = XpsDocument.CreateXpsDocumentWriter(xpsd);
@@ -646,13 +662,10 @@ namespace SoldaLix.Util
 				// viewer.
 				xpsd.Close();
 			}
-			// The viewer keeps the fixed document sequence after the read-only package is disposed
-			// here.
-			using (XpsDocument xpsd = new XpsDocument(fileName, FileAccess.Read))
-			{
-				FixedDocumentSequence fds = xpsd.GetFixedDocumentSequence();
-				docView.Document = fds;
-			}
+			// The read-only package stays open while the viewer shows it and is closed before
+			// the next preview.
+			viewXps = new XpsDocument(fileName, FileAccess.Read);
+			docView.Document = viewXps.GetFixedDocumentSequence();
 		}
 
 		/// <summary>
