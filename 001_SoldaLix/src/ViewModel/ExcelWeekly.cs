@@ -418,13 +418,11 @@ namespace SoldaLix.ViewModel
         }
 
         /// <summary>
-        /// Rebuilds AllUser sorted by kana. Items whose id is still in SelectedAllList are left out
-        /// of the rebuilt list.
+        /// Rebuilds AllUser sorted by kana. Every item is kept in the rebuilt list.
         /// </summary>
         private void SortAllUser()
         {
-            var r = AllUser.Select(n => new { n, ids = SelectedAllList.Cast<SelectUserModel>().Select(a => a.User.id) })
-                .Where(a => !a.ids.Contains(a.n.User.id)).Select(n => n.n).OrderBy(n => n.User.kana).ToList();
+            var r = AllUser.OrderBy(n => n.User.kana).ToList();
             AllUser.Clear();
             foreach (var s in r)
                 AllUser.Add(s);
