@@ -40,6 +40,7 @@ namespace SoldaLix.ViewModel
         #region BackgroundWorker
 
         BackgroundWorker _backgroundWorker;
+        bool _rebuildPending;
 
         #endregion
 
@@ -141,6 +142,13 @@ namespace SoldaLix.ViewModel
             // _isProcessing stays true and printing stays disabled.
             _backgroundWorker.RunWorkerCompleted += (sender, e) =>
                 {
+                    if (_rebuildPending)
+                    {
+                        _rebuildPending = false;
+                        _backgroundWorker.RunWorkerAsync();
+                        return;
+                    }
+
                     if (e.Error != null)
                     {
                         MessageBox.Show("ファイルの生成に失敗しました", "エラー");
@@ -563,8 +571,8 @@ namespace SoldaLix.ViewModel
         }
 
         /// <summary>
-        /// Marks the view busy before starting. If a build is still running, no new one is started,
-        /// yet the builder field has already been replaced.
+        /// Marks the view busy before starting. If a build is still running, it is cancelled and a
+        /// new one is started with the replaced builder once it completes.
         /// </summary>
         void DoProcess_BP()
         {
@@ -573,6 +581,11 @@ namespace SoldaLix.ViewModel
             if (!_backgroundWorker.IsBusy)
             {
                 _backgroundWorker.RunWorkerAsync();
+            }
+            else
+            {
+                _rebuildPending = true;
+                _backgroundWorker.CancelAsync();
             }
         }
 
