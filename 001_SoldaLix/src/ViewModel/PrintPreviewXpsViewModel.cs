@@ -189,17 +189,17 @@ namespace SoldaLix.ViewModel
 
             var printDialog = new PrintDialog();
             printDialog.UserPageRangeEnabled = true;
-            // Landscape is set on the queue's ticket before the page adjustment, so the adjustment
-            // sizes the pages for landscape.
+            // Landscape is set on the queue's ticket before the dialog opens, so the dialog starts
+            // in landscape.
             printDialog.PrintQueue.UserPrintTicket.PageOrientation
                 = System.Printing.PageOrientation.Landscape;
-            // Done before the dialog opens, so a different printer or orientation chosen in the
-            // dialog is not reflected in the page size.
-            PrintUtil.AdjustFlowDocumentToPage(paginator, printDialog.PrintQueue);
 
             bool? result = printDialog.ShowDialog();
             if ((result == true))
             {
+                // The pages are sized for the printer, paper and orientation chosen in the dialog.
+                printDialog.PrintQueue.UserPrintTicket = printDialog.PrintTicket;
+                PrintUtil.AdjustFlowDocumentToPage(paginator, printDialog.PrintQueue);
                 // The text is the job description shown in the print queue.
                 printDialog.PrintDocument(paginator, "xpsdoc");
             }
