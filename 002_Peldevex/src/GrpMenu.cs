@@ -81,8 +81,8 @@ namespace Peldevex {
       if (comboBox1.SelectedValue == null) return;
       var g = comboBox1.SelectedValue as Groups;
       var targetGrp = PeldevexRoleManager.groups.Where(n => n.id == g.id).First();
-      // The cast throws if no leader is selected in comboBox2.
-      targetGrp.leader = (int)comboBox2.SelectedValue;
+      // The current leader is kept if no leader is selected in comboBox2.
+      if (comboBox2.SelectedValue != null) targetGrp.leader = (int)comboBox2.SelectedValue;
       targetGrp.name   = textBox1.Text;
       targetGrp.memo   = textBox2.Text;
       targetGrp.notice = (byte)(checkBox1.Checked ? 1 : 0);
@@ -90,9 +90,9 @@ namespace Peldevex {
       // dropped from the group.
       targetGrp.riys   = riyListG.Select(n => new RiyouGroup{grp=g.id, riy=n.Item2.id}).ToArray();
       targetGrp.hlps   = hlpListG.Select(n => new HelperGroup{grp=g.id, hlp=n.Item2.id}).ToArray();
-      // This assigns the working copy itself, not a clone, so later edits on this form change the
-      // live list until the next selection change makes a fresh copy.
-      PeldevexRoleManager.tantoGroup = tmpTantoList;
+      // This assigns a clone of the working copy, so later edits on this form do not change the
+      // live list.
+      PeldevexRoleManager.tantoGroup = Extension.DeepClone(tmpTantoList);
       PeldevexRoleManager.SaveGroups();
       PeldevexRoleManager.SaveTantoGroup();
       MessageBox.Show("OK");
