@@ -51,10 +51,11 @@ namespace Peldevex
             System.Windows.Forms.ListViewItem ly = (System.Windows.Forms.ListViewItem)y;
 
             // A per-column mode overrides Mode when the array covers this column, and the override
-            // is stored in Mode.
-            if (ColumnModes != null && ColumnModes.Length > _column) Mode = ColumnModes[_column];
+            // applies to this comparison only.
+            ComparerMode mode = Mode;
+            if (ColumnModes != null && ColumnModes.Length > _column) mode = ColumnModes[_column];
 
-            switch (Mode)
+            switch (mode)
             {
                 case ComparerMode.String:
                     r = string.Compare(lx.SubItems[_column].Text, ly.SubItems[_column].Text);
