@@ -67,11 +67,13 @@ namespace Peldevex
 			// fetch runs at a time.
 			btniCalUrl.Enabled = false;
 
+			string iCalUrl = txtiCalUrl.Text;
 			BackgroundWorker iCalWorker = new BackgroundWorker();
 			iCalWorker.DoWork += (s, ev) =>
 			{
 				// iCalendar取得ワーカースレッド
-				checkBoxCalendar1.AddRange(CheckBoxCalendarUtil.GetEventsFromIcs(txtiCalUrl.Text));
+				var events = CheckBoxCalendarUtil.GetEventsFromIcs(iCalUrl);
+				checkBoxCalendar1.Invoke((MethodInvoker)(() => checkBoxCalendar1.AddRange(events)));
 			};
 
 			iCalWorker.RunWorkerCompleted += (s, ev) =>
