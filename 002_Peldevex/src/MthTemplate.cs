@@ -260,8 +260,8 @@ namespace Peldevex {
             var model = ScdTplClip.model;
 
             //通常月間から貼り付けたテンプレートを想定
-            if (model == null) {
-                // With no template entry copied, a template is built from the copied monthly
+            if (model == null || (!_isHlp && ScdTplClip.riy != _riy)) {
+                // With no usable template entry copied, a template is built from the copied monthly
                 // entry. This copies its service, times, helpers and, if configured, memo1. The
                 // sheet and day values of 0 are only initial, because CopyToH and CopyToR are
                 // given the target sheet and cell.
