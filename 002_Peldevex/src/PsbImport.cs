@@ -63,6 +63,10 @@ namespace Peldevex
 		/// </summary>
 		private void bgWorker_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
 		{
+			if (e.Error != null)
+			{
+				MessageBox.Show(e.Error.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+			}
 			Close();
 		}
 
@@ -295,6 +299,12 @@ namespace Peldevex
 							{
 								index[k]--;
 							}
+						}
+
+						if (tmp[index[0]].ToString().Replace(" ", "") == "" ||
+							tmp[index[1]].ToString().Replace(" ", "") == "")
+						{
+							continue;
 						}
 
 						string srv = tmp[0].ToString();
