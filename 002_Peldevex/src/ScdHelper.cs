@@ -224,7 +224,15 @@ namespace Peldevex
 				HlpList.Items.Add(riyou.name1);
 			}
 			HlpList.EndUpdate();
-			HlpList.SelectedIndex = 0;
+			if (HlpList.Items.Count > 0)
+			{
+				HlpList.SelectedIndex = 0;
+			}
+			else
+			{
+				peldevexCalendar.InitData();
+				peldevexCalendar.Refresh();
+			}
 			SrvSum.Text = "";
 		}
 
@@ -844,6 +852,7 @@ namespace Peldevex
 
 		private void ScdHelper_FormClosed(object sender, FormClosedEventArgs e)
 		{
+			MainMenu.ScdChangedEvent -= HandleScdChangedEvent;
 			if (m_prtForm != null && !m_prtForm.IsDisposed)
 			{
 				m_prtForm.Close();
