@@ -540,7 +540,8 @@ namespace Peldevex
             hlpList.EndUpdate();
             // Selecting the first service raises hlpList_SelectedIndexChanged, which loads that
             // service's month.
-            hlpList.SelectedIndex = 0;
+            if (hlpList.Items.Count > 0) hlpList.SelectedIndex = 0;
+            else this.peldevexCalendar.RemoveAllCellData();
         }
 
         /// <summary>
