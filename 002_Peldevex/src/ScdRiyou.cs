@@ -226,7 +226,13 @@ namespace Peldevex
 					// matching allotment of 99999999 is shown the same way; any other allotment is
 					// printed as used/allotted, in h:mm or in days.
 					if (amounts_table[srv.code] == null) {
-						SrvSum.Text += string.Format("{0}　{1}:{2:00}　", srv.txtS, sv_sum[i] / 60, sv_sum[i] % 60);
+						if (srv.sisetsu == 0) {
+							SrvSum.Text += string.Format("{0}　{1}:{2:00}　", srv.txtS, sv_sum[i] / 60, sv_sum[i] % 60);
+						}
+						else {
+							sisetsu = true;
+							SrvSum.Text += string.Format("{0}　{1}日　", srv.txtS, sv_sum[i]);
+						}
 					}
 					else {
 						int ss = (int)amounts_table[srv.code];
@@ -486,6 +492,7 @@ namespace Peldevex
 		{
 			if (m_prtForm != null && !m_prtForm.IsDisposed)
 				m_prtForm.Close();
+			MainMenu.ScdChangedEvent -= this.HandleScdChangedEvent;
 		}
 
 		/// <summary>新規の利用者でスケジュール画面を開いたときに使用</summary>
