@@ -201,7 +201,9 @@ namespace Tests
         public void StartAndEndRepliesAreStoredAnsweredAndMoved()
         {
             var jst = TimeSpan.FromHours(9);
-            LocalMail.Deliver(Reply("Re: かいすけ;I;10;2", new DateTimeOffset(date.Year, date.Month, date.Day, 9, 2, 0, jst)),
+            // a reply whose schedule number is not a number is moved aside, and the replies after it are still read
+            LocalMail.Deliver(Reply("Re: かいすけ;I;1O;2", DateTimeOffset.Now),
+                Reply("Re: かいすけ;I;10;2", new DateTimeOffset(date.Year, date.Month, date.Day, 9, 2, 0, jst)),
                 Reply("Re: かいすけ;O;10;2", new DateTimeOffset(date.Year, date.Month, date.Day, 10, 5, 0, jst)));
             RunReceiveLoop();
 
@@ -210,7 +212,7 @@ namespace Tests
             var answers = LocalMail.WaitFor(Addr("h2"), 2);
             Assert.Contains(answers, n => n.Subject == "かいすけ;O;10;2" && n.TextBody.StartsWith("9:02 サービス開始"));
             Assert.Contains(answers, n => n.Subject == "かいすけ" && n.TextBody.StartsWith("10:05 サービス終了"));
-            Assert.Equal(2, LocalMail.Processed(tag));
+            Assert.Equal(3, LocalMail.Processed(tag));
         }
 
         [Fact]

@@ -269,8 +269,8 @@ namespace kmaild
                             string[] param = subj.Split(';');
                             if (param.Length == 4) {
                                 if (param[1] == "I") { // 入り
-                                    int hlp = int.Parse(param[2]);
-                                    int svc = int.Parse(param[3]);
+                                    int hlp, svc;
+                                    if (!int.TryParse(param[2], out hlp) || !int.TryParse(param[3], out svc)) { msg.MoveTo(procedMailbox); continue; }
                                     DateTime dt = date.DateTime;
                                     int time = dt.Hour * 100 + dt.Minute;
                                     bool ret = SynoTec.Util.JissekiService.SetScdJisseki(
@@ -281,8 +281,8 @@ namespace kmaild
                                     }
                                 }
                                 else if (param[1] == "O") { // 退勤
-                                    int hlp = int.Parse(param[2]);
-                                    int svc = int.Parse(param[3]);
+                                    int hlp, svc;
+                                    if (!int.TryParse(param[2], out hlp) || !int.TryParse(param[3], out svc)) { msg.MoveTo(procedMailbox); continue; }
                                     DateTime dt = date.DateTime;
                                     int time = dt.Hour * 100 + dt.Minute;
                                     bool ret = SynoTec.Util.JissekiService.SetScdJisseki(
