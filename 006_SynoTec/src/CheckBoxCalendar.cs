@@ -1184,15 +1184,7 @@ namespace SynoTec
                     // it attaches to the key that came before it.
                     if (isMulti)
                     {
-                        string[] subitem = GetKeyValue(buffer.ToString());
-                        if (subitem == null)
-                        {
-                            this.AddCalendarComponent(buffer.ToString());
-                        }
-                        else
-                        {
-                            this.AddCalendarComponent(subitem[0], subitem[1]);
-                        }
+                        this.AddCalendarComponent(buffer.ToString());
                         buffer.Clear();
                         isMulti = false;
                     }
