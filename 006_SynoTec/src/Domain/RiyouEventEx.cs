@@ -196,6 +196,7 @@ namespace SynoTec.Domain
             if (!this.Exists) return;
 
             this.attendHelperRepository.DeleteBySkd(this.RiyouEvent.id, hlp);
+            this.AttendHelpers.RemoveAll(n => n.hlp == hlp);
             // The count comes from the snapshot taken before the delete. With one helper or fewer
             // left, removing it leaves the entry empty, so the entry row goes too and the removal
             // is logged instead of a change.
@@ -210,6 +211,7 @@ namespace SynoTec.Domain
                 HistoryLogSvc.HistoryLog(HistoryLogType.SkdChange, this.RiyouEvent, this.AttendHelpers.ToArray(), this.riyouEventOrg, this.attendHelpersOrg);
             else
                 HistoryLogSvc.HistoryLog(HistoryLogType.SkdRemove, this.riyouEventOrg, this.attendHelpersOrg);
+            this.attendHelpersOrg = this.attendHelpersOrg.Where(n => n.hlp != hlp).ToArray();
 
             PeldevexUtil.UpdateEditFlagScd();
         }
