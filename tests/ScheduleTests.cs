@@ -244,6 +244,10 @@ namespace Tests
             PeldevexUtil.peldevex_config2.EnableRiyBk = true;
             Assert.Equal(CopyState.DoubleBooking, src.CopyToR(1, 3));
             Assert.Equal(3, TemplateScdProvider.GetMthTplScdByR(1, 5).Length + TemplateScdProvider.GetMthTplScdByR(1, 6).Length);
+
+            // pasted on helper 3's sheet, helper 2's entry goes to helper 3 alone
+            Assert.Equal(CopyState.OK, src.CopyToH(1, 5, 3));
+            Assert.Equal(new[] { 3 }, TemplateScdProvider.GetMthTplScdByH(1, 3).Single().scdsub.Select(n => n.hlp));
         }
 
         [Fact]

@@ -198,7 +198,11 @@ namespace SynoTec.Domain
 			{
 				scdTemplate.TemplateScd.memo = TemplateScd.memo;
 			}
-			scdTemplate.TemplateScdSubs.AddRange(TemplateScdSubs);
+			// A staff member's own entry keeps its staff; another's entry goes to the target alone.
+			if (TemplateScdSubs.Any(n => n.hlp == tohlp))
+				scdTemplate.TemplateScdSubs.AddRange(TemplateScdSubs);
+			else
+				scdTemplate.TemplateScdSubs.Add(new TemplateScdSub() { hlp = tohlp });
 			// 担当者ダブルブッキングチェック
 			List<TemplateScdSub> list = new List<TemplateScdSub>();
 			foreach (TemplateScdSub scdSub in scdTemplate.TemplateScdSubs.ToArray())
