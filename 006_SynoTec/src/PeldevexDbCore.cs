@@ -417,7 +417,7 @@ namespace SynoTec
                     return int.Parse(this.ExecuteScalar("SELECT @@IDENTITY").ToString());
 
                 case DatabaseType.SQLServer:
-                    return int.Parse(this.ExecuteScalar("SELECT SCOPE_IDENTITY()").ToString());
+                    return int.Parse(this.ExecuteScalar("SELECT @@IDENTITY").ToString());
 
                 case DatabaseType.MySQL:
                     return int.Parse(this.ExecuteScalar("SELECT LAST_INSERT_ID()").ToString());
@@ -510,11 +510,17 @@ namespace SynoTec
             switch (m_DbType)
             {
                 case DatabaseType.MS_Access:
-                    // MSysObjects lists every Access object, not only tables, so a query or form
-                    // with the same name also counts as a match; reading it may need permission on
+                    // The OLE DB schema rowset lists user tables only and needs no permission on
                     // system tables.
-                    sql = "SELECT Name FROM MSysObjects";
-                    break;
+                    DataTable schema = m_AccessCon.GetOleDbSchemaTable(OleDbSchemaGuid.Tables, new object[] { null, null, null, "TABLE" });
+                    foreach (DataRow row in schema.Rows)
+                    {
+                        if (string.Compare(row["TABLE_NAME"].ToString(), tbl, true) == 0)
+                        {
+                            return true;
+                        }
+                    }
+                    return false;
 
                 case DatabaseType.SQLServer:
                     sql = "SELECT name FROM sysobjects WHERE xtype='U'";
