@@ -257,10 +257,11 @@ namespace Tests
             var cwd = Environment.CurrentDirectory;
             var dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
+            // config.xml is written to the program's folder, version.txt read from the working directory
+            var bin = Path.GetDirectoryName(new Uri(typeof(PeldevexUtil).Assembly.CodeBase).LocalPath);
+            var shipped = File.ReadAllBytes(Path.Combine(bin, PeldevexUtil.CFG_FILE));
             try
             {
-                // config.xml is written to, and version.txt read from, the working directory: the program's folder
-                var bin = Path.GetDirectoryName(new Uri(typeof(PeldevexUtil).Assembly.CodeBase).LocalPath);
                 File.Copy(Path.Combine(bin, "version.txt"), Path.Combine(dir, "version.txt"));
                 Directory.SetCurrentDirectory(dir);
                 PeldevexUtil.peldevex_config2.InterScdMin = 5;
@@ -290,7 +291,7 @@ namespace Tests
 
                 // next start
                 PeldevexConfig cfg;
-                using (var fs = File.OpenRead(Path.Combine(dir, PeldevexUtil.CFG_FILE)))
+                using (var fs = File.OpenRead(Path.Combine(bin, PeldevexUtil.CFG_FILE)))
                     cfg = (PeldevexConfig)new XmlSerializer(typeof(PeldevexConfig)).Deserialize(fs);
                 Assert.True(cfg.HideLogin);
                 Assert.Equal(TestDb.Name, cfg.DbParam1);
@@ -307,6 +308,7 @@ namespace Tests
             {
                 Directory.SetCurrentDirectory(cwd);
                 Directory.Delete(dir, true);
+                File.WriteAllBytes(Path.Combine(bin, PeldevexUtil.CFG_FILE), shipped);
                 TestDb.Reset();
                 NextStart(typeof(SkdBuilder));
             }

@@ -129,10 +129,12 @@ namespace SynoTec
         public static void SavePeldevexConfig()
         {
             XmlSerializer serializer = new XmlSerializer(typeof(PeldevexConfig));
-            // The file is written to the current directory, while loading reads it from the
-            // assembly's directory. The two are the same only when the working directory is the
-            // program folder.
-            using (FileStream fs = new FileStream(CFG_FILE, FileMode.Create))
+            // The file is written to the assembly's directory, the same place loading reads it
+            // from, whatever the working directory is.
+            string CfgFilePath =
+                Path.Combine(Path.GetDirectoryName(
+                    System.Reflection.Assembly.GetExecutingAssembly().Location), CFG_FILE);
+            using (FileStream fs = new FileStream(CfgFilePath, FileMode.Create))
             {
                 // The password is swapped to null only while serializing and is restored straight
                 // after, so the in-memory setting stays usable.
