@@ -146,7 +146,8 @@ namespace SynoTec.Util
                     writer.Write(data, iOffsetStart, iLength);
 
                     ms.Seek(0, SeekOrigin.Begin);
-                    return new Bitmap(ms);
+                    using (var bmp = new Bitmap(ms))
+                        return new Bitmap(bmp);
                 }
             }
 
