@@ -294,7 +294,7 @@ namespace SynoTec.Util
             builder.Append("\r\n</tr>\r\n");
             foreach (DailyItem item in dailyItems)
             {
-                if (item.ymd == ymd)
+                if (item.ymd == ymd && item.items.Count > 0)
                 {
                     int col = 0;
                     int lastedhm = 0;
