@@ -82,6 +82,16 @@ namespace Tests
             }
         }
 
+        // The other-provider month (ScdHelper's print) of a client who also has a free memo that month.
+        [Fact]
+        public void OtherProviderMonthBesideAFreeMemo()
+        {
+            TestDb.Exec("INSERT INTO freememo (type, hrid, ymc, memo) VALUES ('r', 7, 20260310, '通院')");
+            var html = Create(new SkdBuilder(2026, 3, Riy, 0, SkdUtil.ModeFlag.HelperOther));
+            Assert.Contains("一覧", html);
+            Assert.Contains("09:30", html);
+        }
+
         // A month without visits prints the blank calendar of that month.
         [Fact]
         public void EmptyMonth()

@@ -615,6 +615,8 @@ namespace SynoTec.Util
 			monthly.user = id == 0 ? new Riyou() : PeldevexCache.GetRiyouByID(id);
 			foreach (var riyouschedules in list)
 			{
+				if (riyouschedules.ContainsKey("memo"))
+					continue;
 				var sthm = int.Parse(riyouschedules["sthm"]);
 				var edhm = int.Parse(riyouschedules["edhm"]);
 				var mvhm = int.Parse(riyouschedules["mvhm"]);
@@ -676,7 +678,8 @@ namespace SynoTec.Util
 						monthly.totals[key].name = service.txtS;
 					}
 				}
-				if (service.sisetsu == 1)
+				// A row that only added a helper to an existing visit does not count the visit again.
+				if (service.sisetsu == 1 && !isData)
 					monthly.totals[key].totalcount++;
 				// Converts hhmm values to minutes before subtracting. For example, 0930 to 1115
 				// gives (11*60+15) - (9*60+30) = 675 - 570 = 105 minutes.
