@@ -58,7 +58,7 @@ namespace SynoTec.Util
             sql.Append(" JOIN ").Append("tplscdsub").Append(" t2 ON t2.scd = t.id");
             // The subquery selects whole templates that include this helper, so every helper on
             // them is loaded, not just hlp.
-            sql.AppendFormat(" WHERE t.sheet={0} AND t2.scd IN(SELECT scd FROM tplscdsub WHERE hlp={1}) ORDER BY t.day_of_wk, t.sthm", sheet, hlp);
+            sql.AppendFormat(" WHERE t.sheet={0} AND t2.scd IN(SELECT scd FROM tplscdsub WHERE hlp={1}) ORDER BY t.day_of_wk, t.sthm, t.id", sheet, hlp);
 
             return SetDataCore(sql.ToString());
         }
