@@ -656,7 +656,7 @@ namespace SynoTec.View
 
         /// <summary>
         /// Selects helper hlp. If hlp is in bucket 0 it is shown there. Otherwise its kana row is
-        /// computed from the cache with a +1 offset into the array.
+        /// computed from the cache with a +2 offset into the array.
         /// </summary>
         public static void JumpHelperTanto(ComboBox Jump, ComboBox HlpList, List<Helper>[] helpers, int hlp)
         {
@@ -671,7 +671,7 @@ namespace SynoTec.View
             }
             if (jump_index == -1)
             {
-                jump_index = StringUtil.IndexOfHalfKana(PeldevexCache.GetHelperByID(hlp).kana) + 1;
+                jump_index = StringUtil.IndexOfHalfKana(PeldevexCache.GetHelperByID(hlp).kana) + 2;
             }
             Jump.SelectedIndex = jump_index;
             HlpList.BeginUpdate();
