@@ -290,6 +290,9 @@ namespace SynoTec.View
                     }
                 }
 
+                // 移動時間と時間範囲の検証はサービスに依存するので再評価する
+                MvHm = _mvHm;
+
                 RaisePropertyChanged("Error");
                 RaisePropertyChanged("CanSubmit");
             }
