@@ -160,6 +160,9 @@ namespace SynoTec.View
                 // from the selected service.
                 _srvListItem = value;
 
+                // Re-validates travel time and the time range against the newly selected service.
+                MvHm = _mvHm;
+
                 // 利用者サービスが見つからない場合には２名可能で処理
                 RiyouService rs = PeldevexCache.GetRiyouService(_templateScd.riy, _srvListItem.Code);
                 if (rs == null)
