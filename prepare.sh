@@ -15,6 +15,6 @@ CREATE USER IF NOT EXISTS 'peldevex'@'127.0.0.1' IDENTIFIED BY 'peldevex';
 GRANT ALL ON *.* TO 'peldevex'@'localhost';
 GRANT ALL ON *.* TO 'peldevex'@'127.0.0.1';
 SQL
-if [ -f 006_SynoTec/schema.sql ] && ! mysql -uroot peldevex -e 'SELECT 1 FROM helper LIMIT 1' >/dev/null 2>&1; then
-  mysql -uroot peldevex < 006_SynoTec/schema.sql
+if [ -f SynoTec/schema.sql ] && ! mysql -uroot peldevex -e 'SELECT 1 FROM helper LIMIT 1' >/dev/null 2>&1; then
+  mysql -uroot peldevex < SynoTec/schema.sql
 fi

@@ -17,7 +17,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>003_MailSetting and 004_MailCfg2Db against the test database and the local mail servers (mailservers.sh).</summary>
+    /// <summary>MailSetting and MailCfg2Db against the test database and the local mail servers (mailservers.sh).</summary>
     [Collection("db")]
     public class MailSettingTests
     {
@@ -115,7 +115,7 @@ namespace Tests
         }
     }
 
-    /// <summary>005_kmaild: its start, and its mail jobs called behind the free-mode check.</summary>
+    /// <summary>kmaild: its start, and its mail jobs called behind the free-mode check.</summary>
     [Collection("db")]
     public class KmaildTests
     {

@@ -11,7 +11,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Points the library at a fresh MariaDB database built from 006_SynoTec/schema.sql.
+    /// Points the library at a fresh MariaDB database built from SynoTec/schema.sql.
     /// The database is named by PELDEVEX_TEST_DB (default peldevex_test); the server, user and
     /// password come from the config.xml shipped beside SynoTec.dll.
     /// </summary>
@@ -66,10 +66,10 @@ namespace Tests
         {
             for (var d = new DirectoryInfo(dir); d != null; d = d.Parent)
             {
-                var f = Path.Combine(d.FullName, "006_SynoTec", "schema.sql");
+                var f = Path.Combine(d.FullName, "SynoTec", "schema.sql");
                 if (File.Exists(f)) return f;
             }
-            throw new FileNotFoundException("006_SynoTec/schema.sql");
+            throw new FileNotFoundException("SynoTec/schema.sql");
         }
     }
 
