@@ -269,26 +269,26 @@ namespace kmaild
                             string[] param = subj.Split(';');
                             if (param.Length == 4) {
                                 if (param[1] == "I") { // 入り
-                                    int hlp, svc;
-                                    if (!int.TryParse(param[2], out hlp) || !int.TryParse(param[3], out svc)) { msg.MoveTo(procedMailbox); continue; }
+                                    int scd, hlp;
+                                    if (!int.TryParse(param[2], out scd) || !int.TryParse(param[3], out hlp)) { msg.MoveTo(procedMailbox); continue; }
                                     DateTime dt = date.DateTime;
                                     int time = dt.Hour * 100 + dt.Minute;
                                     bool ret = SynoTec.Util.JissekiService.SetScdJisseki(
-                                        PeldevexUtil.peldevex_config, hlp, svc, default(JissekiType), time, -1);
+                                        PeldevexUtil.peldevex_config, scd, hlp, default(JissekiType), time, -1);
                                     if (ret) {
-                                        MailUtil.SendInMail(_mailSettings, hlp, svc, time);
+                                        MailUtil.SendInMail(_mailSettings, scd, hlp, time);
                                         nIn++;
                                     }
                                 }
                                 else if (param[1] == "O") { // 退勤
-                                    int hlp, svc;
-                                    if (!int.TryParse(param[2], out hlp) || !int.TryParse(param[3], out svc)) { msg.MoveTo(procedMailbox); continue; }
+                                    int scd, hlp;
+                                    if (!int.TryParse(param[2], out scd) || !int.TryParse(param[3], out hlp)) { msg.MoveTo(procedMailbox); continue; }
                                     DateTime dt = date.DateTime;
                                     int time = dt.Hour * 100 + dt.Minute;
                                     bool ret = SynoTec.Util.JissekiService.SetScdJisseki(
-                                        PeldevexUtil.peldevex_config, hlp, svc, default(JissekiType), -1, time);
+                                        PeldevexUtil.peldevex_config, scd, hlp, default(JissekiType), -1, time);
                                     if (ret) {
-                                        MailUtil.SendOutMail(_mailSettings, hlp, svc, time);
+                                        MailUtil.SendOutMail(_mailSettings, scd, hlp, time);
                                         nOut++;
                                     }
                                 }
