@@ -82,7 +82,7 @@ namespace Tests
             }
         }
 
-        // The other-provider month (ScdHelper's print) of a client who also has a free memo that month.
+        // The other-provider month (ScdHelper2's print) of a client who also has a free memo that month.
         [Fact]
         public void OtherProviderMonthBesideAFreeMemo()
         {
