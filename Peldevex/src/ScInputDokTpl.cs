@@ -417,8 +417,8 @@ namespace Peldevex
                         //0ヘルパーに含まれていない場合
                         && !helpers[0].Where(h => h.id == hlp.id).Any())
                     {
-                        // The brackets change the cached Helper object itself, so they are applied
-                        // only to helpers that are also in bkhlps.
+                        // The brackets are written onto the Helper objects GetTantoHelpers returned;
+                        // only helpers that are also in bkhlps get them.
                         if (bkhlps.Where(bk => bk == hlp.id).Any())
                         {
                             hlp.name1 = "[" + hlp.name1;
