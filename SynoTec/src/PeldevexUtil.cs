@@ -23,6 +23,11 @@ namespace SynoTec
         
         /// <summary>システム設定ファイル</summary>
         public const string CFG_FILE = "config.xml";
+        /// <summary>CFG_FILE in the assembly's directory, where it is both read and written.</summary>
+        static string CfgFilePath
+        {
+            get { return Path.Combine(Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location), CFG_FILE); }
+        }
         /// <summary>メール設定ファイル</summary>
         public const string CFG_MAIL_FILE = "mailconfig.xml";
 
@@ -69,10 +74,6 @@ namespace SynoTec
         public static void LoadPeldevexConfig()
         {
             // システム設定ファイルの存在チェック
-            string CfgFilePath =
-                Path.Combine(Path.GetDirectoryName(
-                    System.Reflection.Assembly.GetExecutingAssembly().Location), CFG_FILE);
-
             XmlSerializer serializer = new XmlSerializer(typeof(PeldevexConfig));
             using (FileStream fs = new FileStream(CfgFilePath, FileMode.Open))
             {
@@ -131,9 +132,6 @@ namespace SynoTec
             XmlSerializer serializer = new XmlSerializer(typeof(PeldevexConfig));
             // The file is written to the assembly's directory, the same place loading reads it
             // from, whatever the working directory is.
-            string CfgFilePath =
-                Path.Combine(Path.GetDirectoryName(
-                    System.Reflection.Assembly.GetExecutingAssembly().Location), CFG_FILE);
             using (FileStream fs = new FileStream(CfgFilePath, FileMode.Create))
             {
                 // The password is swapped to null only while serializing and is restored straight
