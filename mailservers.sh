@@ -9,7 +9,7 @@
 # The certificate (CN localhost, also 127.0.0.1) is signed by a local CA that is added to the
 # system's and mono's trusted roots.
 set -e
-PKGS="postfix postfix-pcre dovecot-imapd openssl ca-certificates ca-certificates-mono"
+PKGS="postfix dovecot-imapd openssl ca-certificates ca-certificates-mono"
 if ! dpkg -s $PKGS >/dev/null 2>&1; then
   echo "postfix postfix/main_mailer_type select Local only" | debconf-set-selections
   echo "postfix postfix/mailname string localhost" | debconf-set-selections
@@ -40,14 +40,13 @@ for u in kaisuke helper; do
   echo "$u:$u" | chpasswd
 done
 
-# Postfix. The suite's connection test greets with a bare "HELO"; the command filter gives it a name.
-echo '/^HELO$/ HELO localhost' > /etc/postfix/command_filter
+# Postfix
 postconf -e "myhostname = localhost" "mydomain = localdomain" "myorigin = localhost" \
   "mydestination = localhost, localhost.localdomain" "inet_interfaces = loopback-only" \
   "inet_protocols = ipv4" "mynetworks = 127.0.0.0/8" "relayhost =" "home_mailbox = Maildir/" \
   "recipient_delimiter = +" "smtpd_tls_cert_file = $D/mail.crt" "smtpd_tls_key_file = $D/mail.key" \
   "smtpd_tls_security_level = may" "smtpd_sasl_type = dovecot" "smtpd_sasl_path = private/auth" \
-  "smtpd_tls_auth_only = yes" "smtpd_command_filter = pcre:/etc/postfix/command_filter"
+  "smtpd_tls_auth_only = yes"
 postconf -M "submission/inet=submission inet n - y - - smtpd"
 postconf -P "submission/inet/smtpd_tls_security_level=encrypt" \
   "submission/inet/smtpd_sasl_auth_enable=yes" \

@@ -442,7 +442,7 @@ namespace SynoTec {
 								if (!ss.ReadLine().StartsWith("220")) {
 									throw new InvalidOperationException("SMTP Server did not respond to connection request");
 								}
-								sw.WriteLine("HELO");
+								sw.WriteLine("HELO " + Dns.GetHostName());
 								if (!ss.ReadLine().StartsWith("250")) {
 									throw new InvalidOperationException("SMTP Server did not respond to HELO request");
 								}
