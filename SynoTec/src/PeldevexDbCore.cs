@@ -37,6 +37,12 @@ namespace SynoTec
         public object m_MySqlCon;
         public object m_SQLiteCon;
 
+        /// <summary>
+        /// The transaction last begun by GetTransaction. Access and SQL Server commands made here
+        /// are given it; those providers refuse a command without it while it is pending.
+        /// </summary>
+        public object m_Transaction;
+
         public PeldevexDbCore()
         {
             m_IsOpen = false;
@@ -249,9 +255,8 @@ namespace SynoTec
         }
 
         /// <summary>
-        /// The transaction returned here is not attached to commands made by ExecSqlQuery or
-        /// ExecuteScalar; SQL Server refuses to run such a command while a local transaction is
-        /// pending.
+        /// The transaction returned here is attached to the commands of ExecSqlQuery, ExecuteScalar
+        /// and GetSqlReader on Access and SQL Server.
         /// </summary>
         public object GetTransaction()
         {
@@ -263,10 +268,10 @@ namespace SynoTec
             switch (m_DbType)
             {
                 case DatabaseType.MS_Access:
-                    return m_AccessCon.BeginTransaction();
+                    return m_Transaction = m_AccessCon.BeginTransaction();
 
                 case DatabaseType.SQLServer:
-                    return m_SqlServerCon.BeginTransaction();
+                    return m_Transaction = m_SqlServerCon.BeginTransaction();
 
                 case DatabaseType.MySQL:
                     return ((dynamic)m_MySqlCon).BeginTransaction();
@@ -335,12 +340,14 @@ namespace SynoTec
                 case DatabaseType.MS_Access:
                     OleDbCommand cmd1 = m_AccessCon.CreateCommand();
                     cmd1.CommandText = sql;
+                    cmd1.Transaction = m_Transaction as OleDbTransaction;
                     result = cmd1.ExecuteNonQuery();
                     break;
 
                 case DatabaseType.SQLServer:
                     SqlCommand cmd2 = m_SqlServerCon.CreateCommand();
                     cmd2.CommandText = sql;
+                    cmd2.Transaction = m_Transaction as SqlTransaction;
                     result = cmd2.ExecuteNonQuery();
                     break;
 
@@ -380,11 +387,13 @@ namespace SynoTec
                 case DatabaseType.MS_Access:
                     OleDbCommand cmd1 = m_AccessCon.CreateCommand();
                     cmd1.CommandText = sql;
+                    cmd1.Transaction = m_Transaction as OleDbTransaction;
                     return cmd1.ExecuteScalar();
 
                 case DatabaseType.SQLServer:
                     SqlCommand cmd2 = m_SqlServerCon.CreateCommand();
                     cmd2.CommandText = sql;
+                    cmd2.Transaction = m_Transaction as SqlTransaction;
                     return cmd2.ExecuteScalar();
 
                 case DatabaseType.MySQL:

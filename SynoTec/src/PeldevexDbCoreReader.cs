@@ -40,6 +40,7 @@ namespace SynoTec
 					{
 					OleDbCommand cmd = db.m_AccessCon.CreateCommand();
 					cmd.CommandText = sql;
+					cmd.Transaction = db.m_Transaction as OleDbTransaction;
 					m_AccessReader = cmd.ExecuteReader();
 					FieldCount = m_AccessReader.FieldCount;
 					break;
@@ -48,6 +49,7 @@ namespace SynoTec
 					{
 					SqlCommand cmd = db.m_SqlServerCon.CreateCommand();
 					cmd.CommandText = sql;
+					cmd.Transaction = db.m_Transaction as SqlTransaction;
 					m_SqlServerReader = cmd.ExecuteReader();
 					FieldCount = m_SqlServerReader.FieldCount;
 					break;
