@@ -33,6 +33,11 @@ namespace Tests
             Assert.True(back.EnableLog);
             Assert.Equal(7, back.PsbJigNo);
             Assert.Equal(typeof(PeldevexSetting).GetProperties().Length, Convert.ToInt32(TestDb.Scalar("SELECT COUNT(*) FROM PeldevexSetting")));
+
+            // a value longer than the data column is refused, and the stored values stay
+            s.SystemFontName = new string('x', 300);
+            Assert.ThrowsAny<Exception>(() => dbs.Serialize(s));
+            Assert.Equal(7, ((PeldevexSetting)dbs.Deserialize()).PsbJigNo);
         }
 
         [Fact]

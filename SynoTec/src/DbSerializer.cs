@@ -86,7 +86,8 @@ namespace SynoTec
 
         /// <summary>
         /// Rewrites the whole table: every existing row is deleted before the current values are
-        /// inserted, so the table always mirrors a single object.
+        /// inserted, so the table always mirrors a single object. Both run in one transaction, so a
+        /// failed insert leaves the stored rows as they were.
         /// </summary>
         public void Serialize(object obj)
         {
@@ -94,6 +95,7 @@ namespace SynoTec
 
             var del = string.Format("DELETE FROM {0}", _type.Name);
             var db = new PeldevexDbCore(PeldevexUtil.peldevex_config);
+            var tran = db.GetTransaction();
             if (db.IsExist(_type.Name))
                 db.ExecSqlQuery(del);
             else
@@ -103,6 +105,7 @@ namespace SynoTec
             // method stops after the delete or create.
             if (!member.Where(n => n.MemberType == MemberTypes.Property).Any())
             {
+                db.Commit(tran);
                 db.Close();
                 return;
             }
@@ -139,7 +142,16 @@ namespace SynoTec
 
             // Drops the trailing comma left by the last value group. The single multi-row VALUES
             // list needs a database that accepts that form.
-            db.ExecSqlQuery(sb.Remove(sb.Length - 1, 1).Append(';').ToString());
+            try
+            {
+                db.ExecSqlQuery(sb.Remove(sb.Length - 1, 1).Append(';').ToString());
+            }
+            catch
+            {
+                db.Rollback(tran);
+                throw;
+            }
+            db.Commit(tran);
             db.Close();
         }
 
