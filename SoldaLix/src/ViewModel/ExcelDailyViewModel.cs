@@ -353,21 +353,11 @@ namespace SoldaLix.ViewModel
         }
 
         /// <summary>
-        /// Sorts by kana, leaving out any client still listed in SelectedAllList. When the list is
-        /// rebuilt, the items are added again in that order.
+        /// Sorts by kana. When the list is rebuilt, the items are added again in that order.
         /// </summary>
         void SortAllUser()
         {
             List<SelectUserModel> sorted = AllUser
-                                            .Select(n => new
-                                                        {
-                                                            n,
-                                                            ids = SelectedAllList.Cast<SelectUserModel>()
-                                                                                 .Select(a => a.User.id)
-
-                                                        })
-                                            .Where(a => !a.ids.Contains(a.n.User.id))
-                                            .Select(a => a.n)
                                             .OrderBy(n => n.User.kana)
                                             .ToList();
             
