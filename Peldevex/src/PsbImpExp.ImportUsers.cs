@@ -137,8 +137,9 @@ namespace Peldevex
 								}
 								// When every slot in a group is blank or zero, the index falls
 								// back to the group's last column (slot 01) rather than running
-								// past the group.
+								// past the group; a blank or null slot there is read as 0.
 								if(id_buf[j] == j * 16 + 17) id_buf[j]--;
+								if(buf[id_buf[j]].ToString().Replace(" ", "") == "") buf[id_buf[j]] = 0;
 							}
 							string srv = buf[0].ToString();
 							var use_value = todb.ExecuteScalar(string.Format("SELECT COUNT(*) FROM riyousub WHERE riy={0} AND srv='{1}'", riy_id, srv.Replace("'", "''")));
