@@ -35,6 +35,7 @@ namespace Tests
             var domain = AppDomain.CreateDomain("MailSetting", null, new AppDomainSetup { ApplicationBase = dir });
             domain.DoCallBack(OpenEditAndSave);
             domain.DoCallBack(OpenEditAndSave);
+            domain.DoCallBack(SaveWithAnEmptyNumber);
             AppDomain.Unload(domain);
             Directory.Delete(dir, true);
 
@@ -62,6 +63,24 @@ namespace Tests
                     { "textBoxSmtp", "localhost" }, { "textBoxSmtpPort", "587" } };
                 foreach (var v in values)
                     ((System.Windows.Forms.Control)Reflect.Get(f, v.Key)).Text = v.Value;
+                Reflect.Call(f, "buttonSave_Click", null, EventArgs.Empty);
+            }
+        }
+
+        /// <summary>An empty number is shown as an error (the message box is closed) and nothing is saved.</summary>
+        static void SaveWithAnEmptyNumber()
+        {
+            using (var f = new MailSetting.Form1())
+            using (var timer = new System.Windows.Forms.Timer { Interval = 200 })
+            {
+                f.Show();
+                ((System.Windows.Forms.Control)Reflect.Get(f, "textBoxPeriod")).Text = "900";
+                ((System.Windows.Forms.Control)Reflect.Get(f, "textBoxLast")).Text = "";
+                timer.Tick += (s, e) => {
+                    foreach (var m in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Where(n => n != f).ToArray())
+                        m.Close();
+                };
+                timer.Start();
                 Reflect.Call(f, "buttonSave_Click", null, EventArgs.Empty);
             }
         }

@@ -78,21 +78,29 @@ namespace MailSetting
         private void buttonSave_Click(object sender, EventArgs e)
         {
             // 値の更新
-            mail_config.TimeHourMinute = int.Parse(this.textBoxPeriod.Text);
-            mail_config.PrevMinute = int.Parse(this.textBoxLast.Text);
-            mail_config.PollingSecond = int.Parse(this.textBoxPolling.Text);
-            mail_config.NotifyAdmin = this.checkBoxAdmin.Checked;
+            try
+            {
+                mail_config.TimeHourMinute = int.Parse(this.textBoxPeriod.Text);
+                mail_config.PrevMinute = int.Parse(this.textBoxLast.Text);
+                mail_config.PollingSecond = int.Parse(this.textBoxPolling.Text);
+                mail_config.NotifyAdmin = this.checkBoxAdmin.Checked;
 
-            mail_config.Addr = this.textBoxFrom.Text;
-            mail_config.ErrorNotify = this.textBoxErrTo.Text;
+                mail_config.Addr = this.textBoxFrom.Text;
+                mail_config.ErrorNotify = this.textBoxErrTo.Text;
 
-            mail_config.User = this.textBoxId.Text;
-            mail_config.Pass = this.textBoxPass.Text;
+                mail_config.User = this.textBoxId.Text;
+                mail_config.Pass = this.textBoxPass.Text;
 
-            mail_config.RecvSvr = this.textBoxImap.Text;
-            mail_config.RecvSvrPort = int.Parse(this.textBoxImapPort.Text);
-            mail_config.SendSvr = this.textBoxSmtp.Text;
-            mail_config.SendSvrPort = int.Parse(this.textBoxSmtpPort.Text);
+                mail_config.RecvSvr = this.textBoxImap.Text;
+                mail_config.RecvSvrPort = int.Parse(this.textBoxImapPort.Text);
+                mail_config.SendSvr = this.textBoxSmtp.Text;
+                mail_config.SendSvrPort = int.Parse(this.textBoxSmtpPort.Text);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+                return;
+            }
 
             // 保存
             new DbSerializer(typeof(MailSettings)).Serialize(mail_config);
