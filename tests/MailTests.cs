@@ -220,8 +220,10 @@ namespace Tests
         public void StartAndEndRepliesAreStoredAnsweredAndMoved()
         {
             var jst = TimeSpan.FromHours(9);
-            // a reply whose schedule number is not a number is moved aside, and the replies after it are still read
+            // a reply whose schedule number is not a number, or from another address than the helper's, is
+            // moved aside, and the replies after it are still read
             LocalMail.Deliver(Reply("Re: かいすけ;I;1O;2", DateTimeOffset.Now),
+                Reply("Re: かいすけ;I;10;2", new DateTimeOffset(date.Year, date.Month, date.Day, 8, 50, 0, jst), "other"),
                 Reply("Re: かいすけ;I;10;2", new DateTimeOffset(date.Year, date.Month, date.Day, 9, 2, 0, jst)),
                 Reply("Re: かいすけ;O;10;2", new DateTimeOffset(date.Year, date.Month, date.Day, 10, 5, 0, jst)));
             RunReceiveLoop();
@@ -231,7 +233,7 @@ namespace Tests
             var answers = LocalMail.WaitFor(Addr("h2"), 2);
             Assert.Contains(answers, n => n.Subject == "かいすけ;O;10;2" && n.TextBody.StartsWith("9:02 サービス開始"));
             Assert.Contains(answers, n => n.Subject == "かいすけ" && n.TextBody.StartsWith("10:05 サービス終了"));
-            Assert.Equal(3, LocalMail.Processed(tag));
+            Assert.Equal(4, LocalMail.Processed(tag));
         }
 
         [Fact]
@@ -254,10 +256,10 @@ namespace Tests
             Assert.Equal(1, LocalMail.Processed(tag));
         }
 
-        MimeMessage Reply(string subject, DateTimeOffset at)
+        MimeMessage Reply(string subject, DateTimeOffset at, string from = "h2")
         {
             var m = new MimeMessage();
-            m.From.Add(MailboxAddress.Parse(Addr("h2")));
+            m.From.Add(MailboxAddress.Parse(Addr(from)));
             m.To.Add(MailboxAddress.Parse("kaisuke@localhost"));
             m.Subject = subject;
             m.Date = at;

@@ -270,7 +270,7 @@ namespace kmaild
                             if (param.Length == 4) {
                                 if (param[1] == "I") { // 入り
                                     int scd, hlp;
-                                    if (!int.TryParse(param[2], out scd) || !int.TryParse(param[3], out hlp)) { msg.MoveTo(procedMailbox); continue; }
+                                    if (!int.TryParse(param[2], out scd) || !int.TryParse(param[3], out hlp) || !IsFromHelper(msg, hlp)) { msg.MoveTo(procedMailbox); continue; }
                                     DateTime dt = date.DateTime;
                                     int time = dt.Hour * 100 + dt.Minute;
                                     bool ret = SynoTec.Util.JissekiService.SetScdJisseki(
@@ -282,7 +282,7 @@ namespace kmaild
                                 }
                                 else if (param[1] == "O") { // 退勤
                                     int scd, hlp;
-                                    if (!int.TryParse(param[2], out scd) || !int.TryParse(param[3], out hlp)) { msg.MoveTo(procedMailbox); continue; }
+                                    if (!int.TryParse(param[2], out scd) || !int.TryParse(param[3], out hlp) || !IsFromHelper(msg, hlp)) { msg.MoveTo(procedMailbox); continue; }
                                     DateTime dt = date.DateTime;
                                     int time = dt.Hour * 100 + dt.Minute;
                                     bool ret = SynoTec.Util.JissekiService.SetScdJisseki(
@@ -324,6 +324,17 @@ namespace kmaild
                 _retryCount = 0;
                 Thread.Sleep(_mailSettings.PollingSecond * 1000); // 待機
             }
+        }
+
+        /// <summary>
+        /// 送信者がヘルパーのアドレス(テスト送信先があればそのアドレス)か
+        /// </summary>
+        bool IsFromHelper(ImapMessageInfo msg, int hlp)
+        {
+            Helper h = PeldevexCache.GetHelperByID(hlp);
+            string addr = string.IsNullOrEmpty(_mailSettings.TestTo) ? (h == null ? null : h.mail) : _mailSettings.TestTo;
+            var from = msg.Envelope.From[0];
+            return !string.IsNullOrEmpty(addr) && addr.Split(',').Any(n => string.Compare(n.Trim(), from.Mailbox + "@" + from.Host, true) == 0);
         }
 
         void bgWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
